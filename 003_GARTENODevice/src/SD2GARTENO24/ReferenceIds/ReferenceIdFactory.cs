@@ -1,0 +1,30 @@
+namespace GARTENO.Device.SD2GARTENO24.ReferenceIds
+{
+    internal static class ReferenceIdFactory
+    {
+        private static int _nextId = 1;
+
+        /// <summary>
+        /// Connect, disconnect and autoscan tokens get fixed negative ids and a null token gets 0;
+        /// every other token takes the next positive id. The counter is static and not
+        /// synchronised.
+        /// </summary>
+        public static int GetReferenceIdFor(IActionToken token)
+        {
+            if (token == null)
+                return 0;
+
+            if (token is GARTENO.Device.SD2GARTENO24.Tokens.ConnectToken)
+                return -1;
+
+            if (token is GARTENO.Device.SD2GARTENO24.Tokens.DisconnectToken)
+                return -2;
+
+            if (token is GARTENO.Device.SD2GARTENO24.Tokens.AutoScanToken)
+                return -3;
+
+            return _nextId++;
+        }
+
+    }
+}

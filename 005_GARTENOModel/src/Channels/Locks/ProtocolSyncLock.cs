@@ -1,0 +1,22 @@
+using GARTENO.Model.Channels.Base;
+using GARTENO.Model.Channels.MatchRules;
+using GARTENO.Model.Interfaces.Channels;
+
+namespace GARTENO.Model.Channels.Locks
+{
+    internal class ProtocolSyncLock : AssetLockBase
+    {
+        /// <summary>
+        /// One of three locks on the Protocol asset type. This one is distinguished by the Sync
+        /// reason.
+        /// </summary>
+        public override string SystemName => "GARTENO.Model.Lock.Types.ProtocolSync";
+
+        public const string AssetLockType = "GARTENO.Model.Lock.AssetTypes.Protocol";
+        public const string AssetLockReason = "GARTENO.Model.Lock.Reasons.Sync";
+        public ProtocolSyncLock(int lockCounter = 1) : base(AssetLockType, AssetLockReason)
+        {
+            LockCounter = lockCounter;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace GARTENO.Model.Interfaces
+{
+    /// <summary>
+    /// Frame counters of the serial link.
+    /// </summary>
+    public interface IRs485DiagnosticsInfo
+    {
+        int NumReceivedFrames { get; set; }
+        int NumErrorFrames { get; set; }
+    }
+}

@@ -1,0 +1,5 @@
+namespace GARTENO.Model.Interfaces.Report {
+    public interface IReportCoilEntry : IReportBaseEntry {
+        string Description { get; }
+    }
+}

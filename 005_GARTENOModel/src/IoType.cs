@@ -1,0 +1,9 @@
+namespace GARTENO.Model {
+    /// <summary>
+    /// Input is first and so is the zero default.
+    /// </summary>
+    public enum IoType {
+        Input,
+        Output
+    }
+}

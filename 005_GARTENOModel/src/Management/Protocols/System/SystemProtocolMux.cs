@@ -1,0 +1,17 @@
+using GARTENO.Model.Management.Base;
+
+namespace GARTENO.Model.Management.Protocols.System
+{
+    /// <summary>
+    /// Has no applicability rules; only the default actions apply.
+    /// </summary>
+    internal class SystemProtocolMux : ProtocolBase
+    {
+        public override string SystemName => "GARTENO.Model.SystemProtocols.Mux";
+
+        public SystemProtocolMux()
+        {
+            AddDefaultApplyActions();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GARTENO.Model.Serialization.V1
+{
+    internal class VersionInfoSerializer
+    {
+        public string Version { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GARTENO.Model.Serialization.V1.XmlDriver
+{
+    internal class RealtimeWordVariableSerializer
+    {
+        public bool IsPublished { get; set; }
+        public string VarName { get; set; }
+        public ChannelIdentifierSerializer Identifier { get; set; }
+    }
+}

@@ -1,0 +1,81 @@
+using GARTENO.UI.Helpers;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Threading;
+using GARTENO.Model;
+
+namespace GARTENO.UI.Base
+{
+    /// <summary>
+    /// Helper abstract class used to disable (grey out) buttons and menus when checkable conditions are not met:
+    /// - When executing any blocking command, all other blocking commands are disabled.
+    /// - Commands may also depend on the device being connected or disconnected.
+    /// </summary>
+    internal abstract class BaseMarkableCommand : BaseCommand
+    {
+        /// <summary>
+        /// Reads the shared tracker each time it is evaluated, so the result follows the current
+        /// state rather than the state at construction.
+        /// </summary>
+        private Func<bool> NoBlockingCommandsRunning = new Func<bool>(() => { return !BlockingCommandTracker.Instance.HasSomeCommandRunning; });
+
+        private Func<bool> DeviceIsConnected = new Func<bool>(() => { return DeviceHelper.Instance.ConnectionStatus == GartenoDevice.GartenoConnectionStatus.Connected; });
+
+        private Func<bool> DeviceIsDisconnected = new Func<bool>(() => { return DeviceHelper.Instance.ConnectionStatus == GartenoDevice.GartenoConnectionStatus.Disconnected; });
+        
+        private List<Func<bool>> CanExecuteConditions = new List<Func<bool>>();
+        
+        public BaseMarkableCommand( INotifyPropertyChanged viewModel, Dispatcher dispatcher = null ) : base ( viewModel, dispatcher )
+        {
+        }
+
+        protected void MarkAsBlockingCommand()
+        {
+            // Re-raising the tracker's change as this command's change makes the UI re-query
+            // CanExecute when a blocking command starts or ends.
+            BlockingCommandTracker.Instance.PropertyChanged += OnViewModelPropertyChanged;
+            AddLinkedPropertyNames( new[] { nameof( BlockingCommandTracker.HasSomeCommandRunning ) } );
+
+            // Conditions are combined with AND; a command marked both blocking and
+            // device-connected is enabled only when both hold.
+            CanExecuteConditions.Add( NoBlockingCommandsRunning );
+        }
+
+        protected void MarkAsDeviceConnectedCommand()
+        {
+            // The handler is added on every call and never removed here, so calling a mark method
+            // twice subscribes twice.
+            DeviceHelper.Instance.PropertyChanged += OnViewModelPropertyChanged;
+            AddLinkedPropertyNames(new[] { nameof( DeviceHelper.ConnectionStatus ) } );
+
+            CanExecuteConditions.Add(DeviceIsConnected);
+        }
+
+        /// <summary>
+        /// Marking a command with both the connected and the disconnected conditions leaves it
+        /// always disabled, since the status cannot equal both.
+        /// </summary>
+        protected void MarkAsDeviceDisconnectedCommand()
+        {
+            DeviceHelper.Instance.PropertyChanged += OnViewModelPropertyChanged;
+            AddLinkedPropertyNames(new[] { nameof( DeviceHelper.ConnectionStatus ) } );
+
+            CanExecuteConditions.Add(DeviceIsDisconnected);
+        }
+
+        /// <summary>
+        /// An empty condition list makes All return true, so an unmarked command is always enabled.
+        /// </summary>
+        protected bool CanExecuteConditionsOk => CanExecuteConditions.All( x => x() );
+
+        /// <summary>
+        /// The parameter is ignored; enablement depends only on the marked conditions.
+        /// </summary>
+        public override bool CanExecute( object parameter )
+        {
+            return CanExecuteConditionsOk;
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using GARTENO.Localization;
+using System.ComponentModel;
+using System.Windows.Threading;
+using IXRITOR.Messages;
+
+namespace GARTENO.UI.Controls.Panels.SavePanel.Commands
+{
+    internal class SaveChangesCommand : BaseChangesCommand
+    {
+        #region | Constructors |
+
+        public SaveChangesCommand(INotifyPropertyChanged viewModel, Dispatcher dispatcher = null) : base(viewModel, dispatcher)
+        {
+        }
+
+        #endregion
+
+        #region | Methods |
+
+        public override bool CanExecute(object parameter)
+        {
+            return ViewModel.CanApplyChanges;
+        }
+
+        /// <summary>
+        /// Changes are applied first, so the channels panel is activated only after ApplyChanges
+        /// returns.
+        /// </summary>
+        public override void Execute(object parameter)
+        {
+            ViewModel.ApplyChanges();
+            HidePanel();
+        }
+
+        #endregion
+    }
+}

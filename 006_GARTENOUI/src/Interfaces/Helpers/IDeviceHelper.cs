@@ -1,0 +1,14 @@
+using GARTENO.Model;
+using System.ComponentModel;
+
+namespace GARTENO.UI.Interfaces.Helpers
+{
+    interface IDeviceHelper : INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Change notifications for this property drive re-evaluation of connection-dependent
+        /// commands.
+        /// </summary>
+        GartenoDevice.GartenoConnectionStatus ConnectionStatus { get; }
+    }
+}

@@ -1,0 +1,34 @@
+using GARTENO.Model;
+using GARTENO.UI.Dialogs;
+using GARTENO.UI.Interfaces.ReportPrinting;
+using MigraDoc.DocumentObjectModel;
+using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDoc.DocumentObjectModel.Tables;
+using MigraDoc.Rendering;
+using PdfSharp.Drawing;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+using System.Diagnostics.Eventing.Reader;
+using System.Windows;
+using Table = MigraDoc.DocumentObjectModel.Tables.Table;
+
+namespace GARTENO.UI.ReportPrinting
+{
+    /// <summary>
+    /// Lists the report table columns; the member order is the order used wherever values are
+    /// enumerated, and members key each entry's Columns dictionary.
+    /// </summary>
+    internal enum PrintColumns
+    {
+        RegisterType,
+        ReadWriteType,
+        ModbusReadFx, 
+        ModbusWriteFx, 
+        Address,
+        Address_Hex,
+        Mask_Hex,
+        NumWords,
+        Description, 
+        LiveData,
+    }
+}
