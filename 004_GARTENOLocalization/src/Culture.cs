@@ -321,8 +321,8 @@ namespace GARTENO.Localization
                 return string.Empty;
             }
 
-            // Plain texts are looked up under the helper key with no postfix.
-            var key2 = key.LocalizationHelperKey();
+            // Plain texts are looked up under the key's FullKey with no postfix.
+            var key2 = key.FullKey;
 
             return this.InnerLocalizeKey(key2, culture);
         }
@@ -335,7 +335,7 @@ namespace GARTENO.Localization
         /// <returns>Localized String.</returns>
         public string LocalizeTooltip(BaseKey key, CultureInfo culture = null)
         {
-            // Tooltips are stored under the helper key plus "_tltp".
+            // Tooltips are stored under the FullKey plus "_tltp".
             return this.LocalizeWithPostfix(key, "_tltp", culture);
         }
 
@@ -347,7 +347,7 @@ namespace GARTENO.Localization
         /// <returns>Localized String.</returns>
         public string LocalizeSymbol(BaseKey key, CultureInfo culture = null)
         {
-            // Symbol paths are stored under the helper key plus "_Symbol".
+            // Symbol paths are stored under the FullKey plus "_Symbol".
             return this.LocalizeWithPostfix(key, "_Symbol", culture);
         }
 
@@ -361,7 +361,7 @@ namespace GARTENO.Localization
         public string LocalizeWithPostfix(BaseKey key, string postfix, CultureInfo culture = null)
         {
             // Tooltip and symbol lookups ignore ViewMode and always query resources.
-            var searchkey = key.LocalizationHelperKey() + postfix;
+            var searchkey = key.FullKey + postfix;
 
             return this.InnerLocalizeKey(searchkey, culture);
         }

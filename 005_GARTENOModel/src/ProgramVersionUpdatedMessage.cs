@@ -1,6 +1,8 @@
 using IXRITOR.Messages;
 using GARTENO.Model.Version;
 
+namespace GARTENO.Model;
+
 public class ProgramVersionUpdatedMessage : IMessageModel
 {
     public string SystemName { get { return "GARTENO.Model.Messages.Version.ProgramVersionUpdated"; } }

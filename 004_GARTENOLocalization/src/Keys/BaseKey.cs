@@ -17,7 +17,7 @@ namespace GARTENO.Localization.Keys
     ///     <para>In the implicit conversion to <see cref="String"/> the key is localized into the current language.</para>
     /// </remarks>
     [System.Diagnostics.DebuggerDisplay("{DebuggerDisplay,nq}")]
-    public abstract class BaseKey : ILocalizationKey
+    public abstract class BaseKey : ResourceLoader.Interfaces.ILocalizationKey
     {
         /// <summary>
         /// Filled lazily on first read of AllKeys with no locking, so concurrent first reads can

@@ -56,11 +56,11 @@ namespace GARTENO.Model.Channels
         #region Messages
         public void SubscribeMessages()
         {
-            FactoryMessageService.Instance.Subscribe(OnSelectionChangedMsg, "GARTENO.Model.Messages.SelectionChanged", BaseFilters.MessageTypeFilter, DefaultPriority.MediumPriority);
-            FactoryMessageService.Instance.Subscribe(OnToggleAssetsMsg, "GARTENO.Model.Messages.Dupline.ToggleAsset", BaseFilters.MessageTypeFilter, DefaultPriority.MediumPriority);
-            FactoryMessageService.Instance.Subscribe(OnRemoveAssetsMsg, "GARTENO.Model.Messages.Dupline.RemoveAsset", BaseFilters.MessageTypeFilter, DefaultPriority.MediumPriority);
-            FactoryMessageService.Instance.Subscribe(OnToggleOrReplaceFormulaMsg, "GARTENO.Model.Messages.Dupline.ToggleOrReplaceFormula", BaseFilters.MessageTypeFilter, DefaultPriority.MediumPriority);
-            FactoryMessageService.Instance.Subscribe(OnSetupAssetsMsg, "GARTENO.Model.Messages.ModifyAsset", BaseFilters.MessageTypeFilter, DefaultPriority.MediumPriority);
+            FactoryMessageService.Instance.Subscribe(OnSelectionChangedMsg, "GARTENO.Model.Messages.SelectionChanged", BaseFilters.Match, DefaultPriority.High);
+            FactoryMessageService.Instance.Subscribe(OnToggleAssetsMsg, "GARTENO.Model.Messages.Dupline.ToggleAsset", BaseFilters.Match, DefaultPriority.High);
+            FactoryMessageService.Instance.Subscribe(OnRemoveAssetsMsg, "GARTENO.Model.Messages.Dupline.RemoveAsset", BaseFilters.Match, DefaultPriority.High);
+            FactoryMessageService.Instance.Subscribe(OnToggleOrReplaceFormulaMsg, "GARTENO.Model.Messages.Dupline.ToggleOrReplaceFormula", BaseFilters.Match, DefaultPriority.High);
+            FactoryMessageService.Instance.Subscribe(OnSetupAssetsMsg, "GARTENO.Model.Messages.ModifyAsset", BaseFilters.Match, DefaultPriority.High);
         }
 
         private void OnSelectionChangedMsg(IMessageArgs msgArgs)
@@ -178,7 +178,7 @@ namespace GARTENO.Model.Channels
                                                                 asset => asset.FailedRulesErrors);
 
             var formulasInUse = GetChannelStates(channelsList).Select(x => x.ExtractFormulaType())
-                                                              .Where(x => x != FormulaType.None)
+                                                              .Where(x => x != FormulaType.NoFormula)
                                                               .Distinct();
 
             FactoryMessageService.Instance.Publish(new AssetCanBeAppliedMessage()
@@ -296,10 +296,10 @@ namespace GARTENO.Model.Channels
 
         private void NotifyCustomFormulaUtilization()
         {
-            // Reports which of the Custom4..Custom10 formula types are still used on any channel,
+            // Reports which of the CustomFormula1..CustomFormula7 formula types are still used on any channel,
             // inputs and outputs alike.
             var utilization = _mappedChannels.Select(x => x.Value.GetAssetSettings("GARTENO.Model.Formulas.Generic", false) as FormulaOptionSettings)
-                                                    .Where(setting => setting != null && setting.Value >= FormulaType.Custom4 && setting.Value <= FormulaType.Custom10)
+                                                    .Where(setting => setting != null && setting.Value >= FormulaType.CustomFormula1 && setting.Value <= FormulaType.CustomFormula7)
                                                     .Select(setting => setting.Value)
                                                     .Distinct();
 

@@ -84,7 +84,7 @@ namespace GARTENO.Model.Channels
         /// </summary>
         private IoType? GetChannelType()
         {
-            if (StartChannel == null && StartChannel == null) return null;
+            if (StartChannel == null && StopChannel == null) return null;
 
             if (IsOpenRangeHigh) return StartChannel.ChannelType;
             if (IsOpenRangeLow) return StopChannel.ChannelType;

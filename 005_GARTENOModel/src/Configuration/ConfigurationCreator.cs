@@ -1,3 +1,5 @@
+using GARTENO.Model.Passwords;
+
 namespace GARTENO.Model.Configuration
 {
     public static class ConfigurationCreator

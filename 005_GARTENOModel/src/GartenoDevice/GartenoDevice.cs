@@ -5,6 +5,7 @@ using GARTENO.Device.Messages.AutoScan;
 using GARTENO.Device.Messages.Base;
 using GARTENO.Device.Params;
 using GARTENO.Localization;
+using Keys = GARTENO.Localization.Keys;
 using GARTENO.Model.GartenoDevice.FeedbackMessages;
 using GARTENO.Model.Interfaces.GartenoDevice;
 using GARTENO.Model.Interfaces.Rs485;
@@ -91,14 +92,14 @@ namespace GARTENO.Model.GartenoDevice
         /// </summary>
         private void SubscribeMessages()
         {
-            FactoryMessageService.Instance.Subscribe(OnDeviceDiscoveryMsg, "GARTENO.UI.Messages.Device.Discovery", BaseMessageFilter.FilterRules.None, MessagePriority.High);
-            FactoryMessageService.Instance.Subscribe(OnUpdateFirmwareMsg, "GARTENO.UI.Messages.Device.UpdateFirmware", BaseMessageFilter.FilterRules.None, MessagePriority.High);
-            FactoryMessageService.Instance.Subscribe(OnReadModbusDataMsg, "GARTENO.Model.Messages.Modbus.ReadData", BaseMessageFilter.FilterRules.None, MessagePriority.High);
-            FactoryMessageService.Instance.Subscribe(OnForceRealtimeBitOutputValuesMsg, "GARTENO.Model.Messages.LiveData.RealtimeBits.ForceOutputValues", BaseMessageFilter.FilterRules.None, MessagePriority.High);
-            FactoryMessageService.Instance.Subscribe(OnGetDeviceInfoMsg, "GARTENO.Model.Messages.Info.GetDeviceInfo", BaseMessageFilter.FilterRules.None, MessagePriority.High);
-            FactoryMessageService.Instance.Subscribe(OnResetStatisticsMsg, "GARTENO.Model.Messages.Info.ResetStatistics", BaseMessageFilter.FilterRules.None, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnDeviceDiscoveryMsg, "GARTENO.UI.Messages.Device.Discovery", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnUpdateFirmwareMsg, "GARTENO.UI.Messages.Device.UpdateFirmware", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnReadModbusDataMsg, "GARTENO.Model.Messages.Modbus.ReadData", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnForceRealtimeBitOutputValuesMsg, "GARTENO.Model.Messages.LiveData.RealtimeBits.ForceOutputValues", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnGetDeviceInfoMsg, "GARTENO.Model.Messages.Info.GetDeviceInfo", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnResetStatisticsMsg, "GARTENO.Model.Messages.Info.ResetStatistics", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
 
-            FactoryMessageService.Instance.Subscribe(OnDeviceFeedbackMsg, MessageNames.FeedbackMessageName, BaseMessageFilter.FilterRules.None, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnDeviceFeedbackMsg, MessageNames.FeedbackMessageName, BaseMessageFilter.FilterRules.Match, MessagePriority.High);
         }
 
         /// <summary>
@@ -1015,7 +1016,7 @@ namespace GARTENO.Model.GartenoDevice
             }
 
             // A read with none of the info registers publishes no info message.
-            if (deviceInfo.ValidInfo != InfoFlags.Nothing)
+            if (deviceInfo.ValidInfo != InfoFlags.None)
             {
                 FactoryMessageService.Instance.Publish(deviceInfo);
             }

@@ -2,7 +2,6 @@ using System;
 using GARTENO.Device;
 using GARTENO.Device.Messages.Base;
 using GARTENO.Device.Params;
-using GARTENO.Device.Service.Params;
 
 namespace GARTENO.Model.GartenoDevice
 {

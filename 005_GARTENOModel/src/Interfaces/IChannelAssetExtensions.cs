@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using GARTENO.Model.Management;
-using GARTENO.Model.Management.ChannelAssets.Inputs;
-using GARTENO.Model.Management.ChannelAssets.Outputs;
+using GARTENO.Model.Channels;
 
-namespace GARTENO.Model.Interfaces
+namespace GARTENO.Model.Interfaces.Channels
 {
     /// <summary>
     /// Extension methods to wrap IChannelAsset function so that they can be applied to a single channel

@@ -1,6 +1,6 @@
 using System;
 
-namespace GARTENO.Model.Interfaces
+namespace GARTENO.Model.Interfaces.Channels
 {
     /// <summary>
     /// Ordering helpers for channel identifiers. With checkIoType, channels of different types are
@@ -186,7 +186,7 @@ namespace GARTENO.Model.Interfaces
         {
             // Builds a temporary range from the two bounds. The start bound is expected to be the
             // lower one, or nothing falls inside.
-            return thisChannel.IsInsideRange(new Management.ChannelRange(startRange, stopRange), checkIoType);
+            return thisChannel.IsInsideRange(new GARTENO.Model.Channels.ChannelRange(startRange, stopRange), checkIoType);
         }
 
         /// <summary>
@@ -243,6 +243,22 @@ namespace GARTENO.Model.Interfaces
 
             return start && stop;
 #pragma warning restore S1067
+        }
+
+        /// <summary>
+        /// True when the two ranges share at least one channel. With includeSymbols the end
+        /// channels count too (inclusive bounds, so A1-A4 and A4-A8 intersect); without it the
+        /// ranges must overlap beyond a shared end channel.
+        /// </summary>
+        public static bool Intersects(this IChannelRange thisRange, IChannelRange otherRange, bool includeSymbols = false)
+        {
+            if (thisRange == null || otherRange == null) { return false; }
+            if (includeSymbols)
+            {
+                return thisRange.Contains(otherRange.StartChannel) || thisRange.Contains(otherRange.StopChannel)
+                    || otherRange.Contains(thisRange.StartChannel) || otherRange.Contains(thisRange.StopChannel);
+            }
+            return thisRange.StartChannel.SmallerThan(otherRange.StopChannel) && otherRange.StartChannel.SmallerThan(thisRange.StopChannel);
         }
     }
 }

@@ -1,4 +1,4 @@
-using GARTENO.Localization.Keys.Application.UserMessages.Type;
+using static GARTENO.Localization.Keys.Application.UserMessages.Type;
 using GARTENO.Model.Messages.UserFeedback;
 using System.Globalization;
 

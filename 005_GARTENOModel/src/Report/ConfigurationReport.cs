@@ -15,6 +15,7 @@ using GARTENO.Model.MuxCycleEntry;
 using GARTENO.Model.Report.Entries;
 using GARTENO.Model.Utils;
 using GARTENO.Localization;
+using Keys = GARTENO.Localization.Keys;
 using ResourceLoader.Interfaces;
 
 namespace GARTENO.Model.Report
@@ -348,7 +349,7 @@ namespace GARTENO.Model.Report
 
     /// <summary>
     /// Every Analink channel gives its own raw byte. A converted word is added only when a formula
-    /// other than Raw is chosen. Returns null when neither entry applies.
+    /// other than NoFormula is chosen. Returns null when neither entry applies.
     /// </summary>
     internal static ICollection<ReportRegisterEntry> ToReportEntries(this AnalinkProtocol protocol, IChannelIdentifier identifier, FormulaType formulaType)
     {
@@ -388,7 +389,7 @@ namespace GARTENO.Model.Report
 
       if (IsConvertedEntryStartChannel(protocol, identifier))
       {
-        if (formulaType != FormulaType.Raw)
+        if (formulaType != FormulaType.NoFormula)
         {
           entries = entries ?? new List<ReportRegisterEntry>();
 
@@ -442,7 +443,7 @@ namespace GARTENO.Model.Report
 
       if (IsConvertedEntryStartChannel(protocol, identifier))
       {
-        if (formulaType != FormulaType.Raw)
+        if (formulaType != FormulaType.NoFormula)
         {
           entries = entries ?? new List<ReportRegisterEntry>();
 
@@ -492,7 +493,7 @@ namespace GARTENO.Model.Report
 
       if (IsConvertedEntryStartChannel(protocol, identifier))
       {
-        if (formulaType != FormulaType.Raw)
+        if (formulaType != FormulaType.NoFormula)
         {
           entries = entries ?? new List<ReportRegisterEntry>();
 
@@ -538,7 +539,7 @@ namespace GARTENO.Model.Report
 
       if (IsConvertedEntryStartChannel(protocol, identifier))
       {
-        if (formulaType != FormulaType.Raw)
+        if (formulaType != FormulaType.NoFormula)
         {
           entries = entries ?? new List<ReportRegisterEntry>();
 
@@ -584,7 +585,7 @@ namespace GARTENO.Model.Report
 
       if (IsConvertedEntryStartChannel(protocol, identifier))
       {
-        if (formulaType != FormulaType.Raw)
+        if (formulaType != FormulaType.NoFormula)
         {
           entries = entries ?? new List<ReportRegisterEntry>();
 
@@ -646,7 +647,7 @@ namespace GARTENO.Model.Report
 
       if (IsConvertedEntryStartChannel(protocol, identifier))
       {
-        if (formulaType != FormulaType.Raw)
+        if (formulaType != FormulaType.NoFormula)
         {
           entries = entries ?? new List<ReportRegisterEntry>();
 
@@ -737,7 +738,7 @@ namespace GARTENO.Model.Report
 
       if (IsConvertedEntryStartChannel(protocol, identifier))
       {
-        if (formulaType != FormulaType.Raw)
+        if (formulaType != FormulaType.NoFormula)
         {
           entries = entries ?? new List<ReportRegisterEntry>();
 

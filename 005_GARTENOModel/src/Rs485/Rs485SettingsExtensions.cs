@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Linq;
 using GARTENO.Device.Params;
-using GARTENO.Model.Interfaces.Driver;
 using GARTENO.Model.Interfaces.Rs485;
 
 namespace GARTENO.Model.Rs485
@@ -52,7 +51,7 @@ namespace GARTENO.Model.Rs485
                 Address = (byte)settings.ModbusAddress,
                 BaudRate = (int)settings.BaudRate,
                 DataBits = (byte)settings.DataLength,
-                StopBits = (settings.StopBit == Model.StopBits.Two) ? System.IO.Ports.StopBits.Two : System.IO.Ports.StopBits.One
+                StopBits = (settings.StopBit == Rs485.StopBits.Two) ? System.IO.Ports.StopBits.Two : System.IO.Ports.StopBits.One
             };
 
             // Only Odd and Even are mapped; every other parity value becomes None.
@@ -81,7 +80,7 @@ namespace GARTENO.Model.Rs485
                 ModbusAddress = _params.Address,
                 BaudRate = (BaudRates)_params.BaudRate,
                 DataLength = (DataLengths)_params.DataBits,
-                StopBit = (_params.StopBits == System.IO.Ports.StopBits.Two) ? Model.StopBits.Two : Model.StopBits.One
+                StopBit = (_params.StopBits == System.IO.Ports.StopBits.Two) ? Rs485.StopBits.Two : Rs485.StopBits.One
             };
 
             // Mark and Space parity have no counterpart here and fall back to None.

@@ -283,7 +283,7 @@ namespace GARTENO.Model.XmlDriver
 						Em24Name = "Em24",
 						ChannelsRange = range,
 						OriginalChannelsRange = range,
-						PublishMode = (formulaType == FormulaType.None) ? VarModes.Basic : VarModes.Unit,
+						PublishMode = (formulaType == FormulaType.NoFormula) ? VarModes.Raw : VarModes.Converted,
 						Formula = formulaType,
 						VarType = ChannelRangeHelper.VarTypeFromRange(range)
 					});
@@ -317,7 +317,7 @@ namespace GARTENO.Model.XmlDriver
 						Protocol = protocol,
 						ChannelsRange = range,
 						OriginalChannelsRange = range,
-						PublishMode = (formulaType == FormulaType.None) ? VarModes.Basic : VarModes.Unit,
+						PublishMode = (formulaType == FormulaType.NoFormula) ? VarModes.Raw : VarModes.Converted,
 						Formula = formulaType,
 						RawMeasureRange = protocol.ToRawFormulaRange(),
 						ConvertedMeasureRange = protocol.ToConvertedFormulaRange()

@@ -1,7 +1,7 @@
 using System.IO;
 using IXRITOR.Messages;
 using GARTENO.Model.Configuration;
-using GARTENO.Localization.Keys.Application.UserMessages;
+using static GARTENO.Localization.Keys.Application.UserMessages;
 using GARTENO.Model.Interfaces.XmlDriver;
 using FENTATIA.DataAccess.DriverEditorEngine.Data;
 using System.Collections.Generic;

@@ -57,7 +57,7 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
                                     if (result == TestAutoScanResult.PortAlreadyInUse)
                                         throw new Exception(); //Break waiting for other attempts...
 
-                                    if (result == TestAutoScanResult.OK && foundParams != null)
+                                    if (result == TestAutoScanResult.ParamsOk && foundParams != null)
                                         throw new Exception(); //Break waiting for other attempts...
                                 }
                             }

@@ -5,7 +5,6 @@ using GARTENO.Device.SD2GARTENO24.Actions;
 using GARTENO.Device.SD2GARTENO24.Modbus;
 using GARTENO.Device.SD2GARTENO24.Tokens;
 using GARTENO.Device.Messages;
-using GARTENO.Device.SD2GARTENO24.Messages;
 using GARTENO.Device.Messages.Helpers;
 
 namespace GARTENO.Device.SD2GARTENO24.Strategies

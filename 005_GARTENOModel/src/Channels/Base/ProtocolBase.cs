@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GARTENO.Model.Channels.ApplyActions;
-using GARTENO.Model.Channels.Rules;
 using GARTENO.Model.Channels.Settings;
 using GARTENO.Model.Interfaces.Channels;
 

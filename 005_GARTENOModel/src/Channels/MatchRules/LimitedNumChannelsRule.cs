@@ -1,6 +1,7 @@
 using System.Linq;
 using ResourceLoader.Interfaces;
 using GARTENO.Localization;
+using Keys = GARTENO.Localization.Keys;
 using GARTENO.Model.Channels.Base;
 using GARTENO.Model.Channels.MatchRules.Errors;
 using GARTENO.Model.Interfaces.Channels;
@@ -52,7 +53,7 @@ namespace GARTENO.Model.Channels.MatchRules
             // limit of 2.
             if (numOfModifiedChannels > MaxNumActiveChannels)
             {
-                FailedRulesManager.Instance.AddRuleErrorFor(this, Error?.String(null));
+                FailedRulesManager.Instance.AddRuleErrorFor(this, Error?.String((IChannelIdentifier)null));
                 return false;
             }
 
@@ -87,7 +88,7 @@ namespace GARTENO.Model.Channels.MatchRules
             }
 
             if (!valid)
-                FailedRulesManager.Instance.AddRuleErrorFor(this, Error?.String(null));
+                FailedRulesManager.Instance.AddRuleErrorFor(this, Error?.String((IChannelIdentifier)null));
 
             return valid;
         }

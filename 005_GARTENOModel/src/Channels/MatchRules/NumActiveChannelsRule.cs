@@ -1,5 +1,6 @@
 using ResourceLoader.Interfaces;
 using GARTENO.Localization;
+using Keys = GARTENO.Localization.Keys;
 using GARTENO.Model.Channels.Base;
 using GARTENO.Model.Channels.MatchRules.Errors;
 using GARTENO.Model.Interfaces.Channels;
@@ -50,7 +51,7 @@ namespace GARTENO.Model.Channels.MatchRules
             bool matchResult = channelManager.NumActiveChannels >= MinNumActiveChannels;
 
             if (!matchResult)
-                FailedRulesManager.Instance.AddRuleErrorFor(this, Error?.String(null));
+                FailedRulesManager.Instance.AddRuleErrorFor(this, Error?.String((IChannelIdentifier)null));
 
             return matchResult;
         }

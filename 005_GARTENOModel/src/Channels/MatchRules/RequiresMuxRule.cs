@@ -1,5 +1,6 @@
 using ResourceLoader.Interfaces;
 using GARTENO.Localization;
+using Keys = GARTENO.Localization.Keys;
 using GARTENO.Model.Channels.Base;
 using GARTENO.Model.Channels.MatchRules.Errors;
 using GARTENO.Model.Interfaces.Channels;

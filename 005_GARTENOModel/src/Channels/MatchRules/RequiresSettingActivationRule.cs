@@ -1,5 +1,6 @@
 using ResourceLoader.Interfaces;
 using GARTENO.Localization;
+using Keys = GARTENO.Localization.Keys;
 using GARTENO.Model.Channels.Base;
 using GARTENO.Model.Channels.MatchRules.Errors;
 using GARTENO.Model.Configuration;
@@ -34,7 +35,7 @@ namespace GARTENO.Model.Channels.MatchRules
             bool matchResult = Configuration.Configuration.Instance.UserSettings.ClearOutputsWhenBusFaulty;
 
             if (!matchResult)
-                FailedRulesManager.Instance.AddRuleErrorFor(this, Error?.String(null));
+                FailedRulesManager.Instance.AddRuleErrorFor(this, Error?.String((IChannelIdentifier)null));
 
             return matchResult;
         }

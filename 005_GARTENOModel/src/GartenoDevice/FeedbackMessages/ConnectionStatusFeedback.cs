@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using ResourceLoader.Interfaces;
 using GARTENO.Model.Messages.UserFeedback;
-using GARTENO.Localization.Keys.Application.UserMessages;
+using static GARTENO.Localization.Keys.Application.UserMessages;
 
 namespace GARTENO.Model.GartenoDevice.FeedbackMessages
 {

@@ -11,7 +11,7 @@ namespace GARTENO.Model.GartenoDevice.FeedbackMessages
         /// The base gets an empty message because the text needs the port, which is only known
         /// here.
         /// </summary>
-        public DeviceDiscoveryFeedback(IResourceKey messageKey, string comPort, NewUserFeedbackMessage.FeedbackTypes feedbackType = NewUserFeedbackMessage.FeedbackTypes.Info) : base(string.Empty, feedbackType)
+        public DeviceDiscoveryFeedback(IResourceKey messageKey, string comPort = null, NewUserFeedbackMessage.FeedbackTypes feedbackType = NewUserFeedbackMessage.FeedbackTypes.Info) : base(string.Empty, feedbackType)
         {
             comPort = comPort ?? string.Empty;
             Message = messageKey.LocalizeWithParam(comPort);

@@ -1,6 +1,6 @@
 using ResourceLoader.Interfaces;
 using GARTENO.Model.Messages.UserFeedback;
-using GARTENO.Localization.Keys.Application.UserMessages;
+using static GARTENO.Localization.Keys.Application.UserMessages;
 using IXRITOR.Messages;
 
 namespace GARTENO.Model.GartenoDevice.FeedbackMessages

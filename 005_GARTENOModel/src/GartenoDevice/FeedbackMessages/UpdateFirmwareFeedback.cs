@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using ResourceLoader.Interfaces;
 using GARTENO.Model.Messages.UserFeedback;
-using GARTENO.Localization.Keys.Application.UserMessages.Device;
+using static GARTENO.Localization.Keys.Application.UserMessages.Device;
 using GARTENO.Localization;
 
 namespace GARTENO.Model.GartenoDevice.FeedbackMessages

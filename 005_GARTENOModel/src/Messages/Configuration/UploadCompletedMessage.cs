@@ -3,19 +3,19 @@ using IXRITOR.Messages;
 
 namespace GARTENO.Model.Messages.Configuration
 {
-    internal class UploadCompletedMessage: IMessageModel
+    internal class ModelUploadCompletedMessage: IMessageModel
     {
         /// <summary>
         /// Routing key for this message; subscribers match on this exact string.
         /// </summary>
-        public string SystemName => "GARTENO.UI.Messages.Configuration.UploadCompleted";
+        public string SystemName => "GARTENO.Model.Messages.Configuration.UploadCompleted";
 
         public IDictionary<ushort, ushort> CfgData { get; set; }
 
         /// <summary>
         /// Configuration data is stored as passed, keyed by ushort, and is not copied.
         /// </summary>
-        public UploadCompletedMessage(IDictionary<ushort, ushort> cfgData)
+        public ModelUploadCompletedMessage(IDictionary<ushort, ushort> cfgData)
         {
             CfgData = cfgData;
         }

@@ -21,7 +21,7 @@ namespace GARTENO.Model.Messages.Device
         public IRs485Settings Settings { get; protected set; }
         public bool DiscoveryFailed { get; protected set; }
 
-        public DeviceDiscoveryCompletedMessage(IRs485Settings settings)
+        public DeviceDiscoveryCompletedMessage(IRs485Settings settings = null)
         {
             Settings = settings;
             // A null settings object or a null ComPort marks the discovery as failed.

@@ -125,7 +125,7 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
 
         /// <summary>
         /// Registers 2835 and 2836 each pack two bytes, the high byte first. For example, 0x0203
-        /// gives major 2 and minor 3. Absent parts become 0, or NotDefined for the target.
+        /// gives major 2 and minor 3. Absent parts become 0, which is Internal for the target.
         /// </summary>
         internal static void FromFileVersionInfoEntries(this AppVersion versionInfo, IDictionary<ushort, ushort> cfgData)
         {
@@ -137,7 +137,7 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
             versionInfo.AppMajor = appMajor != InvalidEntry ? appMajor : 0;
             versionInfo.AppMinor = appMinor != InvalidEntry ? appMinor : 0;
             versionInfo.AppUpdate = appUpdate != InvalidEntry ? appUpdate : 0;
-            versionInfo.AppTarget = (TargetValues)(appTarget != InvalidEntry ? appTarget : (int)TargetValues.NotDefined);
+            versionInfo.AppTarget = (TargetValues)(appTarget != InvalidEntry ? appTarget : (int)TargetValues.Internal);
         }
 
         #endregion
@@ -176,8 +176,8 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
         }
 
         /// <summary>
-        /// Protocol codes are 4-bit nibbles, packed several channels per register starting at 2710
-        /// for outputs and 2774 for inputs. The channel index picks the register and the nibble
+        /// Protocol codes are 4-bit nibbles, packed several channels per register starting at 2774
+        /// for outputs and 2710 for inputs. The channel index picks the register and the nibble
         /// shift.
         /// </summary>
         internal static void FromProtocolEntry(this IChannelState channel, IDictionary<ushort, ushort> cfgData, IChannelManager manager)
@@ -187,8 +187,8 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
                 return;
 
             var configurationAddress = identifier.ChannelType == IoType.Output
-                ? 2710
-                : 2774;
+                ? 2774
+                : 2710;
 
             var cfgAddress = identifier.Index.To4BitOffsetFrom(configurationAddress);
             var shift = identifier.To4BitChannelShift();
@@ -308,7 +308,7 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
         }
 
         /// <summary>
-        /// Same nibble layout as the protocol codes, with bases 2678 for outputs and 2742 for
+        /// Same nibble layout as the protocol codes, with bases 2742 for outputs and 2678 for
         /// inputs.
         /// </summary>
         internal static void FromFormulaEntry(this IChannelState channel, IDictionary<ushort, ushort> cfgData, IChannelManager manager)
@@ -318,8 +318,8 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
                 return;
 
             var configurationAddress = identifier.ChannelType == IoType.Output
-                ? 2678
-                : 2742;
+                ? 2742
+                : 2678;
 
             var cfgAddress = identifier.Index.To4BitOffsetFrom(configurationAddress);
             var shift = identifier.To4BitChannelShift();
@@ -528,22 +528,22 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
         }
 
         /// <summary>
-        /// A byte value n above 0 names input n + 1. A value of 0 or an absent register gives null,
-        /// meaning no remap.
+        /// A byte value n above 0 names the input with Index n - 1, as the writer stores Index + 1.
+        /// A value of 0 or an absent register gives null, meaning no remap.
         /// </summary>
         internal static void FromChannelRemapEntry(this IUserSettings settings, IDictionary<ushort, ushort> cfgData)
         {
             var em24DmdChannelMapping = cfgData.GetEntry(2806, rightShift: 8, bitWidth: 8);
 
             var em24DmdChannelRemap = em24DmdChannelMapping != InvalidEntry && em24DmdChannelMapping > 0
-                ? new ChannelIdentifier(em24DmdChannelMapping + 1, IoType.Input).Name
+                ? new ChannelIdentifier(em24DmdChannelMapping - 1, IoType.Input).Name
                 : null;
             settings.Em24DmdSyncChannel = em24DmdChannelRemap;
 
             var em24ResetCounterChannelMapping = cfgData.GetEntry(2806, rightShift: 0, bitWidth: 8);
 
             var em24ResetCounterChannelRemap = em24ResetCounterChannelMapping != InvalidEntry && em24ResetCounterChannelMapping > 0
-                ? new ChannelIdentifier(em24ResetCounterChannelMapping + 1, IoType.Input).Name
+                ? new ChannelIdentifier(em24ResetCounterChannelMapping - 1, IoType.Input).Name
                 : null;
             settings.Em24CounterResetChannel = em24ResetCounterChannelRemap;
         }
@@ -556,8 +556,8 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
             if (settings == null)
                 return;
 
-            // Register 2561 layout: bits 0–7 address, bits 8–11 baud, bit 11 data length, bits
-            // 12–13 parity, bit 14 stop bits. The baud and data-length fields both include bit 11.
+            // Register 2561 layout: bits 0–7 address, bits 8–11 baud, bits 12–13 parity, bit 14
+            // stop bits, bit 15 data length.
             var modbusAddress = cfgData.GetEntry(2561, bitWidth: 8);
             settings.ModbusAddress = modbusAddress != InvalidEntry ? modbusAddress : 1;
 
@@ -570,7 +570,7 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
             var stopBits = cfgData.GetEntry(2561, rightShift: 14, bitWidth: 1);
             settings.StopBit = stopBits.FromModbusStopBitEntry();
 
-            var dataLength = cfgData.GetEntry(2561, rightShift: 11, bitWidth: 1);
+            var dataLength = cfgData.GetEntry(2561, rightShift: 15, bitWidth: 1);
             settings.DataLength = dataLength.FromModbusDataLengthEntry();
         }
 
@@ -659,9 +659,9 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
             settings.ExponentialValues.FromModbusMapEntries(cfgData, ref formulaStartAddress);
 
             var varType = cfgData.GetEntry(formulaStartAddress);
-            // A variable type of 256, or an absent register, means ADPlain. Any other value means
-            // ADExpElogD.
-            settings.VarType = ((varType == InvalidEntry || varType == 256)) ? FormulaVarType.ADPlain : FormulaVarType.ADExpElogD;
+            // A variable type of 256, or an absent register, means Linear. Any other value means
+            // Exponential.
+            settings.VarType = ((varType == InvalidEntry || varType == 256)) ? FormulaVarType.Linear : FormulaVarType.Exponential;
         }
 
         /// <summary>
@@ -821,14 +821,14 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
 
         /// <summary>
         /// Each register holds two characters, high byte first. Reading stops at the first zero
-        /// byte or absent register, and at most max(numChars, 16) registers are read.
+        /// byte or absent register, and at most max(numChars, 16) characters are read.
         /// </summary>
         internal static string GetStringEntry(this IDictionary<ushort, ushort> data, ushort baseAddress, int numChars = 16)
         {
             if (data == null)
                 return null;
 
-            var smallestResult = Math.Max(numChars, 16);
+            var smallestResult = (Math.Max(numChars, 16) + 1) / 2;
             var endAddress = (ushort)(baseAddress + smallestResult);
 
             var result = string.Empty;

@@ -10,7 +10,6 @@ using GARTENO.Model.Interfaces.MuxCycleEntry;
 using GARTENO.Model.Interfaces.Passwords;
 using GARTENO.Model.Interfaces.Rs485;
 using GARTENO.Model.Interfaces.Settings;
-using GARTENO.Model.Modbus.ConfigurationMap.MapEntryDetails;
 using GARTENO.Model.MuxCycleEntry;
 using GARTENO.Model.Passwords;
 using GARTENO.Model.Rs485;
@@ -257,7 +256,7 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
             // Each register holds 4 channels, one nibble each, and the first channel is in the
             // most significant nibble. Index 5 lands at start+1, shift 8, so protocol 3 gives
             // 0x0300.
-            var startAddress = (identifier.ChannelType == ChannelType.Input) ? 0xA96 : 0xAD6;
+            var startAddress = (identifier.ChannelType == IoType.Input) ? 0xA96 : 0xAD6;
             var address = identifier.Index.To4BitOffsetFrom(startAddress);
             var shift = identifier.To4BitChannelShift();
             return new BitFlagEntry()
@@ -268,14 +267,14 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
         }
 
         /// <summary>
-        /// Checked with "is" from top to bottom, so a protocol type that derives from one listed
-        /// higher would get the higher value. Both Em24 analog and counter map to 6, and an unknown
-        /// protocol maps to 0.
+        /// Checked with "is" from top to bottom, so a derived protocol type must come before its
+        /// base (AnalinkNoPresence before Analink). Both Em24 analog and counter map to 6, and an
+        /// unknown protocol maps to 0.
         /// </summary>
         internal static int ToModbusMapValue(this IChannelProtocol protocol)
         {
-            if (protocol is AnalinkProtocol) return 0x01;
             if (protocol is AnalinkNoPresenceProtocol) return 0x07;
+            if (protocol is AnalinkProtocol) return 0x01;
             if (protocol is BcdProtocol) return 0x04;
             if (protocol is BcdMuxProtocol) return 0x05;
             if (protocol is EightBitProtocol) return 0x02;
@@ -356,7 +355,7 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
                 return null;
 
             var formulaValue = formula.ToModbusMapValue();
-            var startAddress = (identifier.ChannelType == ChannelType.Input) ? 0xA76 : 0xAB6;
+            var startAddress = (identifier.ChannelType == IoType.Input) ? 0xA76 : 0xAB6;
             var address = identifier.Index.To4BitOffsetFrom(startAddress);
             var shift = identifier.To4BitChannelShift();
             return new BitFlagEntry()

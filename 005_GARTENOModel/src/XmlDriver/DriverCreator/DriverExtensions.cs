@@ -62,20 +62,20 @@ namespace GARTENO.Model.XmlDriver.DriverCreator
         public static DriverGroup AddFormulaDriverGroup(this DriverConfiguration config, string groupName, IoType formulaIoType)
         {
             var groupType = formulaIoType == IoType.Input
-                                ? GroupType.REALTIME_FORMULA_INPUT
-                                : GroupType.REALTIME_FORMULA_OUTPUT;
+                                ? GroupType.GENERIC
+                                : GroupType.ANALOGUE_OUT;
 
             return config.AddDriverGroup(groupName, groupType);
         }
 
         /// <summary>
-        /// Word groups use the same realtime formula group types as formula groups.
+        /// Word groups use the same group types as formula groups.
         /// </summary>
         public static DriverGroup AddDigitalWordsGroup(this DriverConfiguration config, string groupName, IoType wordIoType)
         {
             var groupType = wordIoType == IoType.Input
-                                ? GroupType.REALTIME_FORMULA_INPUT
-                                : GroupType.REALTIME_FORMULA_OUTPUT;
+                                ? GroupType.GENERIC
+                                : GroupType.ANALOGUE_OUT;
 
             return config.AddDriverGroup(groupName, groupType);
         }
@@ -83,8 +83,8 @@ namespace GARTENO.Model.XmlDriver.DriverCreator
         public static DriverGroup AddDigitalBitsGroup(this DriverConfiguration config, string groupName, IoType bitIoType)
         {
             var groupType = bitIoType == IoType.Input
-                                ? GroupType.DIGITAL_INPUT
-                                : GroupType.DIGITAL_OUTPUT;
+                                ? GroupType.DIGITAL_IN
+                                : GroupType.DIGITAL_OUT;
 
             return config.AddDriverGroup(groupName, groupType);
         }

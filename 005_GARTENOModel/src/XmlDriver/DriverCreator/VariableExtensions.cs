@@ -5,6 +5,7 @@ using GARTENO.Model.Interfaces.XmlDriver;
 using GARTENO.Model.XmlDriver.DriverCreator;
 using GARTENO.Model.XmlDriver.DriverCreator.Helpers;
 using GARTENO.Model.XmlDriver.Variables;
+using Em24 = GARTENO.Model.XmlDriver.Variables.Em24;
 using GARTENO.Model.XmlDriver.Variables.Formula;
 using GARTENO.Model.XmlDriver.Variables.Realtime;
 using FENTATIA.ObjectModel.ModbusDriverEditor.Common;
@@ -584,8 +585,8 @@ namespace GARTENO.Model.XmlDriver.DriverCreator
                 groupRight = groupChar;
             }
 
-            ResourceLoader.Keys.Key key = (identifier.ChannelType == IoType.Input) ? Localization.Keys.Windows.ReportsPanel.RealTime.InputStatus :
-                                                                                     Localization.Keys.Windows.ReportsPanel.RealTime.OutputStatus;
+            ResourceLoader.Keys.Key key = (identifier.ChannelType == IoType.Input) ? GARTENO.Localization.Keys.Windows.ReportsPanel.RealTime.InputStatus :
+                                                                                     GARTENO.Localization.Keys.Windows.ReportsPanel.RealTime.OutputStatus;
             string param = $"{groupLeft}-{groupRight}";
             return key.LocalizeWithParam(param);
         }

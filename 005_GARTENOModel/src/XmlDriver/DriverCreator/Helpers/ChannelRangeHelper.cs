@@ -4,6 +4,7 @@ using System.Linq;
 using GARTENO.Model.Channels;
 using GARTENO.Model.Interfaces.Channels;
 using GARTENO.Model.XmlDriver.Variables;
+using Em24 = GARTENO.Model.XmlDriver.Variables.Em24;
 
 namespace GARTENO.Model.XmlDriver.DriverCreator.Helpers
 {

@@ -1,7 +1,7 @@
 namespace GARTENO.Model.XmlDriver.DriverCreator.Helpers
 {
     using GARTENO.Model.XmlDriver.Variables.Em24;
-    using FENTATIA.ObjectModel.ModbusDriverEditor.Models.DriverVar;
+    using static FENTATIA.ObjectModel.ModbusDriverEditor.Models.DriverVar;
 
     internal static class MeasureRangeHelper
     {

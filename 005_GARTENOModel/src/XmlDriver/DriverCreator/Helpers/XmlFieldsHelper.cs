@@ -5,7 +5,7 @@ namespace GARTENO.Model.XmlDriver.DriverCreator.Helpers
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using GARTENO.Model.XmlDriver.Variables.Em24;
-    using FENTATIA.ObjectModel.ModbusDriverEditor.Models.DriverVar;
+    using static FENTATIA.ObjectModel.ModbusDriverEditor.Models.DriverVar;
 
     #endregion
 

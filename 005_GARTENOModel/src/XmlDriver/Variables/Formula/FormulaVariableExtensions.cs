@@ -33,8 +33,8 @@ namespace GARTENO.Model.XmlDriver.Variables.Formula
             variable.MuxValue = 0;
 
             variable.MeasureUnit = null;
-            // Reset never sets None, so UpdateMeasureRangeIfNeeded changes only ranges that were
-            // set to None later.
+            // Reset never sets Autodetect, so UpdateMeasureRangeIfNeeded changes only ranges that were
+            // set to Autodetect later.
             variable.RawMeasureRange = FormulaVariableRange.Unsigned8;
             variable.ConvertedMeasureRange = FormulaVariableRange.Signed16;
         }
@@ -42,12 +42,12 @@ namespace GARTENO.Model.XmlDriver.Variables.Formula
         // Updaters
         public static void UpdateMeasureRangeIfNeeded(this IFormulaVariable formula)
         {
-            if (formula.RawMeasureRange == FormulaVariableRange.None)
+            if (formula.RawMeasureRange == FormulaVariableRange.Autodetect)
             {
                 formula.RawMeasureRange = formula.Protocol.ToRawFormulaRange();
             }
 
-            if (formula.ConvertedMeasureRange == FormulaVariableRange.None)
+            if (formula.ConvertedMeasureRange == FormulaVariableRange.Autodetect)
             {
                 formula.ConvertedMeasureRange = formula.Protocol.ToConvertedFormulaRange();
             }

@@ -550,7 +550,7 @@ namespace FENTATIA.DataAccess.DriverEditorEngine.Engine
                             // Each swap flag that is set adds its own swapComb entry: 0 for
                             // 16-bit, 1 for 32-bit, 2 for 64-bit, so a combined value produces
                             // several entries.
-                            if (drvVariable.SwapComb != SwapTypeBit.None)
+                            if (drvVariable.SwapComb != SwapTypeBit.NONE)
                             {
                                 List<XElement> swap = new List<XElement>();
                                 if (drvVariable.SwapComb.HasFlag(SwapTypeBit.SWAP16))

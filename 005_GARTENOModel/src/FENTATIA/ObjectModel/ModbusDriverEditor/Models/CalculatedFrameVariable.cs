@@ -1,4 +1,3 @@
-using ObjectAndExtenstionMethods.ObjectExtension;
 using System;
 using FENTATIA.ObjectModel.ModbusDriverEditor.Common;
 

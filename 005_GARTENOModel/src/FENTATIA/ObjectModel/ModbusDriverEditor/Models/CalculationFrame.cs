@@ -1,4 +1,3 @@
-using ObjectAndExtenstionMethods.ObjectExtension;
 using System.Collections.Generic;
 using System.Linq;
 using FENTATIA.ObjectModel.ModbusDriverEditor.Common;
@@ -179,8 +178,8 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
         }
 
         /// <summary>
-        /// FrameType is a bit set: 1 for electric or thermal, 2 for PV, plus 8 for a write function
-        /// or, when there is no write function, 4 for a Modbus read function and 16 for ALIEN. The
+        /// FrameType is a bit set: 1 for EM, 2 for PV, plus 8 for a write function
+        /// or, when there is no write function, 4 for a Modbus read function. The
         /// system bits are added to the current value instead of resetting it, so calling this
         /// twice accumulates. Throws if Variables is empty.
         /// </summary>
@@ -189,8 +188,7 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
             var sys = Variables.ElementAt(0).System;
             switch (sys)
             {
-                case SystemApplicationType.ELECTRIC:
-                case SystemApplicationType.THERMAL:
+                case SystemApplicationType.EM:
                     FrameType = 1;
                     break;
                 case SystemApplicationType.PV:
@@ -202,10 +200,10 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
 
             if (mbW != MODBUS_WRITE_FN.NONE)
             {
-                if (mbW == MODBUS_WRITE_FN.MODBUS_WRITE_SINGLE_COIL ||
-                    mbW == MODBUS_WRITE_FN.MODBUS_WRITE_MULTIPLE_COILS ||
-                    mbW == MODBUS_WRITE_FN.MODBUS_WRITE_HOLDING_REGISTERS ||
-                    mbW == MODBUS_WRITE_FN.MODBUS_WRITE_SINGLE_REGISTERS ||
+                if (mbW == MODBUS_WRITE_FN.FORCE_SINGLE_COIL ||
+                    mbW == MODBUS_WRITE_FN.FORCE_MULTIPLE_COILS ||
+                    mbW == MODBUS_WRITE_FN.PRESET_MULTIPLE_REGISTER ||
+                    mbW == MODBUS_WRITE_FN.PRESET_SINGLE_REGISTER ||
                     mbW == MODBUS_WRITE_FN.DUPLINE_SPECIAL_WRITE_REGISTERS)
                 {
                     FrameType += 8;
@@ -215,13 +213,10 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
             {
                 switch (mbR)
                 {
-                    case MODBUS_READ_FN.ALIEN:
-                        FrameType += 16;
-                        break;
-                    case MODBUS_READ_FN.MODBUS_READ_COIL_STATUS:
-                    case MODBUS_READ_FN.MODBUS_READ_INPUT_STATUS:
-                    case MODBUS_READ_FN.MODBUS_READ_HOLDING_REGISTERS:
-                    case MODBUS_READ_FN.MODBUS_READ_INPUT_REGISTERS:
+                    case MODBUS_READ_FN.READ_COIL_STATUS:
+                    case MODBUS_READ_FN.READ_INPUT_STATUS:
+                    case MODBUS_READ_FN.READ_HOLDING_REGISTERS:
+                    case MODBUS_READ_FN.READ_INPUT_REGISTERS:
                     case MODBUS_READ_FN.DUPLINE_SPECIAL_WRITE_REGISTERS:
                         FrameType += 4;
                         break;

@@ -1,4 +1,3 @@
-using ObjectAndExtenstionMethods.ObjectExtension;
 using FENTATIA.ObjectModel.ModbusDriverEditor.Common;
 
 namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models

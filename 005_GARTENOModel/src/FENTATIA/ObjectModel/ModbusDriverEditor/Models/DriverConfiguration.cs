@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using ObjectAndExtenstionMethods.ObjectExtension;
-using ObjectAndExtenstionMethods.StringExtension;
 using System.Collections.Generic;
 using System.Linq;
 

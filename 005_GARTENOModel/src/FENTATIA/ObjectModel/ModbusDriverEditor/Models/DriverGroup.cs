@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using ObjectAndExtenstionMethods.ObjectExtension;
-using ObjectAndExtenstionMethods.StringExtension;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,14 +45,13 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
         }
 
         /// <summary>
-        /// True for the input types DIGITAL_IN and ANALOGUE_IN.
+        /// True for the input type DIGITAL_IN (GroupType holds no analogue input).
         /// </summary>
         public bool isOutputGroup
         {
             get
             {
-                return GroupType == GroupType.DIGITAL_IN ||
-                       GroupType == GroupType.ANALOGUE_IN;
+                return GroupType == GroupType.DIGITAL_IN;
             }
         }
         public bool IsMonoPhase { get; private set; }
@@ -137,24 +134,24 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
                 case GroupType.FIXED_L1:
                 case GroupType.FIXED_L2:
                 case GroupType.FIXED_L3:
-                    // Mono-phase and TRIPHASE groups both map to TWOPHASE.
-                    return InstrumType = InstrumType.TWOPHASE;
+                    // Mono-phase and TRIPHASE groups both map to IT_ENERGYM.
+                    return InstrumType = InstrumType.IT_ENERGYM;
                 case GroupType.TRIPHASE:
-                    return InstrumType = InstrumType.TWOPHASE;
+                    return InstrumType = InstrumType.IT_ENERGYM;
                 case GroupType.DC:
-                    return InstrumType = InstrumType.DC;
+                    return InstrumType = InstrumType.IT_ENERGYM_DC;
                 case GroupType.INVERTER:
-                    return InstrumType = InstrumType.EXTENDED;
+                    return InstrumType = InstrumType.IT_INVERTER;
                 case GroupType.GENERIC:
-                    return InstrumType = InstrumType.PULSE;
+                    return InstrumType = InstrumType.IT_GENERIC;
                 case GroupType.DIGITAL_IN:
-                    return InstrumType = InstrumType.DIGITAL;
+                    return InstrumType = InstrumType.IT_DIGITAL_IN;
                 case GroupType.DIGITAL_OUT:
-                    return InstrumType = InstrumType.MULTISTATE;
+                    return InstrumType = InstrumType.IT_DIGITAL_OUT;
                 case GroupType.ANALOGUE_OUT:
-                    return InstrumType = InstrumType.CONTROL;
+                    return InstrumType = InstrumType.IT_ANALOGUE_OUT;
                 default:
-                    return InstrumType = InstrumType.INFO;
+                    return InstrumType = InstrumType.UNKNOWN;
             }
         }
 

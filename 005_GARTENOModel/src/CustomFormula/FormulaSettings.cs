@@ -1,0 +1,37 @@
+using GARTENO.Model.Interfaces.CustomFormula;
+using GARTENO.Model.Utils;
+
+namespace GARTENO.Model.CustomFormula
+{
+    /// <summary>
+    /// One custom formula. Its value sets are never null; a change in either of them counts as a
+    /// change of the formula.
+    /// </summary>
+    public class FormulaSettings : ChangesTrackerBase, IFormulaSettings
+    {
+        private string _customName;
+        private FormulaVarType _varType;
+        private IFormulaValues _linearValues = new FormulaValues(0);
+        private IFormulaValues _exponentialValues = new FormulaValues(0);
+        private int _base = 1;
+        private bool _active;
+        private bool _isNotUsed;
+
+        public string CustomName { get => _customName; set => SetProperty(ref _customName, value); }
+        public FormulaVarType VarType { get => _varType; set => SetProperty(ref _varType, value); }
+        public IFormulaValues LinearValues { get => _linearValues; set => SetProperty(ref _linearValues, value ?? new FormulaValues(0)); }
+        public IFormulaValues ExponentialValues { get => _exponentialValues; set => SetProperty(ref _exponentialValues, value ?? new FormulaValues(0)); }
+        public int Base { get => _base; set => SetProperty(ref _base, value); }
+        public bool Active { get => _active; set => SetProperty(ref _active, value); }
+        public bool IsNotUsed { get => _isNotUsed; set => SetProperty(ref _isNotUsed, value); }
+
+        public new bool HasChanges => base.HasChanges || _linearValues.HasChanges || _exponentialValues.HasChanges;
+
+        public override void ResetChangesFlag()
+        {
+            base.ResetChangesFlag();
+            _linearValues.ResetChangesFlag();
+            _exponentialValues.ResetChangesFlag();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using IXRITOR.Messages;
+
+namespace GARTENO.Model.Messages.LiveData
+{
+    public class ForceRealtimeBitOutputValuesMessage : IMessageModel
+    {
+        /// <summary>
+        /// Routing key for this message; subscribers match on this exact string.
+        /// </summary>
+        public string SystemName => "GARTENO.Model.Messages.LiveData.RealtimeBits.ForceOutputValues";
+
+        /// <summary>
+        /// Carries one group letter and the bit values to force on that group's outputs.
+        /// </summary>
+        public ForceRealtimeBitOutputValuesMessage(char group, int outputValue)
+        {
+            Group = group;
+            OutputValue = outputValue;
+        }
+
+        public char Group { get; set; }
+
+        public int OutputValue { get; set; }
+    }
+}
