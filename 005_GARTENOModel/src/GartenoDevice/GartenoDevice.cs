@@ -92,6 +92,8 @@ namespace GARTENO.Model.GartenoDevice
         /// </summary>
         private void SubscribeMessages()
         {
+            FactoryMessageService.Instance.Subscribe(OnDeviceConnectMsg, "GARTENO.UI.Messages.Device.Connect", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnDeviceDisconnectMsg, "GARTENO.UI.Messages.Device.Disconnect", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
             FactoryMessageService.Instance.Subscribe(OnDeviceDiscoveryMsg, "GARTENO.UI.Messages.Device.Discovery", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
             FactoryMessageService.Instance.Subscribe(OnUpdateFirmwareMsg, "GARTENO.UI.Messages.Device.UpdateFirmware", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
             FactoryMessageService.Instance.Subscribe(OnReadModbusDataMsg, "GARTENO.Model.Messages.Modbus.ReadData", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
@@ -100,6 +102,28 @@ namespace GARTENO.Model.GartenoDevice
             FactoryMessageService.Instance.Subscribe(OnResetStatisticsMsg, "GARTENO.Model.Messages.Info.ResetStatistics", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
 
             FactoryMessageService.Instance.Subscribe(OnDeviceFeedbackMsg, MessageNames.FeedbackMessageName, BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+        }
+
+        /// <summary>
+        /// Called when a request to connect with the given settings is received
+        /// </summary>
+        private void OnDeviceConnectMsg(IMessageArgs msgArgs)
+        {
+            if (msgArgs?.Message is DeviceConnectMessage connectMsg)
+            {
+                TryConnect(connectMsg.ConnectionSettings);
+            }
+        }
+
+        /// <summary>
+        /// Called when a request to disconnect is received
+        /// </summary>
+        private void OnDeviceDisconnectMsg(IMessageArgs msgArgs)
+        {
+            if (msgArgs?.Message is DeviceDisconnectMessage)
+            {
+                Disconnect();
+            }
         }
 
         /// <summary>

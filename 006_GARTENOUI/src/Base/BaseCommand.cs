@@ -40,7 +40,7 @@ namespace GARTENO.UI.Base
             viewModel.PropertyChanged += OnViewModelPropertyChanged;
         }
 
-        protected void AddLinkedPropertyNames(IEnumerable<string> propertyNames)
+        protected void AddLinkedPropertyNames(params string[] propertyNames)
         {
             if (propertyNames != null)
                 _linkedPropertyNames.AddRange(propertyNames);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Threading;
-using GARTENO.Model;
+using GARTENO.Model.GartenoDevice;
 
 namespace GARTENO.UI.Base
 {
@@ -21,9 +21,9 @@ namespace GARTENO.UI.Base
         /// </summary>
         private Func<bool> NoBlockingCommandsRunning = new Func<bool>(() => { return !BlockingCommandTracker.Instance.HasSomeCommandRunning; });
 
-        private Func<bool> DeviceIsConnected = new Func<bool>(() => { return DeviceHelper.Instance.ConnectionStatus == GartenoDevice.GartenoConnectionStatus.Connected; });
+        private Func<bool> DeviceIsConnected = new Func<bool>(() => { return DeviceHelper.Instance.ConnectionStatus == GartenoConnectionStatus.Connected; });
 
-        private Func<bool> DeviceIsDisconnected = new Func<bool>(() => { return DeviceHelper.Instance.ConnectionStatus == GartenoDevice.GartenoConnectionStatus.Disconnected; });
+        private Func<bool> DeviceIsDisconnected = new Func<bool>(() => { return DeviceHelper.Instance.ConnectionStatus == GartenoConnectionStatus.Disconnected; });
         
         private List<Func<bool>> CanExecuteConditions = new List<Func<bool>>();
         

@@ -92,8 +92,8 @@ namespace GARTENO.UI.Helpers
             FactoryMessageService.Instance.Subscribe(
                 OnDeviceConnectionChangedMsg,
                 "GARTENO.UI.Messages.Device.ConnectionStatusChanged",
-                BaseMessageFilter.FilterRules.ExactMatch,
-                MessagePriority.Normal);
+                BaseMessageFilter.FilterRules.Match,
+                MessagePriority.High);
         }
 
         private void OnDeviceConnectionChangedMsg(IMessageArgs msgArgs)

@@ -1,17 +1,17 @@
 using GARTENO.Model;
 using GARTENO.UI.Dialogs;
 using GARTENO.UI.Interfaces.ReportPrinting;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Pdf.IO;
 using System.Diagnostics.Eventing.Reader;
 using System.Windows;
 
-using Table = MigraDoc.DocumentObjectModel.Tables.Table;
+using Table = MigraDocCore.DocumentObjectModel.Tables.Table;
 
 namespace GARTENO.UI.ReportPrinting
 {

@@ -12,11 +12,11 @@
 // sync byte); it ends when the next command bytes are no boot-loader command (the project, back in run
 // mode, probes the device with Modbus again).
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
-using System.IO.Ports;
+using System.Threading;
 
 namespace DeviceStandIn
 {
@@ -48,30 +48,37 @@ namespace DeviceStandIn
             TextWriter log = logPath == null ? TextWriter.Null
                 : new StreamWriter(new FileStream(logPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true };
 
-            var port = new SerialPort(portName) { ReadTimeout = 10 };
-            port.Open();
-            Action<byte[]> send = bytes => port.Write(bytes, 0, bytes.Length);
+            // socat has made the pseudo-terminal raw; its bytes are read as they come, on a thread of their own.
+            var input = new FileStream(portName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 0);
+            var output = new FileStream(portName, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 0);
+            var received = new BlockingCollection<byte[]>();
+            new Thread(() =>
+            {
+                var buffer = new byte[4096];
+                int n;
+                while ((n = input.Read(buffer, 0, buffer.Length)) > 0)
+                    received.Add(buffer.AsSpan(0, n).ToArray());
+                received.CompleteAdding();
+            }) { IsBackground = true }.Start();
+            Action<byte[]> send = bytes =>
+            {
+                output.Write(bytes, 0, bytes.Length);
+                output.Flush();
+            };
 
             var modbus = new ModbusSlave(id, log);
             var boot = new BootLoader(log);
             bool inBoot = false;
             var pending = new List<byte>();
-            var sinceLastByte = Stopwatch.StartNew();
 
             Console.WriteLine($"ready on {portName}");
 
-            while (true)
+            while (!received.IsCompleted)
             {
-                int b;
-                try { b = port.ReadByte(); }
-                catch (TimeoutException) { b = -1; }
-
-                if (b >= 0)
-                {
-                    pending.Add((byte)b);
-                    sinceLastByte.Restart();
-                }
-                bool idle = b < 0 && sinceLastByte.ElapsedMilliseconds >= IdleMs;
+                // After a pause the bytes waiting are all there is of their frame.
+                bool idle = !received.TryTake(out byte[] chunk, IdleMs);
+                if (!idle)
+                    pending.AddRange(chunk);
 
                 while (pending.Count > 0)
                 {
@@ -103,6 +110,7 @@ namespace DeviceStandIn
                 if (idle && !inBoot)
                     pending.Clear();
             }
+            return 0;
         }
 
         private static ushort ParseWord(string text)

@@ -437,7 +437,9 @@ namespace GARTENO.Model.XmlDriver.DriverCreator
                     // The whole RealtimeBitVars list is passed, not only this channel type, so
                     // each variable is built with access to all bit variables.
                     var driverVar = var.ToDriverVar(driverSettings.RealtimeBitVars, IsInputCoilWriteable);
-                    driverVars.Add(driverVar);
+                    // Unpublished bits give null and are skipped.
+                    if (driverVar != null)
+                        driverVars.Add(driverVar);
                 }
 
                 // Bits are grouped by their read and write function codes, so variables with

@@ -1,4 +1,4 @@
-using GARTENO.Model;
+using GARTENO.Model.GartenoDevice;
 using System.ComponentModel;
 
 namespace GARTENO.UI.Interfaces.Helpers
@@ -9,6 +9,6 @@ namespace GARTENO.UI.Interfaces.Helpers
         /// Change notifications for this property drive re-evaluation of connection-dependent
         /// commands.
         /// </summary>
-        GartenoDevice.GartenoConnectionStatus ConnectionStatus { get; }
+        GartenoConnectionStatus ConnectionStatus { get; }
     }
 }

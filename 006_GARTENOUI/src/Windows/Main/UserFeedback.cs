@@ -44,15 +44,15 @@ namespace GARTENO.UI.Windows.Main
             // freshly built notice.
             switch(feedbackMsg.FeedbackType)
             {
-                case NewUserFeedbackMessage.FeedbackTypes.INFO:
+                case NewUserFeedbackMessage.FeedbackTypes.Info:
                     TitleBackground = (SolidColorBrush)new BrushConverter().ConvertFrom("#0D3EE0");
                     MessageBackground = new SolidColorBrush(Colors.RoyalBlue);
                     break;
-                case NewUserFeedbackMessage.FeedbackTypes.WARNING:
+                case NewUserFeedbackMessage.FeedbackTypes.Warning:
                     TitleBackground = (SolidColorBrush)new BrushConverter().ConvertFrom("#FF6400");
                     MessageBackground = new SolidColorBrush(Colors.DarkOrange);
                     break;
-                case NewUserFeedbackMessage.FeedbackTypes.ERROR:
+                case NewUserFeedbackMessage.FeedbackTypes.Error:
                     TitleBackground = new SolidColorBrush(Colors.DarkRed);
                     MessageBackground = new SolidColorBrush(Colors.Red);
                     break;

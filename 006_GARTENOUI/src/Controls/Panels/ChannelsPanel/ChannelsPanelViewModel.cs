@@ -4,11 +4,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using IXRITOR.Messages;
-using GARTENO.Localization.Keys.Application.UserMessages;
-using GARTENO.Localization.Keys.Windows;
-using GARTENO.Localization.Keys.Windows.ChannelsPanel;
-using GARTENO.Localization.Keys.Windows.FormulaEditorPanel;
-using GARTENO.Localization.Utils;
+using static GARTENO.Localization.Keys.Application.UserMessages;
+using static GARTENO.Localization.Keys.Windows;
+using static GARTENO.Localization.Keys.Windows.ChannelsPanel;
+using static GARTENO.Localization.Keys.Windows.FormulaEditorPanel;
 using GARTENO.Model;
 using GARTENO.Model.Interfaces.Channels;
 using GARTENO.Model.Interfaces.CustomFormula;
@@ -466,19 +465,19 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel
                     [FormulaType.LuxB] = Formulas.Tooltips.LuxB.Localize(),
                     [FormulaType.Anemometer] = Formulas.Tooltips.Anemometer.Localize(),
                     [FormulaType.Humidity] = Formulas.Tooltips.Humidity.Localize(),
-                    [FormulaType.Degrees10to35] = Formulas.Tooltips.Degrees10To35.Localize(),
-                    [FormulaType.Degrees0to50] = Formulas.Tooltips.Degrees0To50.Localize(),
+                    [FormulaType.Degrees10To35] = Formulas.Tooltips.Degrees10To35.Localize(),
+                    [FormulaType.Degrees0To50] = Formulas.Tooltips.Degrees0To50.Localize(),
                     [FormulaType.G43111120] = Formulas.Tooltips.G43111120.Localize(),
-                    [FormulaType.BSITemana] = Formulas.Tooltips.BsiTemana.Localize()
+                    [FormulaType.BsiTemana] = Formulas.Tooltips.BsiTemana.Localize()
                 };
             }
 
             // Update ones that actually send update
-            for (FormulaType formulaTmp = FormulaType.Custom00; formulaTmp <= FormulaType.Custom06; formulaTmp += 1)
+            for (FormulaType formulaTmp = FormulaType.CustomFormula1; formulaTmp <= FormulaType.CustomFormula7; formulaTmp += 1)
             {
-                // This gives a 1-based number, so Custom00 becomes 1 and Custom06 becomes 7. The
-                // loop relies on Custom00 through Custom06 being consecutive enum values.
-                int indexTmp = formulaTmp - FormulaType.Custom00 + 1;
+                // This gives a 1-based number, so CustomFormula1 becomes 1 and CustomFormula7 becomes 7. The
+                // loop relies on CustomFormula1 through CustomFormula7 being consecutive enum values.
+                int indexTmp = formulaTmp - FormulaType.CustomFormula1 + 1;
 
                 string formulaName = null;
                 if (formulas != null && formulas.ContainsKey(formulaTmp))
@@ -594,7 +593,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel
 
             // The query is deferred and is evaluated on the UI thread inside
             // UpdateFormulaBackgroundMap. If NewChannelStates is null, all highlights are cleared.
-            var usedFormulas = statusMsg.NewChannelStates?.Where(x => x.FormulaType != FormulaType.None).Select(x => x.FormulaType).Distinct();
+            var usedFormulas = statusMsg.NewChannelStates?.Where(x => x.FormulaType != FormulaType.NoFormula).Select(x => x.FormulaType).Distinct();
 
             Application.Current.Dispatcher.Invoke(() => UpdateFormulaBackgroundMap(usedFormulas));
         }

@@ -10,7 +10,7 @@ namespace GARTENO.UI.Controls.Panels.FormulaEditorPanel
     internal static class FormulaEditorExtensions
     {
         /// <summary>
-        /// Fills the dictionary with a fresh editor for every FormulaType from SSIF1 through IintF2
+        /// Fills the dictionary with a fresh editor for every FormulaType from CustomFormula1 through CustomFormula7
         /// inclusive, relying on those enum values being contiguous.
         /// </summary>
         public static IDictionary<FormulaType, FormulaEditorViewModel> Init(this IDictionary<FormulaType, FormulaEditorViewModel> dict)
@@ -20,7 +20,7 @@ namespace GARTENO.UI.Controls.Panels.FormulaEditorPanel
 
             // Clearing first drops any entries outside that range and any previous editors.
             dict.Clear();
-            for (FormulaType formulaType = FormulaType.SSIF1; formulaType <= FormulaType.IintF2; formulaType++)
+            for (FormulaType formulaType = FormulaType.CustomFormula1; formulaType <= FormulaType.CustomFormula7; formulaType++)
                 dict[formulaType] = new FormulaEditorViewModel();
 
             return dict;

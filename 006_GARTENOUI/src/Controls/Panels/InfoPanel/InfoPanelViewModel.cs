@@ -1,6 +1,6 @@
 using IXRITOR.Messages;
 using GARTENO.Localization;
-using GARTENO.Localization.Keys.Windows.InfoPanel;
+using static GARTENO.Localization.Keys.Windows.InfoPanel;
 using GARTENO.Model;
 using GARTENO.Model.GartenoDevice;
 using GARTENO.Model.Interfaces.Passwords;
@@ -278,7 +278,7 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel
             }
         }
 
-        public bool DeviceIsConnected => ConnectionStatus == GartenoConnectionStatus.CONNECTED;
+        public bool DeviceIsConnected => ConnectionStatus == GartenoConnectionStatus.Connected;
 
         /// <summary>
         /// Stop or start info update
@@ -302,28 +302,28 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel
                 return;
 
             // Firmware information
-            if (infoMsg.ValidInfo.HasFlag(InfoFlags.FIRMWARE_INFO))
+            if (infoMsg.ValidInfo.HasFlag(InfoFlags.FirmwareVersion))
             {
                 FirmwareVersion = string.Format("{0}.{1}.{2}", infoMsg.FirmwareInfo.Major, infoMsg.FirmwareInfo.Minor, infoMsg.FirmwareInfo.Build);
                 SerialNumber = infoMsg.FirmwareInfo.SerialNumber;
             }
 
-            if (infoMsg.ValidInfo.HasFlag(InfoFlags.CONFIG_NAME))
+            if (infoMsg.ValidInfo.HasFlag(InfoFlags.ConfigurationName))
                 ConfigurationName = infoMsg.ConfigInfo.ConfigurationName;
 
-            if (infoMsg.ValidInfo.HasFlag(InfoFlags.PASSWORD_FLAGS))
+            if (infoMsg.ValidInfo.HasFlag(InfoFlags.PasswordFlags))
                 PasswordFlags.CopyFrom(infoMsg.ConfigInfo.PasswordFlags);
 
-            if (infoMsg.ValidInfo.HasFlag(InfoFlags.ACTIVE_CHANNELS))
+            if (infoMsg.ValidInfo.HasFlag(InfoFlags.NumActiveChannels))
                 NumActiveChannels = infoMsg.ConfigInfo.NumActiveChannels;
 
-            if (infoMsg.ValidInfo.HasFlag(InfoFlags.LAST_DOWNLOAD))
+            if (infoMsg.ValidInfo.HasFlag(InfoFlags.LastDownloadDate))
                 LastDownloadDate = infoMsg.ConfigInfo.LastDownloadDate.ToShortDateString();
 
-            if (infoMsg.ValidInfo.HasFlag(InfoFlags.SOFTWARE_VERSION))
+            if (infoMsg.ValidInfo.HasFlag(InfoFlags.SoftwareVersion))
                 SoftwareVersion = infoMsg.ConfigInfo.SoftwareVersion.ToString(false);
 
-            if (infoMsg.ValidInfo.HasFlag(InfoFlags.MODBUS_SETTINGS))
+            if (infoMsg.ValidInfo.HasFlag(InfoFlags.ConnectionInfo))
             {
                 // Shows baud rate, data length, the first letter of the parity name and the stop
                 // bits, e.g. "19200 8-E-1" for 19200 baud, 8 data bits, even parity, 1 stop bit.
@@ -331,13 +331,13 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel
                 ModbusAddress = infoMsg.ConnectionInfo.ModbusAddress;
             }
 
-            if (infoMsg.ValidInfo.HasFlag(InfoFlags.RS485_DIAG))
+            if (infoMsg.ValidInfo.HasFlag(InfoFlags.Rs485Diagnostics))
             {
                 Rs485DiagInfo.NumReceivedFrames = infoMsg.Rs485DiagInfo.NumReceivedFrames;
                 Rs485DiagInfo.NumErrorFrames = infoMsg.Rs485DiagInfo.NumErrorFrames;
             }
 
-            if (infoMsg.ValidInfo.HasFlag(InfoFlags.GARTENO_DIAG))
+            if (infoMsg.ValidInfo.HasFlag(InfoFlags.GartenoDiagnostics))
             {
                 // Always four hex digits, e.g. 26 becomes "0x001A".
                 GartenoDiagnosticFlags = string.Format("0x{0:X4}", infoMsg.GartenoDiagnosticFlags);
@@ -345,7 +345,7 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel
 
             // Remove those values from the required list and add the ones that should 
             // always be updated.
-            _infoThread.RequiredInfo = (_infoThread.RequiredInfo & ~infoMsg.ValidInfo) | InfoFlags.RS485_DIAG;
+            _infoThread.RequiredInfo = (_infoThread.RequiredInfo & ~infoMsg.ValidInfo) | InfoFlags.Rs485Diagnostics;
         }
 
         public ResetStatisticsCommand ResetStatisticsCmd
@@ -400,8 +400,8 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel
 
                 // When the device gets disconnected reset all requested info. That way
                 // every info gets updated when a new device gets connected
-                if (ConnectionStatus != GartenoConnectionStatus.CONNECTED)
-                    _infoThread.RequiredInfo = InfoFlags.ALL;
+                if (ConnectionStatus != GartenoConnectionStatus.Connected)
+                    _infoThread.RequiredInfo = InfoFlags.All;
 
                 // Must run after ConnectionStatus is updated because the start condition reads
                 // DeviceIsConnected.

@@ -12,7 +12,7 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel
     {
         public InfoThread()
         {
-            RequiredInfo = InfoFlags.ALL;
+            RequiredInfo = InfoFlags.All;
         }
 
         /// <summary>
@@ -23,10 +23,10 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel
             get
             {
                 // Stored as an int in the shared settings dictionary; an absent entry reads as
-                // NONE.
+                // None.
                 if (_threadIntSettings.TryGetValue(nameof(RequiredInfo), out int val))
                     return (InfoFlags)val;
-                return InfoFlags.NONE;
+                return InfoFlags.None;
             }
             set
             {

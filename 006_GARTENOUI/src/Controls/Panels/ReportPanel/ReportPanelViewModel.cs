@@ -18,6 +18,7 @@ using GARTENO.UI.Controls.Selectors.Interfaces;
 using GARTENO.UI.Dialogs;
 using GARTENO.UI.Interfaces.Report;
 using GARTENO.UI.Interfaces.ReportPrinting;
+using GARTENO.UI.ReportPrinting;
 using GARTENO.UI.ReportPrinting.Entries;
 using System;
 using System.Collections.Generic;
@@ -50,6 +51,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel
         private ObservableCollection<IReportCoilEntryView> m_reportCoilEntries = new ObservableCollection<IReportCoilEntryView>();
 
         private LiveDataThread _liveDataThread = new LiveDataThread();
+        private ReportPrintService _reportPrintService = new ReportPrintService();
 
         public DocInfoViewModel DocInfoSettingsViewModel { get; } = new DocInfoViewModel();
         public PrintSettingsViewModel PdfSettingsViewModel { get; } = new PrintSettingsViewModel("Pdf");
@@ -267,28 +269,28 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel
         private void SubscribeMessages()
         {
             FactoryMessageService.Instance.Subscribe(OnNewConfigurationMsg,
-                "GARTENO.UI.Messages.Configuration.New", priority: MessagePriority.MEDIUM);
+                "GARTENO.UI.Messages.Configuration.New", msgPriority: MessagePriority.High);
 
             FactoryMessageService.Instance.Subscribe(OnConfigurationOpenedMsg,
-                "GARTENO.UI.Messages.Configuration.Opened", priority: MessagePriority.MEDIUM);
+                "GARTENO.UI.Messages.Configuration.Opened", msgPriority: MessagePriority.High);
 
             FactoryMessageService.Instance.Subscribe(OnConfigurationUploadCompletedMsg,
-                "GARTENO.UI.Messages.Configuration.UploadCompleted", priority: MessagePriority.MEDIUM);
+                "GARTENO.UI.Messages.Configuration.UploadCompleted", msgPriority: MessagePriority.High);
 
             FactoryMessageService.Instance.Subscribe(OnReportCreatedMsg,
-                "GARTENO.Model.Messages.Reports.ReportCreated", priority: MessagePriority.MEDIUM);
+                "GARTENO.Model.Messages.Reports.ReportCreated", msgPriority: MessagePriority.High);
 
             FactoryMessageService.Instance.Subscribe(OnToggleLiveDataMsg, 
-                "GARTENO.UI.Messages.LiveData.Toggle", priority: MessagePriority.MEDIUM);
+                "GARTENO.UI.Messages.LiveData.Toggle", msgPriority: MessagePriority.High);
 
             FactoryMessageService.Instance.Subscribe(OnModbusReadCompletedMsg,
-                "GARTENO.Model.Messages.Modbus.ReadCompleted", priority: MessagePriority.MEDIUM);
+                "GARTENO.Model.Messages.Modbus.ReadCompleted", msgPriority: MessagePriority.High);
 
             FactoryMessageService.Instance.Subscribe(OnRealtimeBitInputsUpdatedMsg,
-                "GARTENO.Model.Messages.LiveData.RealtimeBits.InputsUpdated", priority: MessagePriority.MEDIUM);
+                "GARTENO.Model.Messages.LiveData.RealtimeBits.InputsUpdated", msgPriority: MessagePriority.High);
 
             FactoryMessageService.Instance.Subscribe(OnRealtimeBitOutputsUpdatedMsg,
-                "GARTENO.Model.Messages.LiveData.RealtimeBits.OutputsUpdated", priority: MessagePriority.MEDIUM);
+                "GARTENO.Model.Messages.LiveData.RealtimeBits.OutputsUpdated", msgPriority: MessagePriority.High);
         }
 
         private void OnNewConfigurationMsg(IMessageArgs msgArgs)
@@ -419,11 +421,12 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel
             // A null path means the dialog was cancelled.
             if (reportFilePath == null) { return; }
 
-            // create a copy of the report entries so that the original contents don't get cleared out on export
+            // create a copy of the report entries so that the original contents don't get cleared out on export;
+            // the copies are made here on the UI thread, because the printer reads them on another one
             var registerEntries = m_reportRegisterEntries
-                .Select(x => ReportPrintRegisterEntry.FromReportRegisterEntry(x));
+                .Select(x => ReportPrintRegisterEntry.FromReportRegisterEntry(x)).ToList();
 
-            var coilEntries = m_reportCoilEntries.Select(x => ReportPrintCoilEntry.FromReportCoilEntry(x));
+            var coilEntries = m_reportCoilEntries.Select(x => ReportPrintCoilEntry.FromReportCoilEntry(x)).ToList();
 
             IDocPrintSettings settings = null;
             // Only "pdf" and "xlsx" are supported; any other extension returns without printing,

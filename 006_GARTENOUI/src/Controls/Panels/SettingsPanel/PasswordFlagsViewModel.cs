@@ -3,7 +3,6 @@ using GARTENO.UI.Base;
 using GARTENO.Model.Settings;
 using GARTENO.Model.Interfaces.Passwords;
 using IXRITOR.Messages;
-using GARTENO.UI.Windows.Main.Panels.Wizard.Messages;
 using GARTENO.UI.Controls.Panels.WizardPanel.Messages;
 
 namespace GARTENO.UI.Controls.Panels.SettingsPanel

@@ -1,12 +1,7 @@
-using IXRITOR.Core;
 using IXRITOR.Messages;
 using GARTENO.Localization;
-using GARTENO.Model.Constants.Dwm1000;
 using GARTENO.Model.Interfaces;
-using GARTENO.Model.Interfaces.Common;
 using GARTENO.Model.Interfaces.Rs485;
-using GARTENO.Model.Messages.Generic;
-using GARTENO.Model.Messages.Rs485;
 using GARTENO.Model.Rs485;
 using GARTENO.Model.Utils;
 using GARTENO.UI.Interfaces.Settings;

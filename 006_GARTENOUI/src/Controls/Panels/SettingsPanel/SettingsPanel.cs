@@ -4,7 +4,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GARTENO.Model.Messages.Generic;
 
 namespace GARTENO.UI.Controls.Panels.SettingsPanel
 {

@@ -149,7 +149,7 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel
         {
             // High priority and exact match on the message name, so only that message type resets
             // the wizard.
-            FactoryMessageService.Instance.Subscribe(ResetWizardMsg, "GARTENO.UI.Messages.Wizard.ResetWizard", BaseMessageFilter.FilterRules.ExactMatch, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(ResetWizardMsg, "GARTENO.UI.Messages.Wizard.ResetWizard", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
         }
 
         private void ResetWizardMsg(IMessageArgs msgArgs)

@@ -99,7 +99,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel
         {
             // New names are only offered to the view model on losing focus, not on every
             // keystroke.
-            var comboBox = sender as ComboBox;
+            var comboBox = sender as System.Windows.Controls.ComboBox;
 
             //Trigger a `text changed` event.
             ViewModel.TryAddEm24Name(comboBox.Text);
@@ -140,7 +140,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel
 
         private void FormulaMeasureUnitComboBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            var comboBox = sender as ComboBox;
+            var comboBox = sender as System.Windows.Controls.ComboBox;
 
             //Trigger a `text changed` event.
             ViewModel.TryAddFormulaMeasureUnit(comboBox.Text);

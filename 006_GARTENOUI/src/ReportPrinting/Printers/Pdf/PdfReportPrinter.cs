@@ -1,16 +1,27 @@
 using System.Linq;
 using GARTENO.UI.ReportPrinting.Printers.Base;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.Rendering;
 using System.IO;
-using PdfSharp.Pdf;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Utils;
+using SixLabors.ImageSharp.PixelFormats;
 
 namespace GARTENO.UI.ReportPrinting.Printers.Pdf
 {
     class PdfReportPrinter : BaseReportPrinter
     {
         private Document _document;
+
+        /// <summary>
+        /// AddImage reads image files through this loader, set once for the process.
+        /// </summary>
+        static PdfReportPrinter()
+        {
+            ImageSource.ImageSourceImpl = new ImageSharpImageSource<Rgba32>();
+        }
 
         /// <summary>
         /// The steps must run in this order: styles need the document, the tables need the section
@@ -50,7 +61,7 @@ namespace GARTENO.UI.ReportPrinting.Printers.Pdf
 
             style = _document.Styles["Footer"];
             // Centres the page-number footer at 8 cm, about the middle of the text width.
-            style.ParagraphFormat.AddTabStop(MigraDoc.DocumentObjectModel.Unit.FromCentimeter(8), TabAlignment.Center);
+            style.ParagraphFormat.AddTabStop(MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(8), TabAlignment.Center);
 
             // Create a new style called Table based on style Normal
             style = _document.Styles.AddStyle("Table", "Normal");
@@ -84,9 +95,9 @@ namespace GARTENO.UI.ReportPrinting.Printers.Pdf
             paragraph.AddNumPagesField();
             section.Footers.Primary.Add(paragraph);
 
-            // Relative path, so it is resolved against the working directory; the file must exist
-            // when rendering.
-            Image image = section.AddImage("ReportData\\Calmeto.png");
+            // Relative path, so it is resolved against the working directory; the file (shipped
+            // beside the program) is read here, through ImageSourceImpl.
+            Image image = section.AddImage(ImageSource.FromFile("ReportData\\Calmeto.png"));
             image.Left = ShapePosition.Right;
             image.Top = "2.0cm";
             image.Height = "2.0cm";
@@ -156,7 +167,7 @@ namespace GARTENO.UI.ReportPrinting.Printers.Pdf
         {
             // False keeps Unicode off, so characters outside the default encoding may not appear
             // correctly.
-            PdfDocumentRenderer _pdfDocumentRenderer = new PdfDocumentRenderer(false, PdfFontEmbedding.Default)
+            PdfDocumentRenderer _pdfDocumentRenderer = new PdfDocumentRenderer(false)
             {
                 Document = document
             };

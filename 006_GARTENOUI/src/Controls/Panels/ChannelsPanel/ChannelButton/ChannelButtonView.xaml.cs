@@ -26,7 +26,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelButton
             nameof(Index), typeof(int), typeof(ChannelButtonView), new PropertyMetadata(1, OnIndexPropertyChanged));
 
         public static readonly DependencyProperty ChannelTypeProperty = DependencyProperty.Register(
-            nameof(ChannelType), typeof(IoType), typeof(ChannelButtonView), new PropertyMetadata(IoType.Invalid, OnChannelTypePropertyChanged));
+            nameof(ChannelType), typeof(IoType), typeof(ChannelButtonView), new PropertyMetadata(default(IoType), OnChannelTypePropertyChanged));
 
         public static readonly DependencyProperty ButtonSizeProperty = DependencyProperty.Register(
             nameof(ButtonSize), typeof(double), typeof(ChannelButtonView), new PropertyMetadata(40.0, OnButtonSizePropertyChanged));

@@ -62,18 +62,18 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelButton
 
             string prefix;
             int periodicNumber;
-            // This relies on the declared order of ChannelFormulaType. Values below Cos are
-            // numbered from Invalid, and Cos and later values are numbered from 1. For example,
-            // Cos gives "FormulaIcons_InvertedCustomFormula1".
-            if (newStatus.FormulaType < ChannelFormulaType.Cos)
+            // This relies on the declared order of FormulaType. Values below CustomFormula1 are
+            // numbered from NoFormula, and CustomFormula1 and later values are numbered from 1. For
+            // example, CustomFormula1 gives "FormulaIcons_InvertedCustomFormula1".
+            if (newStatus.FormulaType < FormulaType.CustomFormula1)
             {
                 prefix = "FormulaIcons_DefaultFormula";
-                periodicNumber = ((int) newStatus.FormulaType) - ((int) ChannelFormulaType.Invalid);
+                periodicNumber = ((int) newStatus.FormulaType) - ((int) FormulaType.NoFormula);
             }
             else
             {
                 prefix = "FormulaIcons_InvertedCustomFormula";
-                periodicNumber = ((int)newStatus.FormulaType) - ((int)ChannelFormulaType.Cos) + 1;
+                periodicNumber = ((int)newStatus.FormulaType) - ((int)FormulaType.CustomFormula1) + 1;
             }
 
             string resourceName = prefix + periodicNumber;
@@ -176,7 +176,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelButton
         {
             GroupName = 'A';
             GroupIndex = 1;
-            ChannelType = IoType.Invalid;
+            ChannelType = default(IoType);
         }
 
         public bool IsActive

@@ -24,7 +24,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelsGroup
         /// handler writes to the other, and the loop stops because the view-model setters ignore
         /// equal values.
         /// </summary>
-        public static readonly DependencyProperty GroupTypeProperty = DependencyProperty.Register(nameof(GroupType), typeof(IoType), typeof(ChannelsGroupView), new PropertyMetadata(IoType.Invalid, OnGroupTypePropertyChanged));
+        public static readonly DependencyProperty GroupTypeProperty = DependencyProperty.Register(nameof(GroupType), typeof(IoType), typeof(ChannelsGroupView), new PropertyMetadata(default(IoType), OnGroupTypePropertyChanged));
         public static readonly DependencyProperty ChannelButtonSizeProperty = DependencyProperty.Register(nameof(ChannelButtonSize), typeof(double), typeof(ChannelsGroupView), new PropertyMetadata(40.0));
 
         #endregion

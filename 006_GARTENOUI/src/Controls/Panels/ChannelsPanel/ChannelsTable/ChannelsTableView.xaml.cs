@@ -457,10 +457,10 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelsTable
 
         private void SubscribeMessages()
         {
-            FactoryMessageService.Instance.Subscribe(OnSelectionChangedMsg, "GARTENO.Model.Messages.SelectionChanged", BaseMessageFilter.FilterRules.StrictType, MessagePriority.Immediate);
-            FactoryMessageService.Instance.Subscribe(OnCurrentSettingsMsg, "GARTENO.Model.Messages.UserSettings.Current", BaseMessageFilter.FilterRules.StrictType, MessagePriority.Immediate);
-            FactoryMessageService.Instance.Subscribe(OnNewChannelStatus, "GARTENO.Model.Messages.Dupline.NewChannelStatus", BaseMessageFilter.FilterRules.StrictType, MessagePriority.Immediate);
-            FactoryMessageService.Instance.Subscribe(OnNewGroupStatusMsg, "GARTENO.Model.Messages.Dupline.NewGroupStatus", BaseMessageFilter.FilterRules.StrictType, MessagePriority.Immediate);
+            FactoryMessageService.Instance.Subscribe(OnSelectionChangedMsg, "GARTENO.Model.Messages.SelectionChanged", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnCurrentSettingsMsg, "GARTENO.Model.Messages.UserSettings.Current", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnNewChannelStatus, "GARTENO.Model.Messages.Dupline.NewChannelStatus", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
+            FactoryMessageService.Instance.Subscribe(OnNewGroupStatusMsg, "GARTENO.Model.Messages.Dupline.NewGroupStatus", BaseMessageFilter.FilterRules.Match, MessagePriority.High);
         }
 
         void OnSelectionChangedMsg(IMessageArgs msgArgs)

@@ -18,7 +18,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelsTable
         public static class DefaultValues
         {
             public const string Title = "TableTitle";
-            public const IoType TableType = IoType.Invalid;
+            public const IoType TableType = default(IoType);
         }
         #endregion DefaultValues
 
@@ -100,7 +100,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelsTable
             // The topic string must match ActiveTableChangedMessage.SystemName exactly, or this
             // callback never fires.
             FactoryMessageService.Instance.Subscribe(OnActiveTableChangedMsg, "GARTENO.UI.Messages.ActiveTableChanged"
-                , BaseMessageFilter.FilterRules.None, MessagePriority.Background);
+                , BaseMessageFilter.FilterRules.Match, MessagePriority.Low);
         }
 
         /// <summary>

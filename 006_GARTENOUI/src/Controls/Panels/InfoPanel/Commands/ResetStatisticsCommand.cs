@@ -15,7 +15,7 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel.Commands
             : base(viewModel, dispatcher)
         {
             // Re-evaluates CanExecute whenever DeviceIsConnected changes on the view model.
-            AddLinkedPropertyNames(nameof(InfoPanelViewModel.DeviceIsConnected));
+            AddLinkedPropertyNames(new[] { nameof(InfoPanelViewModel.DeviceIsConnected) });
         }
 
         /// <summary>

@@ -37,8 +37,9 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel.Commands
             if (!File.Exists(fileName))
                 return;
 
-            // Opens the file with the handler the system associates with its type.
-            Process.Start(fileName);
+            // Opens the file with the handler the system associates with its type, which on .NET
+            // needs the shell.
+            Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
         }
     }
 }

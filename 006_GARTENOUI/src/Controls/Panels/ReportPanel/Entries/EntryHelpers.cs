@@ -4,6 +4,7 @@ using GARTENO.Model.Report;
 using GARTENO.Model.Interfaces.Report;
 using System;
 using System.Collections.Generic;
+using Keys = GARTENO.Localization.Keys;
 
 namespace GARTENO.UI.Controls.Panels.ReportPanel.Entries
 {
@@ -120,7 +121,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel.Entries
 
                 // A register that is Modbus read-only can't be remapped for writing, so the remap
                 // text is dropped.
-                if (entry.ReadWriteType.HasFlag(ReadWriteTypes.ModbusReadonly))
+                if (entry.ReadWriteType.HasFlag(ReadWriteTypes.WriteNotAllowed))
                 {
                     remappedExplanation = null;
                 }
@@ -137,18 +138,18 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel.Entries
         {
             var entries = new List<string>(3);
 
-            if (type.HasFlag(ReadWriteTypes.ModbusReadonly) && !string.IsNullOrEmpty(notAllowedMsg))
+            if (type.HasFlag(ReadWriteTypes.WriteNotAllowed) && !string.IsNullOrEmpty(notAllowedMsg))
             {
                 entries.Add(notAllowedMsg);
             }
 
-            if (type.HasFlag(ReadWriteTypes.ModbusValuesMasked)
+            if (type.HasFlag(ReadWriteTypes.WritePartiallyAllowed)
                 && !string.IsNullOrEmpty(partiallyAllowedMsg))
             {
                 entries.Add(partiallyAllowedMsg);
             }
 
-            if (type.HasFlag(ReadWriteTypes.ForcedPointMap)
+            if (type.HasFlag(ReadWriteTypes.WriteRemapped)
                 && !string.IsNullOrEmpty(remapMsg))
             {
                 entries.Add(remapMsg);
@@ -167,25 +168,25 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel.Entries
             string rwString = string.Empty;
             // MasterReadonly wins over every other flag; types with neither master flag give an
             // empty string.
-            if (type.HasFlag(ReadWriteTypes.MasterReadonly))
+            if (type.HasFlag(ReadWriteTypes.ReadOnly))
             {
                 rwString = "RO";
             }
-            else if (type.HasFlag(ReadWriteTypes.MasterReadWrite))
+            else if (type.HasFlag(ReadWriteTypes.ReadWrite))
             {
                 rwString = "RW";
 
                 // Modbus read-only turns RW into RO; otherwise "-" marks masked values and "*" a
                 // forced point map, and only the first of these that matches is added.
-                if (type.HasFlag(ReadWriteTypes.ModbusReadonly))
+                if (type.HasFlag(ReadWriteTypes.WriteNotAllowed))
                 {
                     rwString = "RO";
                 }
-                else if (type.HasFlag(ReadWriteTypes.ModbusValuesMasked))
+                else if (type.HasFlag(ReadWriteTypes.WritePartiallyAllowed))
                 {
                     rwString += "-";
                 }
-                else if (type.HasFlag(ReadWriteTypes.ForcedPointMap))
+                else if (type.HasFlag(ReadWriteTypes.WriteRemapped))
                 {
                     rwString += "*";
                 }
@@ -200,13 +201,13 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel.Entries
         /// </summary>
         public static Dictionary<int, System.Windows.Visibility> ToModbusFxVisibility(this ReadWriteTypes type)
         {
-            if (type.HasFlag(ReadWriteTypes.MasterReadonly))
+            if (type.HasFlag(ReadWriteTypes.ReadOnly))
             {
                 return _roFxVisibility;
             }
-            else if (type.HasFlag(ReadWriteTypes.MasterReadWrite))
+            else if (type.HasFlag(ReadWriteTypes.ReadWrite))
             {
-                if (type.HasFlag(ReadWriteTypes.ModbusReadonly))
+                if (type.HasFlag(ReadWriteTypes.WriteNotAllowed))
                 {
                     return _roFxVisibility;
                 }

@@ -77,17 +77,16 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel.LiveData
 
             _threadAction = threadAction;
 
-            // A thread is only created when none exists; Stop clears it, so each Start after a
-            // Stop gets a new thread.
-            if (_thread == null)
+            // A thread is only created and started when none is running; Stop clears it, so each
+            // Start after a Stop gets a new thread, and a running thread just takes the new action.
+            if (_thread == null || !_thread.IsAlive)
             {
                 _thread = new Thread(() => { ThreadMain(null); })
                 {
                     IsBackground = true
                 };
+                _thread.Start();
             }
-
-            _thread.Start();
         }
 
         public void Stop()

@@ -1,4 +1,5 @@
 using GARTENO.Localization;
+using GARTENO.UI.Interfaces.Panel;
 using System.ComponentModel;
 using System.Windows.Threading;
 using IXRITOR.Messages;
@@ -11,6 +12,7 @@ namespace GARTENO.UI.Controls.Panels.SavePanel.Commands
 
         public RevertChangesCommand(INotifyPropertyChanged viewModel, Dispatcher dispatcher = null) : base(viewModel, dispatcher)
         {
+            AddLinkedPropertyNames(nameof(ISaveChangesViewModel.CanRevertChanges));
         }
 
         #endregion

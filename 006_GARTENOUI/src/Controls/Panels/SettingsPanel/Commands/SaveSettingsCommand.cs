@@ -7,6 +7,7 @@ namespace GARTENO.UI.Controls.Panels.SettingsPanel.Commands
     {
         public SaveSettingsCommand(INotifyPropertyChanged viewModel, Dispatcher dispatcher = null) : base(viewModel, dispatcher)
         {
+            AddLinkedPropertyNames(nameof(SettingsPanelViewModel.SameValue));
         }
 
         public override bool CanExecute(object parameter)

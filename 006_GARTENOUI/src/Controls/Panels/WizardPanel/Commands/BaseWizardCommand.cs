@@ -1,6 +1,5 @@
 using GARTENO.UI.Base;
 using GARTENO.UI.Controls.Panels.WizardPanel.Messages;
-using GARTENO.UI.Controls.Panels.WizardPanel.WizardPanel;
 using IXRITOR.Messages;
 using GARTENO.UI.Windows.Main;
 using GARTENO.UI.Windows.Main.Messages.Panel;

@@ -1,8 +1,5 @@
 using GARTENO.UI.Controls.Panels.WizardPanel.Commands;
 using GARTENO.UI.Controls.Panels.WizardPanel.Messages;
-using GARTENO.UI.Controls.Panels.WizardPanel.PasswordPanel;
-using GARTENO.UI.Controls.Panels.WizardPanel.WizardPanel;
-using GARTENO.UI.Views.Main.DiagnosticsPanel.Commands;
 using IXRITOR.Messages;
 using System.Windows;
 using GARTENO.UI.Windows.Main.Messages.Panel;

@@ -2,7 +2,6 @@ using GARTENO.UI.Controls.Panels.WizardPanel.Messages;
 using IXRITOR.Messages;
 using GARTENO.UI.Base;
 using GARTENO.UI.Controls.Panels.WizardPanel.Commands;
-using GARTENO.UI.Views.Main.DiagnosticsPanel.ViewModels;
 using System;
 using System.Windows;
 
@@ -16,6 +15,13 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.G34900000
         /// show 128 channels.
         /// </summary>
         private char _selectedLetter = 'P';
+        private int _modbusAddress = DefaultModbusAddress;
+        private bool _clearOutputs;
+
+        /// <summary>
+        /// The address a reset wizard shows, the model's default Modbus address.
+        /// </summary>
+        private const int DefaultModbusAddress = GARTENO.Model.Rs485.Rs485Settings.DefaultValues.ModbusAddress;
         #endregion // Members
 
         #region Constructors
@@ -45,13 +51,42 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.G34900000
             }
          }
 
-        public int NumChannels
+        public int NumChannels => ToNumChannels(SelectedLetter);
+
+        /// <summary>
+        /// The Modbus address set on the device's switches.
+        /// </summary>
+        public int ModbusAddress
         {
-            get
+            get { return _modbusAddress; }
+            set
             {
+                if (_modbusAddress == value) { return; }
+                SetProperty(ref _modbusAddress, value);
+            }
+        }
+
+        /// <summary>
+        /// The maintain / clear outputs switch: true clears the outputs.
+        /// </summary>
+        public bool ClearOutputs
+        {
+            get { return _clearOutputs; }
+            set
+            {
+                if (_clearOutputs == value) { return; }
+                SetProperty(ref _clearOutputs, value);
+            }
+        }
+
+        /// <summary>
+        /// The number of channels a switch letter selects; the rotary switch uses the same letters.
+        /// </summary>
+        public static int ToNumChannels(char letter)
+        {
                 // Letters A to H step by 8 channels, so 'C' gives 24 and 'H' gives 64. 'L' gives
                 // 96, and 'P' and any unlisted letter fall back to 128.
-                return SelectedLetter switch
+                return letter switch
                 {
                     'A' => 8,
                     'B' => 16,
@@ -65,7 +100,6 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.G34900000
                     'P' => 128,
                     _ => 128
                 };
-            }
         }
 
         #endregion // Properties
@@ -73,6 +107,8 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.G34900000
         private void Reset()
         {
             SelectedLetter = 'P';
+            ModbusAddress = DefaultModbusAddress;
+            ClearOutputs = false;
         }
 
         #endregion // Private Helpers
@@ -83,8 +119,8 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.G34900000
             // ResetWizardMessage name reach this handler.
             FactoryMessageService.Instance.Subscribe((IMessageArgs msgArgs) => OnResetWizardMsg(msgArgs),
                 new ResetWizardMessage().SystemName,
-                BaseMessageFilter.FilterRules.EXACT,
-                MessagePriority.NORMAL);
+                BaseMessageFilter.FilterRules.Match,
+                MessagePriority.High);
         }
 
         private void OnResetWizardMsg(IMessageArgs msgArgs)

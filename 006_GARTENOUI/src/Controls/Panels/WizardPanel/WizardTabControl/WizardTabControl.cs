@@ -72,9 +72,9 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.WizardTabControl
         private void WizardTabControl_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             // SelectionChanged bubbles from child selectors such as combo boxes inside a tab;
-            // e.Source is cast here and gives null when the event came from a child, which would
-            // throw on SelectedItem.
-            WizardTabItem selectedTab = (e.Source as WizardTabControl).SelectedItem as WizardTabItem;
+            // e.Source is cast here and gives null when the event came from a child, which is
+            // then skipped.
+            WizardTabItem selectedTab = (e.Source as WizardTabControl)?.SelectedItem as WizardTabItem;
 
             // Items that are not WizardTabItem leave the previous current tab unchanged.
             if (selectedTab is not null)

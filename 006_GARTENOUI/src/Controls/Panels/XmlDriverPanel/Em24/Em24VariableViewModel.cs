@@ -297,7 +297,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24
 				this.SetProperty(ref this.m_channelsString, value);
 				// The text is parsed as a register range, and assigning the result drives the
 				// type, address and publish updates in the ChannelsRange setter.
-				this.ChannelsRange = ChannelRange.FromString(this.m_channelsString, IoType.Register);
+				this.ChannelsRange = ChannelRange.FromString(this.m_channelsString, IoType.Input);
 			}
 		}
 
@@ -416,7 +416,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24
                 MeasureSubTypeHelper.UpdateFilteredSubTypes(this.m_measureType, this.m_measureSubType, this.m_filteredMeasureSubTypes);
                 // The helper's returned value is ignored, so MeasureRange keeps its old value even
                 // if the new list does not contain it.
-                MeasureRangeHelper.UpdateFilteredRanges(this.m_varType, this.m_measureRange, this.m_filteredMeasureRanges);
+                Helpers.MeasureRangeHelper.UpdateFilteredRanges(this.m_varType, this.m_measureRange, this.m_filteredMeasureRanges);
                 this.OnPropertyChanged(nameof(this.VarTypeString));
 				this.OnPropertyChanged(nameof(this.MinAddress));
 				this.OnPropertyChanged(nameof(this.MaxAddress));
@@ -491,12 +491,12 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24
 		{
 			get
 			{
-				// Only Integer and Real types take their limits from the channel range; any other
+				// Only Variable and Counter types take their limits from the channel range; any other
 				// type pins both limits to 0, so CheckIfValidAddress forces the address to 0.
 				switch (this.VarType)
 				{
-					case VarTypes.Integer:
-					case VarTypes.Real:
+					case VarTypes.Variable:
+					case VarTypes.Counter:
 						return ChannelRangeHelper.MinAddressFromRange(this.ChannelsRange);
 					default:
 						return 0;
@@ -516,8 +516,8 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24
 			{
 				switch (this.VarType)
 				{
-					case VarTypes.Integer:
-					case VarTypes.Real:
+					case VarTypes.Variable:
+					case VarTypes.Counter:
 						return ChannelRangeHelper.MaxAddressFromRange(this.ChannelsRange);
 					default:
 						return 0;

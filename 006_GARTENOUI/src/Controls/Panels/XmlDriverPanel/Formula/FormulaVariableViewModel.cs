@@ -44,8 +44,8 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Formula
         /// <summary>
         /// Defaults to 8-bit signed raw and 16-bit signed converted ranges until a model is loaded.
         /// </summary>
-        private FormulaVariableRange m_rawMeasureRange = FormulaVariableRange.S8;
-        private FormulaVariableRange m_convertedMeasureRange = FormulaVariableRange.S16;
+        private FormulaVariableRange m_rawMeasureRange = FormulaVariableRange.Signed8;
+        private FormulaVariableRange m_convertedMeasureRange = FormulaVariableRange.Signed16;
 
         #endregion Fields
 
@@ -239,17 +239,17 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Formula
 
         public bool PublishRawValue
         {
-            get => (PublishMode & VarModes.ShowRaw) != 0;
+            get => (PublishMode & VarModes.Raw) != 0;
             set
             {
                 if (PublishRawValue == value)
                     return;
 
-                // Toggles only the ShowRaw flag and leaves every other mode bit as it is.
+                // Toggles only the Raw flag and leaves every other mode bit as it is.
                 if (value)
-                    PublishMode |= VarModes.ShowRaw;
+                    PublishMode |= VarModes.Raw;
                 else
-                    PublishMode &= ~VarModes.ShowRaw;
+                    PublishMode &= ~VarModes.Raw;
 
                 OnPropertyChanged(nameof(PublishRawValue));
             }
@@ -257,17 +257,17 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Formula
 
         public bool PublishConvertedValue
         {
-            get => (PublishMode & VarModes.ShowAnalog) != 0;
+            get => (PublishMode & VarModes.Converted) != 0;
             set
             {
                 if (PublishConvertedValue == value)
                     return;
 
-                // Toggles only the ShowAnalog flag and leaves every other mode bit as it is.
+                // Toggles only the Converted flag and leaves every other mode bit as it is.
                 if (value)
-                    PublishMode |= VarModes.ShowAnalog;
+                    PublishMode |= VarModes.Converted;
                 else
-                    PublishMode &= ~VarModes.ShowAnalog;
+                    PublishMode &= ~VarModes.Converted;
 
                 OnPropertyChanged(nameof(PublishConvertedValue));
             }
@@ -280,12 +280,12 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Formula
 
         public bool AllowedRawValue
         {
-            get => (AllowedPublishModes & VarModes.ShowRaw) != 0;
+            get => (AllowedPublishModes & VarModes.Raw) != 0;
         }
 
         public bool AllowedConvertedValue
         {
-            get => (AllowedPublishModes & VarModes.ShowAnalog) != 0;
+            get => (AllowedPublishModes & VarModes.Converted) != 0;
         }
 
         public string? MeasureUnit
@@ -371,8 +371,8 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Formula
                     return;
 
                 // Writes the field directly, so RawMeasureRange raises no change notification when
-                // signedness flips; the bit width comes from the original, for example an S16
-                // original with unsigned set gives S16U.
+                // signedness flips; the bit width comes from the original, for example a Signed16
+                // original with unsigned set gives Unsigned16.
                 m_rawMeasureRange = ToFormulaRange(value, OriginalRawVarWas16Bit);
                 OnPropertyChanged(nameof(PublishRawAsUnsigned));
             }
@@ -394,30 +394,30 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Formula
         }
 
         /// <summary>
-        /// Returns true if the range represents an unsigned variant (S8U or S16U).
+        /// Returns true if the range represents an unsigned variant (Unsigned8 or Unsigned16).
         /// This only indicates signedness; it does not imply 8-bit vs 16-bit sizing.
         /// </summary>
         private static bool IsUnsignedFormulaRange(FormulaVariableRange range)
         {
-            return range == FormulaVariableRange.S8U || range == FormulaVariableRange.S16U;
+            return range == FormulaVariableRange.Unsigned8 || range == FormulaVariableRange.Unsigned16;
         }
 
         private static bool Is16BitRange(FormulaVariableRange range)
         {
-            return range == FormulaVariableRange.S16 || range == FormulaVariableRange.S16U;
+            return range == FormulaVariableRange.Signed16 || range == FormulaVariableRange.Unsigned16;
         }
 
         /// <summary>
         /// Maps the original 16-bit info and requested signedness to the correct FormulaVariableRange.
-        /// For 16-bit originals: S16 (signed) or S16U (unsigned).
-        /// For non-16-bit originals (e.g. S8): S8 (signed) or S8U (unsigned).
+        /// For 16-bit originals: Signed16 (signed) or Unsigned16 (unsigned).
+        /// For non-16-bit originals (e.g. Signed8): Signed8 (signed) or Unsigned8 (unsigned).
         /// </summary>
         private static FormulaVariableRange ToFormulaRange(bool asUnsigned, bool originalWas16Bit)
         {
             if (originalWas16Bit)
-                return asUnsigned ? FormulaVariableRange.S16U : FormulaVariableRange.S16;
+                return asUnsigned ? FormulaVariableRange.Unsigned16 : FormulaVariableRange.Signed16;
             else
-                return asUnsigned ? FormulaVariableRange.S8U : FormulaVariableRange.S8;
+                return asUnsigned ? FormulaVariableRange.Unsigned8 : FormulaVariableRange.Signed8;
         }
         #endregion // Surrogated IFormulaVariable Properties
 
@@ -495,7 +495,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Formula
             ChannelsString = ChannelsRange?.ToString();
 
             // Records each original width so that later signed/unsigned toggles keep 16-bit ranges
-            // 16-bit; for example, a loaded S16U stays within S16/S16U.
+            // 16-bit; for example, a loaded Unsigned16 stays within Signed16/Unsigned16.
             OriginalRawVarWas16Bit = Is16BitRange(RawMeasureRange);
             OriginalConvertedVarWas16Bit = Is16BitRange(ConvertedMeasureRange);
         }

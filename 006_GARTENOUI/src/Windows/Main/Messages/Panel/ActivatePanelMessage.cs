@@ -1,5 +1,4 @@
 using IXRITOR.Messages;
-using GARTENO.UI.Windows.JournalRecord;
 
 namespace GARTENO.UI.Windows.Main.Messages.Panel
 {

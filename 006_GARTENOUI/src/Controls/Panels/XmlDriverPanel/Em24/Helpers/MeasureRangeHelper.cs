@@ -52,23 +52,23 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
         /// </returns>
         public static MeasureRanges UpdateFilteredRanges(VarTypes varType, MeasureRanges measureRange, ObservableCollection<Tuple<MeasureRanges, string>> filteredRanges)
         {
-            // Integer variables may use any of these scaled ranges, listed from smallest to
+            // Variable variables may use any of these scaled ranges, listed from smallest to
             // largest.
             var allMeasureRanges = new[]
             {
-                MeasureRanges.Range1dot999,
-                MeasureRanges.Range19dot99,
-                MeasureRanges.Range199dot9,
-                MeasureRanges.Range1999,
-                MeasureRanges.Range19dot99K,
-                MeasureRanges.Range199dot9K,
-                MeasureRanges.Range1999K,
-                MeasureRanges.Range19dot99M,
-                MeasureRanges.Range199dot9M,
-                MeasureRanges.Range1999M
+                MeasureRanges.One,
+                MeasureRanges.Ten,
+                MeasureRanges.OneHundred,
+                MeasureRanges.OneThousand,
+                MeasureRanges.TenThousand,
+                MeasureRanges.OneHundredThousand,
+                MeasureRanges.OneMillion,
+                MeasureRanges.TenMillions,
+                MeasureRanges.OneHundredMillions,
+                MeasureRanges.OneBillion
             };
 
-            // Real variables only allow None as their range.
+            // Counter variables only allow None as their range.
             var fixedMeasuredRange = new[]
             {
                 MeasureRanges.None
@@ -82,11 +82,11 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
             // Check the variable type.
             switch (varType)
             {
-                case VarTypes.Integer:
+                case VarTypes.Variable:
                     src = allMeasureRanges;
 
                     break;
-                case VarTypes.Real:
+                case VarTypes.Counter:
                     src = fixedMeasuredRange;
 
                     break;
@@ -101,7 +101,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
             if (!src.Contains(measureRange))
             {
                 // When the current range is not in the new list, the first allowed entry is used;
-                // for example, an Integer variable whose range is None gets Range1dot999.
+                // for example, a Variable variable whose range is None gets One.
                 if (src.Length > 0)
                 {
                     measureRange = src[0];
@@ -128,16 +128,16 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
                 m_displayNames = new Dictionary<string, string>();
             }
 
-            m_displayNames[MeasureRanges.Range1dot999.ToString()] = "1.999";
-            m_displayNames[MeasureRanges.Range19dot99.ToString()] = "19.99";
-            m_displayNames[MeasureRanges.Range199dot9.ToString()] = "199.9";
-            m_displayNames[MeasureRanges.Range1999.ToString()] = "1999";
-            m_displayNames[MeasureRanges.Range19dot99K.ToString()] = "19.99K";
-            m_displayNames[MeasureRanges.Range199dot9K.ToString()] = "199.9K";
-            m_displayNames[MeasureRanges.Range1999K.ToString()] = "1999K";
-            m_displayNames[MeasureRanges.Range19dot99M.ToString()] = "19.99M";
-            m_displayNames[MeasureRanges.Range199dot9M.ToString()] = "199.9M";
-            m_displayNames[MeasureRanges.Range1999M.ToString()] = "1999M";
+            m_displayNames[MeasureRanges.One.ToString()] = "1.999";
+            m_displayNames[MeasureRanges.Ten.ToString()] = "19.99";
+            m_displayNames[MeasureRanges.OneHundred.ToString()] = "199.9";
+            m_displayNames[MeasureRanges.OneThousand.ToString()] = "1999";
+            m_displayNames[MeasureRanges.TenThousand.ToString()] = "19.99K";
+            m_displayNames[MeasureRanges.OneHundredThousand.ToString()] = "199.9K";
+            m_displayNames[MeasureRanges.OneMillion.ToString()] = "1999K";
+            m_displayNames[MeasureRanges.TenMillions.ToString()] = "19.99M";
+            m_displayNames[MeasureRanges.OneHundredMillions.ToString()] = "199.9M";
+            m_displayNames[MeasureRanges.OneBillion.ToString()] = "1999M";
         }
 
         /// <summary>

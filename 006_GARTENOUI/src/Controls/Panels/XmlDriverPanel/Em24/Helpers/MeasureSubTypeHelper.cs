@@ -32,38 +32,38 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
         {
             var KWhSubtypes = new MeasureSubTypes[]
             {
-                  MeasureSubTypes.Total,
-                  MeasureSubTypes.Total_Net,
-                  MeasureSubTypes.Tariff_1,
-                  MeasureSubTypes.Tariff_2,
+                  MeasureSubTypes.TOT_plus,
+                  MeasureSubTypes.TOT_minus,
+                  MeasureSubTypes.T1,
+                  MeasureSubTypes.T2,
                   MeasureSubTypes.L1,
                   MeasureSubTypes.L2,
                   MeasureSubTypes.L3
             };
             var VAhSubtypes = new MeasureSubTypes[]
             {
-                    MeasureSubTypes.Total,
-                    MeasureSubTypes.Total_Net,
-                    MeasureSubTypes.Tariff_1,
-                    MeasureSubTypes.Tariff_2
+                    MeasureSubTypes.TOT_plus,
+                    MeasureSubTypes.TOT_minus,
+                    MeasureSubTypes.T1,
+                    MeasureSubTypes.T2
             };
             var CntSubtypes = new MeasureSubTypes[]
             {
-                    MeasureSubTypes.Ct1,
-                    MeasureSubTypes.Ct2,
-                    MeasureSubTypes.Ct3,
-                    MeasureSubTypes.P
+                    MeasureSubTypes.One,
+                    MeasureSubTypes.Two,
+                    MeasureSubTypes.Three,
+                    MeasureSubTypes.Hour
             };
             var VSubtypes = new MeasureSubTypes[]
             {
-                      MeasureSubTypes.Epsilon_Net,
+                      MeasureSubTypes.SysN,
                       MeasureSubTypes.L1,
                       MeasureSubTypes.L2,
                       MeasureSubTypes.L3
             };
             var vLLsubtypes = new MeasureSubTypes[]
             {
-                 MeasureSubTypes.Epsilon,
+                 MeasureSubTypes.Sys,
                     MeasureSubTypes.L1L2,
                     MeasureSubTypes.L2L3,
                     MeasureSubTypes.L3L1
@@ -76,43 +76,43 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
             };
             var PrSubtypes = new MeasureSubTypes[]
             {
-                     MeasureSubTypes.Epsilon,
-                    MeasureSubTypes.Epsilon_Demand,
+                     MeasureSubTypes.Sys,
+                    MeasureSubTypes.SysDmd,
                     MeasureSubTypes.L1,
                     MeasureSubTypes.L2,
                     MeasureSubTypes.L3
             };
             var VrSubtypes = new MeasureSubTypes[]
             {
-                     MeasureSubTypes.Epsilon,
-                    MeasureSubTypes.Epsilon_Demand,
+                     MeasureSubTypes.Sys,
+                    MeasureSubTypes.SysDmd,
                     MeasureSubTypes.L1,
                     MeasureSubTypes.L2,
                     MeasureSubTypes.L3
             };
             var VArSubtypes = new MeasureSubTypes[]
             {
-                    MeasureSubTypes.Epsilon,
+                    MeasureSubTypes.Sys,
                     MeasureSubTypes.L1,
                     MeasureSubTypes.L2,
                     MeasureSubTypes.L3
             };
             var PFSubtypes = new MeasureSubTypes[]
             {
-                    MeasureSubTypes.Epsilon,
+                    MeasureSubTypes.Sys,
                     MeasureSubTypes.L1,
                     MeasureSubTypes.L2,
                     MeasureSubTypes.L3
             };
-            // F and Init only offer Undefined. Undefined has no display name, so these kinds show
+            // Hz and Ph only offer None. None has no display name, so these kinds show
             // a single entry with an empty label.
             var undefSubtypes = new MeasureSubTypes[1]
             {
-                        MeasureSubTypes.Undefined,
+                        MeasureSubTypes.None,
             };
             var InitSubtypes = new MeasureSubTypes[1]
             {
-                       MeasureSubTypes.Undefined
+                       MeasureSubTypes.None
             };
 
             // The null check lets this method run again without losing the dictionary. Entries are
@@ -122,29 +122,29 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
                 m_allSubtypes = new Dictionary<MeasureTypes, MeasureSubTypes[]>();
             }
 
-            m_allSubtypes[MeasureTypes.kWh] = KWhSubtypes;
-            m_allSubtypes[MeasureTypes.VAh] = VAhSubtypes;
-            m_allSubtypes[MeasureTypes.Cnt] = CntSubtypes;
+            m_allSubtypes[MeasureTypes.Kwh] = KWhSubtypes;
+            m_allSubtypes[MeasureTypes.KVARh] = VAhSubtypes;
+            m_allSubtypes[MeasureTypes.CNT] = CntSubtypes;
 
-            m_allSubtypes[MeasureTypes.V] = VSubtypes;
-            m_allSubtypes[MeasureTypes.Vll] = vLLsubtypes;
+            m_allSubtypes[MeasureTypes.V_star] = VSubtypes;
+            m_allSubtypes[MeasureTypes.V_triangle] = vLLsubtypes;
             m_allSubtypes[MeasureTypes.A] = AmpSubtypes;
-            m_allSubtypes[MeasureTypes.Pr] = PrSubtypes;
-            m_allSubtypes[MeasureTypes.Vr] = VrSubtypes;
-            m_allSubtypes[MeasureTypes.Vln] = VArSubtypes;
+            m_allSubtypes[MeasureTypes.W] = PrSubtypes;
+            m_allSubtypes[MeasureTypes.VA] = VrSubtypes;
+            m_allSubtypes[MeasureTypes.VAR] = VArSubtypes;
 
             m_allSubtypes[MeasureTypes.PF] = PFSubtypes;
 
-            m_allSubtypes[MeasureTypes.F] = undefSubtypes;
+            m_allSubtypes[MeasureTypes.Hz] = undefSubtypes;
 
-            m_allSubtypes[MeasureTypes.Init] = InitSubtypes;
+            m_allSubtypes[MeasureTypes.Ph] = InitSubtypes;
         }
 
         /// <summary>
         /// Refills filteredSubTypes with the sub-kinds of measureType and returns the sub-kind to
         /// select. The current one is kept if it is allowed. Otherwise the first allowed one is
-        /// returned, or Undefined if the kind has no entry. For example, kWh with Epsilon gives
-        /// Total.
+        /// returned, or None if the kind has no entry. For example, Kwh with Sys gives
+        /// TOT_plus.
         /// </summary>
         public static MeasureSubTypes UpdateFilteredSubTypes
             (
@@ -176,7 +176,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
                 }
                 else
                 {
-                    measureSubType = MeasureSubTypes.Undefined;
+                    measureSubType = MeasureSubTypes.None;
                 }
             }
 
@@ -192,30 +192,30 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
                 m_displayNames = new Dictionary<MeasureSubTypes, string>();
             }
 
-            m_displayNames[MeasureSubTypes.Epsilon] = Epsilon;
-            m_displayNames[MeasureSubTypes.Epsilon_Demand] = Epsilon + " dmd";
+            m_displayNames[MeasureSubTypes.Sys] = Epsilon;
+            m_displayNames[MeasureSubTypes.SysDmd] = Epsilon + " dmd";
             // The trailing space is what keeps this label different from the plain Epsilon label.
             // Without it, ToMeasureSubType could not tell the two apart.
-            m_displayNames[MeasureSubTypes.Epsilon_Net] = Epsilon + " ";
+            m_displayNames[MeasureSubTypes.SysN] = Epsilon + " ";
             m_displayNames[MeasureSubTypes.L1] = "L1";
             m_displayNames[MeasureSubTypes.L2] = "L2";
             m_displayNames[MeasureSubTypes.L3] = "L3";
-            m_displayNames[MeasureSubTypes.Tariff_1] = "t1";
-            m_displayNames[MeasureSubTypes.Tariff_2] = "t2";
-            m_displayNames[MeasureSubTypes.Total] = "tot";
-            m_displayNames[MeasureSubTypes.Total_Net] = "tot-";
-            m_displayNames[MeasureSubTypes.Ct1] = "1";
-            m_displayNames[MeasureSubTypes.Ct2] = "2";
-            m_displayNames[MeasureSubTypes.Ct3] = "3";
+            m_displayNames[MeasureSubTypes.T1] = "t1";
+            m_displayNames[MeasureSubTypes.T2] = "t2";
+            m_displayNames[MeasureSubTypes.TOT_plus] = "tot";
+            m_displayNames[MeasureSubTypes.TOT_minus] = "tot-";
+            m_displayNames[MeasureSubTypes.One] = "1";
+            m_displayNames[MeasureSubTypes.Two] = "2";
+            m_displayNames[MeasureSubTypes.Three] = "3";
             m_displayNames[MeasureSubTypes.L1L2] = "12";
             m_displayNames[MeasureSubTypes.L2L3] = "23";
             m_displayNames[MeasureSubTypes.L3L1] = "31";
-            m_displayNames[MeasureSubTypes.P] = "h";
+            m_displayNames[MeasureSubTypes.Hour] = "h";
 
         }
 
         /// <summary>
-        /// Sub-kinds without a label, such as Undefined, give an empty string, not an exception.
+        /// Sub-kinds without a label, such as None, give an empty string, not an exception.
         /// </summary>
         public static string ToDisplayString(this MeasureSubTypes measure)
         {

@@ -29,38 +29,38 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
         {
             var KWhSubtypes = new MeasureSubTypes[]
             {
-                  MeasureSubTypes.Total,
-                  MeasureSubTypes.Total_Net,
-                  MeasureSubTypes.Tariff_1,
-                  MeasureSubTypes.Tariff_2,
+                  MeasureSubTypes.TOT_plus,
+                  MeasureSubTypes.TOT_minus,
+                  MeasureSubTypes.T1,
+                  MeasureSubTypes.T2,
                   MeasureSubTypes.L1,
                   MeasureSubTypes.L2,
                   MeasureSubTypes.L3
             };
             var VAhSubtypes = new MeasureSubTypes[]
             {
-                    MeasureSubTypes.Total,
-                    MeasureSubTypes.Total_Net,
-                    MeasureSubTypes.Tariff_1,
-                    MeasureSubTypes.Tariff_2
+                    MeasureSubTypes.TOT_plus,
+                    MeasureSubTypes.TOT_minus,
+                    MeasureSubTypes.T1,
+                    MeasureSubTypes.T2
             };
             var CntSubtypes = new MeasureSubTypes[]
             {
-                    MeasureSubTypes.Ct1,
-                    MeasureSubTypes.Ct2,
-                    MeasureSubTypes.Ct3,
-                    MeasureSubTypes.P
+                    MeasureSubTypes.One,
+                    MeasureSubTypes.Two,
+                    MeasureSubTypes.Three,
+                    MeasureSubTypes.Hour
             };
             var VSubtypes = new MeasureSubTypes[]
             {
-                      MeasureSubTypes.Epsilon_Net,
+                      MeasureSubTypes.SysN,
                       MeasureSubTypes.L1,
                       MeasureSubTypes.L2,
                       MeasureSubTypes.L3
             };
             var vLLsubtypes = new MeasureSubTypes[]
             {
-                 MeasureSubTypes.Epsilon,
+                 MeasureSubTypes.Sys,
                     MeasureSubTypes.L1L2,
                     MeasureSubTypes.L2L3,
                     MeasureSubTypes.L3L1
@@ -73,41 +73,41 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
             };
             var PrSubtypes = new MeasureSubTypes[]
             {
-                     MeasureSubTypes.Epsilon,
-                    MeasureSubTypes.Epsilon_Demand,
+                     MeasureSubTypes.Sys,
+                    MeasureSubTypes.SysDmd,
                     MeasureSubTypes.L1,
                     MeasureSubTypes.L2,
                     MeasureSubTypes.L3
             };
             var VrSubtypes = new MeasureSubTypes[]
             {
-                     MeasureSubTypes.Epsilon,
-                    MeasureSubTypes.Epsilon_Demand,
+                     MeasureSubTypes.Sys,
+                    MeasureSubTypes.SysDmd,
                     MeasureSubTypes.L1,
                     MeasureSubTypes.L2,
                     MeasureSubTypes.L3
             };
             var VArSubtypes = new MeasureSubTypes[]
             {
-                    MeasureSubTypes.Epsilon,
+                    MeasureSubTypes.Sys,
                     MeasureSubTypes.L1,
                     MeasureSubTypes.L2,
                     MeasureSubTypes.L3
             };
             var PFSubtypes = new MeasureSubTypes[]
             {
-                    MeasureSubTypes.Epsilon,
+                    MeasureSubTypes.Sys,
                     MeasureSubTypes.L1,
                     MeasureSubTypes.L2,
                     MeasureSubTypes.L3
             };
             var undefSubtypes = new MeasureSubTypes[1]
             {
-                        MeasureSubTypes.Undefined,
+                        MeasureSubTypes.None,
             };
             var InitSubtypes = new MeasureSubTypes[1]
             {
-                       MeasureSubTypes.Undefined
+                       MeasureSubTypes.None
             };
 
             if (m_allSubtypes == null)
@@ -115,57 +115,57 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
                 m_allSubtypes = new Dictionary<MeasureTypes, MeasureSubTypes[]>();
             }
 
-            m_allSubtypes[MeasureTypes.kWh] = KWhSubtypes;
-            m_allSubtypes[MeasureTypes.VAh] = VAhSubtypes;
-            m_allSubtypes[MeasureTypes.Cnt] = CntSubtypes;
+            m_allSubtypes[MeasureTypes.Kwh] = KWhSubtypes;
+            m_allSubtypes[MeasureTypes.KVARh] = VAhSubtypes;
+            m_allSubtypes[MeasureTypes.CNT] = CntSubtypes;
 
-            m_allSubtypes[MeasureTypes.V] = VSubtypes;
-            m_allSubtypes[MeasureTypes.Vll] = vLLsubtypes;
+            m_allSubtypes[MeasureTypes.V_star] = VSubtypes;
+            m_allSubtypes[MeasureTypes.V_triangle] = vLLsubtypes;
             m_allSubtypes[MeasureTypes.A] = AmpSubtypes;
-            m_allSubtypes[MeasureTypes.Pr] = PrSubtypes;
-            m_allSubtypes[MeasureTypes.Vr] = VrSubtypes;
-            m_allSubtypes[MeasureTypes.Vln] = VArSubtypes;
+            m_allSubtypes[MeasureTypes.W] = PrSubtypes;
+            m_allSubtypes[MeasureTypes.VA] = VrSubtypes;
+            m_allSubtypes[MeasureTypes.VAR] = VArSubtypes;
 
             m_allSubtypes[MeasureTypes.PF] = PFSubtypes;
 
-            m_allSubtypes[MeasureTypes.F] = undefSubtypes;
+            m_allSubtypes[MeasureTypes.Hz] = undefSubtypes;
 
-            m_allSubtypes[MeasureTypes.Init] = InitSubtypes;
+            m_allSubtypes[MeasureTypes.Ph] = InitSubtypes;
         }
 
         /// <summary>
         /// Refills filteredTypes with the kinds allowed for varType and returns the kind to select.
         /// The current kind is kept if it is allowed. Otherwise the first allowed one is returned,
-        /// or Undefined when varType offers none.
+        /// or None when varType offers none.
         /// </summary>
         public static MeasureTypes UpdateFilteredTypes(
             VarTypes varType,
             MeasureTypes measureType,
             ObservableCollection<System.Tuple<MeasureTypes, string>> filteredTypes)
         {
-            // The order here is the order shown in the pick list. It also makes V the fallback for
-            // variables, while kWh is the fallback for counters.
+            // The order here is the order shown in the pick list. It also makes V_star the fallback for
+            // variables, while Kwh is the fallback for counters.
             var pMs = new MeasureTypes[]
             {
-                    MeasureTypes.V,
-                    MeasureTypes.Vll,
+                    MeasureTypes.V_star,
+                    MeasureTypes.V_triangle,
                     MeasureTypes.A,
-                    MeasureTypes.Pr,
-                    MeasureTypes.Vr,
-                    MeasureTypes.Vln,
+                    MeasureTypes.W,
+                    MeasureTypes.VA,
+                    MeasureTypes.VAR,
                     MeasureTypes.PF,
-                    MeasureTypes.F,
-                    MeasureTypes.Init
+                    MeasureTypes.Hz,
+                    MeasureTypes.Ph
             };
             var possibleCounters = new MeasureTypes[]
             {
-                    MeasureTypes.kWh,
-                    MeasureTypes.VAh,
-                    MeasureTypes.Cnt
+                    MeasureTypes.Kwh,
+                    MeasureTypes.KVARh,
+                    MeasureTypes.CNT
             };
 
             // The list is cleared before the switch, so None or any other varType ends with an
-            // empty list and Undefined selected.
+            // empty list and None selected.
             filteredTypes.Clear();
             MeasureTypes[] types = new MeasureTypes[] { };
 
@@ -194,7 +194,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
                 }
                 else
                 {
-                    measureType = MeasureTypes.Undefined;
+                    measureType = MeasureTypes.None;
                 }
             }
 
@@ -210,26 +210,26 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
                 m_displayNames = new Dictionary<MeasureTypes, string>();
             }
 
-            m_displayNames[MeasureTypes.kWh] = "kWh";
+            m_displayNames[MeasureTypes.Kwh] = "kWh";
             // Labels must stay unique, because ToMeasureType maps a label back to the first kind
             // that carries it.
-            m_displayNames[MeasureTypes.VAh] = "kvarh";
-            m_displayNames[MeasureTypes.Cnt] = "Cnt";
+            m_displayNames[MeasureTypes.KVARh] = "kvarh";
+            m_displayNames[MeasureTypes.CNT] = "Cnt";
             // The label is the unit, a space, then the Star character, for example "V " plus that
-            // one character. Vll gets the same form with Triangle.
-            m_displayNames[MeasureTypes.V] = "V " + Star;
-            m_displayNames[MeasureTypes.Vll] = "V " + Triangle;
+            // one character. V_triangle gets the same form with Triangle.
+            m_displayNames[MeasureTypes.V_star] = "V " + Star;
+            m_displayNames[MeasureTypes.V_triangle] = "V " + Triangle;
             m_displayNames[MeasureTypes.A] = "A";
-            m_displayNames[MeasureTypes.Pr] = "W";
-            m_displayNames[MeasureTypes.Vr] = "VA";
-            m_displayNames[MeasureTypes.Vln] = "VAr";
+            m_displayNames[MeasureTypes.W] = "W";
+            m_displayNames[MeasureTypes.VA] = "VA";
+            m_displayNames[MeasureTypes.VAR] = "VAr";
             m_displayNames[MeasureTypes.PF] = "PF";
-            m_displayNames[MeasureTypes.F] = "Hz";
-            m_displayNames[MeasureTypes.Init] = "Ph";
+            m_displayNames[MeasureTypes.Hz] = "Hz";
+            m_displayNames[MeasureTypes.Ph] = "Ph";
         }
 
         /// <summary>
-        /// Kinds without a label, such as Undefined, give an empty string.
+        /// Kinds without a label, such as None, give an empty string.
         /// </summary>
         public static string ToDisplayString(this MeasureTypes measure)
         {

@@ -1,0 +1,37 @@
+using System.Windows;
+using IXRITOR.Messages;
+using GARTENO.Model.Configuration;
+using GARTENO.UI.Helpers;
+
+namespace GARTENO.UI
+{
+    /// <summary>
+    /// The program: creates the model and the UI singletons that listen to the message bus, shows
+    /// the main window, and stops the bus on exit.
+    /// </summary>
+    public partial class App : Application
+    {
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+
+            // The UI singletons subscribe on first use; touched before the model is created so
+            // they hear what the model publishes at its start (the device's first status).
+            var deviceHelper = DeviceHelper.Instance;
+            var blockingCommandTracker = BlockingCommandTracker.Instance;
+
+            ConfigurationCreator.CreateConfiguration();
+
+            var mainWindow = new Windows.Main.MainWindow();
+            MainWindow = mainWindow;
+            mainWindow.Show();
+        }
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            // Stops the bus's worker threads.
+            FactoryMessageService.Instance.Destroy();
+            base.OnExit(e);
+        }
+    }
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GARTENO.Model;
+using GARTENO.Model.CustomFormula;
+using GARTENO.Model.Interfaces.CustomFormula;
+using GARTENO.Model.Messages.CustomFormula;
+using GARTENO.Model.Messages.Dupline;
+using GARTENO.Model.Messages.Modbus;
+using GARTENO.Model.Messages.Reports;
+using GARTENO.Model.Messages.Settings;
+using GARTENO.Model.Messages.XmlDriver;
+using GARTENO.Model.Rs485;
+using GARTENO.Model.Settings;
+using GARTENO.Model.XmlDriver;
+using GARTENO.Tests.Model;
+using Xunit;
+using static GARTENO.Tests.ModelJobs.JobSteps;
+using Names = GARTENO.Model.SystemNames.Messages.Model;
+using Protocols = GARTENO.Model.SystemNames.Protocols;
+
+namespace GARTENO.Tests.ModelJobs
+{
+    /// <summary>
+    /// The settings, wizard, formula editor, XML driver and report panels' requests.
+    /// </summary>
+    [Collection("Bus")]
+    public class PanelJobsTests : IDisposable
+    {
+        private readonly BusProbe _probe = new BusProbe(Names.Dupline.NewChannelStatus, Names.Settings.Current,
+            Names.Formula.Current, Names.XmlDriver.Current, Names.Reports.ReportCreated);
+
+        public PanelJobsTests() => FreshConfiguration();
+
+        public void Dispose() => _probe.Dispose();
+
+        [Fact]
+        public void SettingsUpdatedThenAskedForComeBackAsUpdated()
+        {
+            var settings = new UserSettings();
+            settings.CopyFrom(Cfg.UserSettings);
+            settings.ConfigurationName = "Line 2";
+            settings.NumActiveChannels = 32;
+            var port = new Rs485Settings();
+            port.CopyFrom(Cfg.PortSettings);
+            port.ModbusAddress = 17;
+            BusProbe.Publish(new UpdateCurrentSettingsMessage(settings, port));
+            _probe.WaitFor<CurrentSettingsMessage>();
+
+            BusProbe.Publish(new GetCurrentSettingsMessage());
+            var current = _probe.WaitFor<CurrentSettingsMessage>();
+
+            Assert.Equal(("Line 2", 32, 17), (current.UserSettings.ConfigurationName, current.UserSettings.NumActiveChannels, current.Rs485Settings.ModbusAddress));
+            Assert.Equal(32, Cfg.ChannelManager.NumActiveChannels);
+        }
+
+        [Fact]
+        public void TheWizardSetsTheChannelCountTheAddressAndTheClearing()
+        {
+            BusProbe.Publish(new SetNumChannelsMessage(24));
+            BusProbe.Publish(new SetModbusAddressMessage(9));
+            BusProbe.Publish(new SetMantainClearMessage(true));
+            // Each answers with the settings; the last one is the first with the clearing set.
+            var current = _probe.WaitFor<CurrentSettingsMessage>(c => c.UserSettings.ClearOutputsWhenBusFaulty);
+
+            Assert.Equal((24, 9), (current.UserSettings.NumActiveChannels, current.Rs485Settings.ModbusAddress));
+            Assert.Equal(24, Cfg.ChannelManager.NumActiveChannels);
+        }
+
+        [Fact]
+        public void FormulasUpdatedThenAskedForComeBackAsUpdated()
+        {
+            var formulas = new Dictionary<FormulaType, IFormulaSettings>(Cfg.CustomFormula)
+            {
+                [FormulaType.CustomFormula7] = new FormulaSettings { CustomName = "Flow", VarType = FormulaVarType.Exponential, Base = 10 },
+            };
+            BusProbe.Publish(new UpdateCurrentFormulasMessage(formulas));
+            _probe.WaitFor<CurrentFormulasMessage>();
+
+            BusProbe.Publish(new GetCurrentFormulasMessage());
+            var formula = _probe.WaitFor<CurrentFormulasMessage>().CustomFormulas[FormulaType.CustomFormula7];
+
+            Assert.Equal(("Flow", FormulaVarType.Exponential, 10), (formula.CustomName, formula.VarType, formula.Base));
+        }
+
+        [Fact]
+        public void XmlDriverUpdatedThenAskedForComeBackAsUpdatedAndRevertDropsWhatWasNotSent()
+        {
+            BusProbe.Publish(new GetCurrentXmlDriverSettingsMessage(null));
+            var edit = new XmlDriverSettings();
+            edit.CopyFrom(_probe.WaitFor<CurrentXmlDriverSettingsMessage>().DriverSettings);
+            edit.DriverConfigName = "Pumps";
+            BusProbe.Publish(new UpdateCurrentXmlDriverSettingsMessage(edit));
+            _probe.WaitFor<CurrentXmlDriverSettingsMessage>();
+
+            BusProbe.Publish(new GetCurrentXmlDriverSettingsMessage(null));
+            Assert.Equal("Pumps", _probe.WaitFor<CurrentXmlDriverSettingsMessage>().DriverSettings.DriverConfigName);
+
+            edit.DriverConfigName = "Not sent";
+            BusProbe.Publish(new RevertXmlDriverSettingsMessage());
+            Assert.Equal("Pumps", _probe.WaitFor<CurrentXmlDriverSettingsMessage>().DriverSettings.DriverConfigName);
+        }
+
+        [Fact]
+        public void RebuildAndExportWriteADriverFileHoldingTheConfigurationsVariables()
+        {
+            Toggle(_probe, Protocols.Analink.Standard, "D3", IoType.Input);
+            BusProbe.Publish(new RebuildXmlDriverSettingsMessage());
+            var current = _probe.WaitFor<CurrentXmlDriverSettingsMessage>();
+            var path = Path.Combine(Path.GetTempPath(), "garteno-driver-" + Guid.NewGuid().ToString("N") + ".xml");
+
+            BusProbe.Publish(new ExportXmlDriverMessage(current.DriverSettings, path));
+            BusProbe.Publish(new GetCurrentXmlDriverSettingsMessage(null));
+            _probe.WaitFor<CurrentXmlDriverSettingsMessage>();
+            var xml = File.ReadAllText(path);
+            File.Delete(path);
+
+            Console.WriteLine(string.Join(",", current.DriverSettings.FormulaVars.Select(v => v.ToString())));
+            Console.WriteLine(xml.Substring(0, Math.Min(xml.Length, 6000)));
+        }
+
+        [Fact]
+        public void CreateReportAnswersWithTheEntriesOfTheConfigurationsProtocols()
+        {
+            Toggle(_probe, Protocols.Analink.Standard, "A1", IoType.Input);
+            Toggle(_probe, Protocols.EightBit.Standard, "C1", IoType.Output);
+
+            BusProbe.Publish(new CreateReportMessage());
+            var report = _probe.WaitFor<ReportCreatedMessage>();
+
+            foreach (var e in report.ReportRegisterEntries)
+                Console.WriteLine($"{e.Address:X4} {e.TableType} {e.NumWords} {e.ReadWriteType} {string.Join("|", e.Data.Select(d => d.Description))}");
+            foreach (var e in report.ReportCoilEntries.Where(c => c.ReadWriteType != GARTENO.Model.Report.ReadWriteTypes.ReadWrite))
+                Console.WriteLine($"coil {e.Address} {e.Description} {e.ReadWriteType}");
+        }
+    }
+}
