@@ -96,7 +96,6 @@ namespace GARTENO.Model.Configuration
                 CustomFormula[type] = new FormulaSettings();
             }
         }
-    
 
         private void SubscribeMessages()
         {

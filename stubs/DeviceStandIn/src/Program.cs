@@ -62,6 +62,7 @@ namespace DeviceStandIn
             }) { IsBackground = true }.Start();
             Action<byte[]> send = bytes =>
             {
+                DebugTrace($"{DateTime.Now:HH:mm:ss.ffff} S {Convert.ToHexString(bytes)}");
                 output.Write(bytes, 0, bytes.Length);
                 output.Flush();
             };
@@ -78,7 +79,10 @@ namespace DeviceStandIn
                 // After a pause the bytes waiting are all there is of their frame.
                 bool idle = !received.TryTake(out byte[] chunk, IdleMs);
                 if (!idle)
+                {
                     pending.AddRange(chunk);
+                    DebugTrace($"{DateTime.Now:HH:mm:ss.ffff} R {Convert.ToHexString(chunk)}");
+                }
 
                 while (pending.Count > 0)
                 {
@@ -113,6 +117,8 @@ namespace DeviceStandIn
             return 0;
         }
 
+        static TextWriter _dbg = Environment.GetEnvironmentVariable("STANDIN_DEBUG") is string d ? new StreamWriter(d + "." + Environment.ProcessId) { AutoFlush = true } : null;
+        static void DebugTrace(string s) { _dbg?.WriteLine(s); }
         private static ushort ParseWord(string text)
         {
             return text.StartsWith("0x", StringComparison.OrdinalIgnoreCase)

@@ -11,6 +11,7 @@ using GARTENO.Model.Messages.Modbus;
 using GARTENO.Model.Messages.Reports;
 using GARTENO.Model.Messages.Settings;
 using GARTENO.Model.Messages.XmlDriver;
+using GARTENO.Model.Report;
 using GARTENO.Model.Rs485;
 using GARTENO.Model.Settings;
 using GARTENO.Model.XmlDriver;
@@ -108,16 +109,18 @@ namespace GARTENO.Tests.ModelJobs
             Toggle(_probe, Protocols.Analink.Standard, "D3", IoType.Input);
             BusProbe.Publish(new RebuildXmlDriverSettingsMessage());
             var current = _probe.WaitFor<CurrentXmlDriverSettingsMessage>();
+            Assert.Equal("D3", Assert.Single(current.DriverSettings.FormulaVars).ChannelsRange.ToString());
             var path = Path.Combine(Path.GetTempPath(), "garteno-driver-" + Guid.NewGuid().ToString("N") + ".xml");
 
             BusProbe.Publish(new ExportXmlDriverMessage(current.DriverSettings, path));
+            // Export has no answer; the next request is answered after it.
             BusProbe.Publish(new GetCurrentXmlDriverSettingsMessage(null));
             _probe.WaitFor<CurrentXmlDriverSettingsMessage>();
             var xml = File.ReadAllText(path);
             File.Delete(path);
 
-            Console.WriteLine(string.Join(",", current.DriverSettings.FormulaVars.Select(v => v.ToString())));
-            Console.WriteLine(xml.Substring(0, Math.Min(xml.Length, 6000)));
+            Assert.Contains("<label>Analink Input D3</label>", xml);
+            Assert.Contains("<name>P8</name>", xml);
         }
 
         [Fact]
@@ -129,10 +132,11 @@ namespace GARTENO.Tests.ModelJobs
             BusProbe.Publish(new CreateReportMessage());
             var report = _probe.WaitFor<ReportCreatedMessage>();
 
-            foreach (var e in report.ReportRegisterEntries)
-                Console.WriteLine($"{e.Address:X4} {e.TableType} {e.NumWords} {e.ReadWriteType} {string.Join("|", e.Data.Select(d => d.Description))}");
-            foreach (var e in report.ReportCoilEntries.Where(c => c.ReadWriteType != GARTENO.Model.Report.ReadWriteTypes.ReadWrite))
-                Console.WriteLine($"coil {e.Address} {e.Description} {e.ReadWriteType}");
+            // Besides the sixteen status words: A1's Analink value (plain and inverted) and C's 8-bit value.
+            var protocolEntries = report.ReportRegisterEntries.Where(e => e.Address % 0x100 > 7).Select(e => (e.Address, e.TableType));
+            Assert.Equal(new[] { ((ushort)0x08, IoType.Input), ((ushort)0x90, IoType.Input), ((ushort)0x182, IoType.Output) }, protocolEntries);
+            var lockedCoils = report.ReportCoilEntries.Where(c => c.ReadWriteType.HasFlag(ReadWriteTypes.WriteNotAllowed)).Select(c => c.Description);
+            Assert.Equal(Enumerable.Range(1, 8).Select(i => "C" + i), lockedCoils);
         }
     }
 }
