@@ -1,5 +1,4 @@
 using GARTENO.Model;
-using GARTENO.UI.Dialogs;
 using GARTENO.UI.Interfaces.ReportPrinting;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Shapes;
@@ -8,8 +7,6 @@ using MigraDocCore.Rendering;
 using PdfSharpCore.Drawing;
 using PdfSharpCore.Pdf;
 using PdfSharpCore.Pdf.IO;
-using System.Diagnostics.Eventing.Reader;
-using System.Windows;
 using Table = MigraDocCore.DocumentObjectModel.Tables.Table;
 
 namespace GARTENO.UI.ReportPrinting

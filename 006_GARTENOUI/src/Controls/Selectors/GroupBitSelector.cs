@@ -30,9 +30,10 @@ namespace GARTENO.UI.Controls.Selectors
         public event EventHandler<ValueChangedEventArgs> ValueChanged;
 
         /// <summary>
-        /// Bits that a click may change: enabled, not forced, and only while bit editing is on.
+        /// Bits that a click may change: enabled, not forced inactive, and only while bit editing is on.
+        /// ForcedActiveBitsMask (the state the device reports) is shown, not locked.
         /// </summary>
-        private int EditableBitsMask => BitEditEnabled ? EnabledBitsMask & ~ForcedInactiveBitsMask & ~ForcedActiveBitsMask : 0;
+        private int EditableBitsMask => BitEditEnabled ? EnabledBitsMask & ~ForcedInactiveBitsMask : 0;
 
         /// <summary>
         /// Bit 0 is the first of the eight; a bit that is not editable is left as it is.
