@@ -1,7 +1,11 @@
-// Stands in for the SD2GARTENO24 device: serves one serial port (e.g. one end of a socat pseudo-terminal
-// pair) as the device's Modbus RTU slave and, after a lone 0x7F sync byte, as the STM32 USART boot loader.
+// Stands in for the SD2GARTENO24 device: serves one end of a socat pseudo-terminal pair as the device's
+// Modbus RTU slave and, after a lone 0x7F sync byte, as the STM32 USART boot loader.
 //
-//   DeviceStandIn --port PATH [--id WORD] [--log FILE]
+//   socat -d -d pty,raw,echo=0,link=/tmp/garteno-standin pty,raw,echo=0,link=/tmp/garteno-device &
+//   dotnet DeviceStandIn.dll --port /tmp/garteno-standin [--id WORD] [--log FILE]
+//
+// and the program is pointed at /tmp/garteno-device (GARTENO_FTDI_PORT=/tmp/garteno-device makes the FTDI
+// stand-in report it as the adapter's port, for the auto-scan's port list and the firmware update).
 //
 // --id   identification word at register 0x0B3A (default 0xABCD; any other value makes connects fail)
 // --log  appends one line per register write ("W address value", decimal), per flash erase ("ERASE")
@@ -62,7 +66,6 @@ namespace DeviceStandIn
             }) { IsBackground = true }.Start();
             Action<byte[]> send = bytes =>
             {
-                DebugTrace($"{DateTime.Now:HH:mm:ss.ffff} S {Convert.ToHexString(bytes)}");
                 output.Write(bytes, 0, bytes.Length);
                 output.Flush();
             };
@@ -79,10 +82,7 @@ namespace DeviceStandIn
                 // After a pause the bytes waiting are all there is of their frame.
                 bool idle = !received.TryTake(out byte[] chunk, IdleMs);
                 if (!idle)
-                {
                     pending.AddRange(chunk);
-                    DebugTrace($"{DateTime.Now:HH:mm:ss.ffff} R {Convert.ToHexString(chunk)}");
-                }
 
                 while (pending.Count > 0)
                 {
@@ -117,8 +117,6 @@ namespace DeviceStandIn
             return 0;
         }
 
-        static TextWriter _dbg = Environment.GetEnvironmentVariable("STANDIN_DEBUG") is string d ? new StreamWriter(d + "." + Environment.ProcessId) { AutoFlush = true } : null;
-        static void DebugTrace(string s) { _dbg?.WriteLine(s); }
         private static ushort ParseWord(string text)
         {
             return text.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
