@@ -1,6 +1,9 @@
+using System.IO;
+using System.Reflection;
 using System.Windows;
 using IXRITOR.Messages;
 using GARTENO.Model.Configuration;
+using GARTENO.Model.Messages.Version;
 using GARTENO.UI.Helpers;
 
 namespace GARTENO.UI
@@ -21,6 +24,13 @@ namespace GARTENO.UI
             var blockingCommandTracker = BlockingCommandTracker.Instance;
 
             ConfigurationCreator.CreateConfiguration();
+
+            // The program's version (major.minor.update.target.image, the project file's InformationalVersion)
+            // and build date (YYMMDDBB, from the program file) for the info panel and saved files.
+            var program = Assembly.GetExecutingAssembly();
+            FactoryMessageService.Instance.Publish(new UpdateProgramVersionMessage(
+                program.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion,
+                File.GetLastWriteTime(program.Location).ToString("yyMMdd") + "01"));
 
             var mainWindow = new Windows.Main.MainWindow();
             MainWindow = mainWindow;

@@ -344,7 +344,9 @@ namespace GARTENO.Model.GartenoDevice
                 },
                 StopAction = (feedbackMsg) =>
                 {
-                    NotifyConnectionChange(GartenoConnectionStatus.Connected, Keys.Application.UserMessages.Device.ConnectedToDevice, NewUserFeedbackMessage.FeedbackTypes.Info);
+                    // The device sends Stop after an Error too: only a connect still under way ends connected.
+                    if (ConnectionStatus == GartenoConnectionStatus.Connecting)
+                        NotifyConnectionChange(GartenoConnectionStatus.Connected, Keys.Application.UserMessages.Device.ConnectedToDevice, NewUserFeedbackMessage.FeedbackTypes.Info);
                 },
                 ErrorAction = (feedbackMsg) =>
                 {

@@ -57,11 +57,11 @@ namespace GARTENO.Tests.ModelJobs
             _connected = expected == GartenoConnectionStatus.Connected;
         }
 
-        private DeviceConnectMessage ConnectToStandIn()
+        private DeviceConnectMessage ConnectToStandIn(string comPort = null)
         {
             var port = new Rs485Settings();
             port.CopyFrom(Cfg.PortSettings);
-            port.ComPort = _standIn.DevicePort;
+            port.ComPort = comPort ?? _standIn.DevicePort;
             return new DeviceConnectMessage(port);
         }
 
@@ -70,6 +70,20 @@ namespace GARTENO.Tests.ModelJobs
         {
             Request(ConnectToStandIn(), GartenoConnectionStatus.Connected);
             Request(new DeviceDisconnectMessage(), GartenoConnectionStatus.Disconnected);
+        }
+
+        [Fact]
+        public void ARefusedConnectLeavesTheDeviceDisconnected()
+        {
+            Request(ConnectToStandIn(_standIn.WrongDevicePort), GartenoConnectionStatus.Disconnected);
+
+            // The device's Stop after its Error must not turn the refused connect into Connected:
+            // the next status is the next connect's own.
+            BusProbe.Publish(ConnectToStandIn());
+            Assert.Equal(GartenoConnectionStatus.Connecting, _probe.WaitFor<DeviceConnectionChangedMessage>(
+                m => m.ConnectionStatus != GartenoConnectionStatus.Disconnected, DeviceTimeoutMs).ConnectionStatus);
+            _probe.WaitFor<DeviceConnectionChangedMessage>(m => m.ConnectionStatus == GartenoConnectionStatus.Connected, DeviceTimeoutMs);
+            _connected = true;
         }
 
         [Fact]
