@@ -1,8 +1,6 @@
 using IXRITOR.Messages;
 using GARTENO.Model.Version;
 
-namespace GARTENO.Model;
-
 public class ProgramVersionUpdatedMessage : IMessageModel
 {
     public string SystemName { get { return "GARTENO.Model.Messages.Version.ProgramVersionUpdated"; } }

@@ -203,10 +203,9 @@ namespace GARTENO.Model.Configuration
                 return;
 
             var uploaded = new UserSettings();
-            if (msg.CfgData != null)
-                uploaded.FromModbusMapEntries(msg.CfgData);
+            uploaded.FromModbusMapEntries(msg.CfgData);
 
-            if (PasswordAllows(new UploadConfigurationMessage(), uploaded, uploaded.PasswordFlags.ReadCfgFromController))
+            if (msg.CfgData != null && PasswordAllows(new UploadConfigurationMessage(), uploaded, uploaded.PasswordFlags.ReadCfgFromController))
             {
                 this.FromConfigurationMap(msg.CfgData);
                 NotifyWholeConfiguration();

@@ -4,8 +4,8 @@ using GARTENO.Model.Utils;
 namespace GARTENO.Model.CustomFormula
 {
     /// <summary>
-    /// One custom formula. Its value sets are never null; a change in either of them counts as a
-    /// change of the formula.
+    /// One custom formula. Its value sets start as new ones, as the device map reader fills them
+    /// in place.
     /// </summary>
     public class FormulaSettings : ChangesTrackerBase, IFormulaSettings
     {
@@ -19,19 +19,10 @@ namespace GARTENO.Model.CustomFormula
 
         public string CustomName { get => _customName; set => SetProperty(ref _customName, value); }
         public FormulaVarType VarType { get => _varType; set => SetProperty(ref _varType, value); }
-        public IFormulaValues LinearValues { get => _linearValues; set => SetProperty(ref _linearValues, value ?? new FormulaValues(0)); }
-        public IFormulaValues ExponentialValues { get => _exponentialValues; set => SetProperty(ref _exponentialValues, value ?? new FormulaValues(0)); }
+        public IFormulaValues LinearValues { get => _linearValues; set => SetProperty(ref _linearValues, value); }
+        public IFormulaValues ExponentialValues { get => _exponentialValues; set => SetProperty(ref _exponentialValues, value); }
         public int Base { get => _base; set => SetProperty(ref _base, value); }
         public bool Active { get => _active; set => SetProperty(ref _active, value); }
         public bool IsNotUsed { get => _isNotUsed; set => SetProperty(ref _isNotUsed, value); }
-
-        public new bool HasChanges => base.HasChanges || _linearValues.HasChanges || _exponentialValues.HasChanges;
-
-        public override void ResetChangesFlag()
-        {
-            base.ResetChangesFlag();
-            _linearValues.ResetChangesFlag();
-            _exponentialValues.ResetChangesFlag();
-        }
     }
 }

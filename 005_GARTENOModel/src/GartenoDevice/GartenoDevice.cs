@@ -181,7 +181,7 @@ namespace GARTENO.Model.GartenoDevice
         /// </summary>
         private void OnForceRealtimeBitOutputValuesMsg(IMessageArgs msgArgs)
         {
-            var forceOutputValuesMsg = (msgArgs?.Message as ForceRealtimeBitOutputValuesMessage);
+            var forceOutputValuesMsg = (msgArgs?.Message as ForceRealtimeOutputsValueMessage);
             if (forceOutputValuesMsg == null)
             {
                 return;
@@ -779,7 +779,7 @@ namespace GARTENO.Model.GartenoDevice
 
             if (hasChanges)
             {
-                FactoryMessageService.Instance.Publish(new RealtimeBitOutputsUpdatedMessage(_forcedBitOutputsCache));
+                FactoryMessageService.Instance.Publish(new RealtimeOutputsUpdatedMessage(_forcedBitOutputsCache));
             }
         }
 

@@ -21,14 +21,6 @@ namespace GARTENO.UI.Helpers
         private static IBlockingCommandTracker _blockingCommandTracker;
 
         /// <summary>
-        /// Should only be used for unit tests.
-        /// </summary>
-        internal static void SetTestingInstance(IBlockingCommandTracker newInstance)
-        {
-            _blockingCommandTracker = newInstance;
-        }
-
-        /// <summary>
         /// Get the instance of <see cref="IBlockingCommandTracker" />; the first call subscribes it.
         /// </summary>
         public static IBlockingCommandTracker Instance

@@ -1,7 +1,9 @@
 // Stands in for FTDI's D2XX driver wrapper (FTD2XX_NET.FTDI). It knows one adapter, described as
 // "SD2GARTENO24", whose virtual serial port is named by the environment variable GARTENO_FTDI_PORT
 // (e.g. a pseudo-terminal path); with the variable unset there is no adapter. Line settings and the
-// CBUS bit-bang / RTS lines that hold the board in reset and drive BOOT0 are only recorded.
+// CBUS bit-bang / RTS lines that hold the board in reset and drive BOOT0 have nothing to act on behind
+// a pseudo-terminal (the device stand-in enters its boot loader on the sync byte), so they only need
+// the adapter open.
 using System;
 
 namespace FTD2XX_NET
@@ -48,12 +50,6 @@ namespace FTD2XX_NET
         }
 
         private string _openPort;
-
-        // Last settings handed to the driver.
-        private uint _baudRate;
-        private byte _dataBits, _stopBits, _parity;
-        private byte _bitMask, _bitMode;
-        private bool _rts;
 
         private static string AdapterPort
         {
@@ -104,33 +100,22 @@ namespace FTD2XX_NET
 
         public FT_STATUS SetBaudRate(uint BaudRate)
         {
-            if (!IsOpen) return FT_STATUS.FT_DEVICE_NOT_OPENED;
-            _baudRate = BaudRate;
-            return FT_STATUS.FT_OK;
+            return IsOpen ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
         }
 
         public FT_STATUS SetDataCharacteristics(byte DataBits, byte StopBits, byte Parity)
         {
-            if (!IsOpen) return FT_STATUS.FT_DEVICE_NOT_OPENED;
-            _dataBits = DataBits;
-            _stopBits = StopBits;
-            _parity = Parity;
-            return FT_STATUS.FT_OK;
+            return IsOpen ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
         }
 
         public FT_STATUS SetBitMode(byte Mask, byte BitMode)
         {
-            if (!IsOpen) return FT_STATUS.FT_DEVICE_NOT_OPENED;
-            _bitMask = Mask;
-            _bitMode = BitMode;
-            return FT_STATUS.FT_OK;
+            return IsOpen ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
         }
 
         public FT_STATUS SetRTS(bool Enable)
         {
-            if (!IsOpen) return FT_STATUS.FT_DEVICE_NOT_OPENED;
-            _rts = Enable;
-            return FT_STATUS.FT_OK;
+            return IsOpen ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
         }
     }
 }

@@ -62,7 +62,7 @@ namespace GARTENO.Tests.Base
         [Fact]
         public void EveryCatalogueKeyHasAText()
         {
-            var marker = Culture.Instance["Application.UserMessages.NoSuchKey"].Replace("NoSuchKey", string.Empty);
+            var marker = Culture.Instance["NoSuchKey"].Replace("NoSuchKey", string.Empty);
             var keys = typeof(BaseKey).Assembly.GetTypes()
                 .Where(t => t.Namespace == "GARTENO.Localization.Keys")
                 .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static))

@@ -2,11 +2,11 @@ using System.Linq;
 using Keys = GARTENO.Localization.Keys;
 using GARTENO.Model;
 using GARTENO.Model.Channels;
-using GARTENO.Model.Configuration;
 using GARTENO.Model.Interfaces.Channels;
 using GARTENO.Model.Messages;
 using GARTENO.Model.Messages.Dupline;
 using Xunit;
+using static GARTENO.Tests.ModelJobs.JobSteps;
 using Protocols = GARTENO.Model.SystemNames.Protocols;
 
 namespace GARTENO.Tests.Model
@@ -22,20 +22,12 @@ namespace GARTENO.Tests.Model
 
         public ChannelEditingTests()
         {
-            ConfigurationCreator.CreateConfiguration();
-            Configuration.Instance.Reset();
-            _manager = Configuration.Instance.ChannelManager;
+            FreshConfiguration();
+            _manager = Cfg.ChannelManager;
         }
 
         private IChannelState State(char group, int index, IoType type) =>
             _manager.GetChannelState(new ChannelIdentifier(group, index, type));
-
-        private NewChannelStatusMessage Toggle(BusProbe probe, string asset, string channel, IoType type)
-        {
-            BusProbe.Publish(new SelectionChangedMessage(new[] { channel }, type));
-            BusProbe.Publish(new ToggleAssetMessage(asset, new[] { channel }, type));
-            return probe.WaitFor<NewChannelStatusMessage>();
-        }
 
         [Fact]
         public void SelectingInputA1AndTogglingAnalinkAppliesItToThatChannel()

@@ -3,6 +3,7 @@ using System.Linq;
 using GARTENO.Model;
 using GARTENO.Model.Interfaces.MuxCycleEntry;
 using GARTENO.Model.Interfaces.Report;
+using GARTENO.Model.Messages.Reports;
 using GARTENO.Model.MuxCycleEntry;
 using GARTENO.Model.Report;
 using Xunit;
@@ -13,19 +14,25 @@ using Protocols = GARTENO.Model.SystemNames.Protocols;
 namespace GARTENO.Tests.Model
 {
     /// <summary>
-    /// The report as the report panel gets it: ReportSettings.UpdateFrom over the configuration
-    /// whose channels were edited through the bus.
+    /// The report as the report panel gets it: CreateReport answered with ReportCreated for the
+    /// configuration whose channels were edited through the bus.
     /// </summary>
     [Collection("Bus")]
     public class ReportTests : System.IDisposable
     {
-        private readonly BusProbe _probe = new BusProbe(Names.Dupline.NewChannelStatus);
+        private readonly BusProbe _probe = new BusProbe(Names.Dupline.NewChannelStatus, Names.Reports.ReportCreated);
 
         public ReportTests() => FreshConfiguration();
 
         public void Dispose() => _probe.Dispose();
 
-        private static IReportRegisterEntry Entry(ReportSettings report, int address) =>
+        private ReportCreatedMessage CreateReport()
+        {
+            BusProbe.Publish(new CreateReportMessage());
+            return _probe.WaitFor<ReportCreatedMessage>();
+        }
+
+        private static IReportRegisterEntry Entry(ReportCreatedMessage report, int address) =>
             Assert.Single(report.ReportRegisterEntries, e => e.Address == address);
 
         [Fact]
@@ -35,8 +42,7 @@ namespace GARTENO.Tests.Model
             Toggle(_probe, null, "A1", IoType.Input, FormulaType.LuxA);
             Toggle(_probe, Protocols.EightBit.Standard, "C1", IoType.Output);
 
-            var report = new ReportSettings();
-            report.UpdateFrom(Cfg);
+            var report = CreateReport();
 
             // Analink on input A1: its raw byte, the inverted-bits copy and, having a formula, the converted word.
             var raw = Entry(report, 0x0008);
@@ -63,11 +69,10 @@ namespace GARTENO.Tests.Model
         public void AProtocolAddedAfterAReportShowsInTheNextAndSharesItsWord()
         {
             Toggle(_probe, Protocols.Analink.Standard, "A1", IoType.Input);
-            var report = new ReportSettings();
-            report.UpdateFrom(Cfg);
+            CreateReport();
 
             Toggle(_probe, Protocols.Analink.Standard, "A2", IoType.Input);
-            report.UpdateFrom(Cfg);
+            var report = CreateReport();
 
             // A1 and A2 share the word at 0x08: one row with the low and the high byte.
             Assert.Equal(new ushort[] { 0x00FF, 0xFF00 }, Entry(report, 0x0008).Data.Select(d => d.DataMask));
@@ -81,8 +86,7 @@ namespace GARTENO.Tests.Model
             IList<IMuxCycleEntry> Spots(params int[] values) =>
                 values.Select(v => (IMuxCycleEntry)new Em24MuxCycleEntry { Type = MuxCycleType.SpotValue, SpotValue = v }).ToList();
             Cfg.UserSettings.Em24MuxCycleValues = Spots(2, 5);
-            var report = new ReportSettings();
-            report.UpdateFrom(Cfg);
+            var report = CreateReport();
 
             IEnumerable<int> Counters() => report.ReportRegisterEntries.Where(e => e.Address >= 0x4F0 && e.Address < 0x5F0 && e.NumWords == 2).Select(e => (int)e.Address);
             Assert.Equal(new[] { 0x4F4, 0x4FA }, Counters());
@@ -90,7 +94,7 @@ namespace GARTENO.Tests.Model
             Assert.Contains(Entry(report, 0x05F0).Data, d => d.DataMask == 0x00FF);
 
             Cfg.UserSettings.Em24MuxCycleValues = Spots(7);
-            report.UpdateFrom(Cfg);
+            report = CreateReport();
             Assert.Equal(new[] { 0x4FE }, Counters());
         }
     }

@@ -4,8 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using GARTENO.Model;
 using GARTENO.Model.Interfaces.XmlDriver;
-using GARTENO.Model.Report;
-using GARTENO.Model.XmlDriver.DriverCreator;
+using GARTENO.Model.Messages.XmlDriver;
 using GARTENO.Model.XmlDriver.Variables;
 using GARTENO.Model.XmlDriver.Variables.Em24;
 using Xunit;
@@ -16,34 +15,35 @@ using Protocols = GARTENO.Model.SystemNames.Protocols;
 namespace GARTENO.Tests.Model
 {
     /// <summary>
-    /// The XML driver as the export job makes it: the configuration's driver settings brought in
-    /// line with its channels, written by FentatiaDriverCreator.
+    /// The XML driver panel's requests: the configuration's driver settings brought in line with its
+    /// channels, and the driver file exported from them.
     /// </summary>
     [Collection("Bus")]
     public class XmlDriverTests : IDisposable
     {
-        private readonly BusProbe _probe = new BusProbe(Names.Dupline.NewChannelStatus);
+        private readonly BusProbe _probe = new BusProbe(Names.Dupline.NewChannelStatus, Names.XmlDriver.Current);
 
         public XmlDriverTests() => FreshConfiguration();
 
         public void Dispose() => _probe.Dispose();
 
-        private static IXmlDriverSettings UpdatedDriverSettings()
+        private IXmlDriverSettings UpdatedDriverSettings()
         {
-            var manager = Cfg.ChannelManager;
-            Cfg.XmlDriverSettings.UpdateVarLists(manager.GetRangesByProtocol(), manager.ChannelsGuid);
-            return Cfg.XmlDriverSettings;
+            BusProbe.Publish(new GetCurrentXmlDriverSettingsMessage(null));
+            return _probe.WaitFor<CurrentXmlDriverSettingsMessage>().DriverSettings;
         }
 
         /// <summary>
-        /// Writes the driver file the way the export job does and reads it back.
+        /// Exports the driver file as the panel's export command does and reads it back.
         /// </summary>
-        private static XDocument Export(IXmlDriverSettings settings)
+        private XDocument Export(IXmlDriverSettings settings)
         {
             var path = Path.Combine(Path.GetTempPath(), "garteno-driver-" + Guid.NewGuid().ToString("N") + ".xml");
             try
             {
-                new FentatiaDriverCreator(settings, Cfg.PortSettings) { IsInputCoilWriteable = Cfg.IsInputCoilWriteable }.SaveToFile(path);
+                BusProbe.Publish(new ExportXmlDriverMessage(settings, path));
+                // Export has no answer; the next request is answered after it.
+                UpdatedDriverSettings();
                 return XDocument.Load(path);
             }
             finally

@@ -6,6 +6,8 @@ using GARTENO.Model;
 using GARTENO.Model.GartenoDevice;
 using GARTENO.Model.Messages.Configuration;
 using GARTENO.Model.Messages.Device;
+using GARTENO.Model.Messages.LiveData;
+using GARTENO.Model.Messages.Modbus;
 using GARTENO.Model.Messages.Password;
 using GARTENO.Model.Messages.Settings;
 using GARTENO.Model.Modbus.ConfigurationMap;
@@ -84,6 +86,20 @@ namespace GARTENO.Tests.ModelJobs
                 m => m.ConnectionStatus != GartenoConnectionStatus.Disconnected, DeviceTimeoutMs).ConnectionStatus);
             _probe.WaitFor<DeviceConnectionChangedMessage>(m => m.ConnectionStatus == GartenoConnectionStatus.Connected, DeviceTimeoutMs);
             _connected = true;
+        }
+
+        [Fact]
+        public void ForcingAGroupsOutputsWritesItsRegisterAndLiveDataReadsReportIt()
+        {
+            Request(ConnectToStandIn(), GartenoConnectionStatus.Connected);
+            using var liveData = new BusProbe(Names.Model.LiveData.RealtimeBits.OutputsUpdated);
+
+            // Group B is the high byte of the A-B outputs register.
+            BusProbe.Publish(new ForceRealtimeOutputsValueMessage('B', 5));
+            BusProbe.Publish(new ReadModbusDataMessage(256, 8));
+
+            liveData.WaitFor<RealtimeOutputsUpdatedMessage>(m => m.OutputValues.TryGetValue('B', out var b) && b == 5, DeviceTimeoutMs);
+            Assert.Contains("W 256 1280", _standIn.LogLines());
         }
 
         [Fact]

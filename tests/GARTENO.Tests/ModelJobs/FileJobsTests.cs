@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using GARTENO.Model;
-using GARTENO.Model.CustomFormula;
-using GARTENO.Model.Interfaces.CustomFormula;
 using GARTENO.Model.Messages.Configuration;
-using GARTENO.Model.Messages.CustomFormula;
 using GARTENO.Model.Messages.Password;
 using GARTENO.Model.Messages.Settings;
 using GARTENO.Model.Settings;
@@ -24,7 +20,7 @@ namespace GARTENO.Tests.ModelJobs
     {
         private readonly string _dir = Directory.CreateTempSubdirectory("garteno-files").FullName;
         private readonly BusProbe _probe = new BusProbe(Names.Model.Dupline.NewChannelStatus, Names.Model.Settings.Current,
-            Names.Model.Formula.Current, Names.UserInterface.Configuration.Saved, Names.UserInterface.Configuration.Opened,
+            Names.UserInterface.Configuration.Saved, Names.UserInterface.Configuration.Opened,
             Names.Model.Password.RequestUserPassword);
 
         public FileJobsTests() => FreshConfiguration();
@@ -49,6 +45,7 @@ namespace GARTENO.Tests.ModelJobs
             var path = Path.Combine(_dir, name);
             BusProbe.Publish(new SaveConfigurationMessage(path));
             _probe.WaitFor<ConfigurationSavedMessage>();
+            Assert.Equal(path, Cfg.CurrentFilePath);
             return path;
         }
 
@@ -61,30 +58,20 @@ namespace GARTENO.Tests.ModelJobs
         [Fact]
         public void SaveThenOpenGivesBackTheSameChannelsSettingsAndFormulas()
         {
-            Toggle(_probe, SystemNames.Protocols.Analink.Standard, "A1", IoType.Input);
-            Toggle(_probe, null, "A1", IoType.Input, FormulaType.CustomFormula1);
-            UpdateSettings(s => { s.ConfigurationName = "Boiler room"; s.NumActiveChannels = 64; });
-            var formulas = new Dictionary<FormulaType, IFormulaSettings>(Cfg.CustomFormula)
-            {
-                [FormulaType.CustomFormula1] = new FormulaSettings { CustomName = "Level", LinearValues = new FormulaValues(0) { M1 = 3, D1 = 2 } },
-            };
-            BusProbe.Publish(new UpdateCurrentFormulasMessage(formulas));
-            _probe.WaitFor<CurrentFormulasMessage>();
-            var channels = Cfg.ChannelManager.GetChannelGuidString();
+            SampleConfiguration.Fill(Cfg);
+            Cfg.XmlDriverSettings.DriverConfigName = "Line 7";
+            var driverGuid = Cfg.XmlDriverSettings.DriverGuid;
+            var expected = new SampleConfiguration(Cfg);
 
             var path = Save("plant.garteno");
             New();
-            Assert.NotEqual(channels, Cfg.ChannelManager.GetChannelGuidString());
-            Assert.Null(Cfg.CurrentFilePath);
+            Assert.Equal((string.Empty, null), (Cfg.UserSettings.ConfigurationName, Cfg.CurrentFilePath));
 
             BusProbe.Publish(new OpenConfigurationMessage(path));
             _probe.WaitFor<ConfigurationOpenedMessage>();
 
-            Assert.Equal(channels, Cfg.ChannelManager.GetChannelGuidString());
-            Assert.Equal(("Boiler room", 64, 64), (Cfg.UserSettings.ConfigurationName, Cfg.UserSettings.NumActiveChannels, Cfg.ChannelManager.NumActiveChannels));
-            var formula = Cfg.CustomFormula[FormulaType.CustomFormula1];
-            Assert.Equal(("Level", 3, 2), (formula.CustomName, formula.LinearValues.M1, formula.LinearValues.D1));
-            Assert.Equal(path, Cfg.CurrentFilePath);
+            expected.AssertEqualTo(Cfg);
+            Assert.Equal(("Line 7", driverGuid, path), (Cfg.XmlDriverSettings.DriverConfigName, Cfg.XmlDriverSettings.DriverGuid, Cfg.CurrentFilePath));
         }
 
         [Fact]

@@ -23,16 +23,16 @@ namespace GARTENO.Tests.ModelJobs
         }
 
         /// <summary>
-        /// Selects the channel and toggles the asset on it, as the channels panel does; the probe must
-        /// listen to NewChannelStatus.
+        /// Selects the channel and toggles the asset on it, as the channels panel does, and returns the
+        /// channel manager's answer; the probe must listen to NewChannelStatus.
         /// </summary>
-        public static void Toggle(BusProbe probe, string asset, string channel, IoType type, FormulaType? formula = null)
+        public static NewChannelStatusMessage Toggle(BusProbe probe, string asset, string channel, IoType type, FormulaType? formula = null)
         {
             BusProbe.Publish(new SelectionChangedMessage(new[] { channel }, type));
             BusProbe.Publish(formula == null
                 ? new ToggleAssetMessage(asset, new[] { channel }, type)
                 : new ToggleOrReplaceFormulaMessage(new[] { channel }, type) { FormulaType = formula.Value });
-            probe.WaitFor<NewChannelStatusMessage>();
+            return probe.WaitFor<NewChannelStatusMessage>();
         }
     }
 }

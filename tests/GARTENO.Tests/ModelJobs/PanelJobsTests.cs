@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using GARTENO.Model;
 using GARTENO.Model.CustomFormula;
 using GARTENO.Model.Interfaces.CustomFormula;
 using GARTENO.Model.Messages.CustomFormula;
 using GARTENO.Model.Messages.Dupline;
 using GARTENO.Model.Messages.Modbus;
-using GARTENO.Model.Messages.Reports;
 using GARTENO.Model.Messages.Settings;
+using GARTENO.Model.Messages.Version;
 using GARTENO.Model.Messages.XmlDriver;
-using GARTENO.Model.Report;
 using GARTENO.Model.Rs485;
 using GARTENO.Model.Settings;
 using GARTENO.Model.XmlDriver;
@@ -24,13 +21,14 @@ using Protocols = GARTENO.Model.SystemNames.Protocols;
 namespace GARTENO.Tests.ModelJobs
 {
     /// <summary>
-    /// The settings, wizard, formula editor, XML driver and report panels' requests.
+    /// The settings, wizard, formula editor and XML driver panels' requests, and the program's version
+    /// for the info panel.
     /// </summary>
     [Collection("Bus")]
     public class PanelJobsTests : IDisposable
     {
         private readonly BusProbe _probe = new BusProbe(Names.Dupline.NewChannelStatus, Names.Settings.Current,
-            Names.Formula.Current, Names.XmlDriver.Current, Names.Reports.ReportCreated);
+            Names.Formula.Current, Names.XmlDriver.Current, Names.Version.ProgramVersionUpdated);
 
         public PanelJobsTests() => FreshConfiguration();
 
@@ -104,39 +102,27 @@ namespace GARTENO.Tests.ModelJobs
         }
 
         [Fact]
-        public void RebuildAndExportWriteADriverFileHoldingTheConfigurationsVariables()
+        public void RebuildAnswersWithVariablesMadeAfreshFromTheChannels()
         {
             Toggle(_probe, Protocols.Analink.Standard, "D3", IoType.Input);
-            BusProbe.Publish(new RebuildXmlDriverSettingsMessage());
-            var current = _probe.WaitFor<CurrentXmlDriverSettingsMessage>();
-            Assert.Equal("D3", Assert.Single(current.DriverSettings.FormulaVars).ChannelsRange.ToString());
-            var path = Path.Combine(Path.GetTempPath(), "garteno-driver-" + Guid.NewGuid().ToString("N") + ".xml");
-
-            BusProbe.Publish(new ExportXmlDriverMessage(current.DriverSettings, path));
-            // Export has no answer; the next request is answered after it.
             BusProbe.Publish(new GetCurrentXmlDriverSettingsMessage(null));
-            _probe.WaitFor<CurrentXmlDriverSettingsMessage>();
-            var xml = File.ReadAllText(path);
-            File.Delete(path);
+            Assert.Single(_probe.WaitFor<CurrentXmlDriverSettingsMessage>().DriverSettings.FormulaVars).VarName = "Tank";
 
-            Assert.Contains("<label>Analink Input D3</label>", xml);
-            Assert.Contains("<name>P8</name>", xml);
+            BusProbe.Publish(new RebuildXmlDriverSettingsMessage());
+            var variable = Assert.Single(_probe.WaitFor<CurrentXmlDriverSettingsMessage>().DriverSettings.FormulaVars);
+
+            Assert.Equal("D3", variable.ChannelsRange.ToString());
+            Assert.NotEqual("Tank", variable.VarName);
         }
 
         [Fact]
-        public void CreateReportAnswersWithTheEntriesOfTheConfigurationsProtocols()
+        public void TheProgramsVersionGoesToTheConfigurationAndTheInfoPanel()
         {
-            Toggle(_probe, Protocols.Analink.Standard, "A1", IoType.Input);
-            Toggle(_probe, Protocols.EightBit.Standard, "C1", IoType.Output);
+            BusProbe.Publish(new UpdateProgramVersionMessage("1.2.3.3.SD2GARTENO24", "24051701"));
+            var version = _probe.WaitFor<ProgramVersionUpdatedMessage>().ProgramVersion;
 
-            BusProbe.Publish(new CreateReportMessage());
-            var report = _probe.WaitFor<ReportCreatedMessage>();
-
-            // Besides the sixteen status words: A1's Analink value (plain and inverted) and C's 8-bit value.
-            var protocolEntries = report.ReportRegisterEntries.Where(e => e.Address % 0x100 > 7).Select(e => (e.Address, e.TableType));
-            Assert.Equal(new[] { ((ushort)0x08, IoType.Input), ((ushort)0x90, IoType.Input), ((ushort)0x182, IoType.Output) }, protocolEntries);
-            var lockedCoils = report.ReportCoilEntries.Where(c => c.ReadWriteType.HasFlag(ReadWriteTypes.WriteNotAllowed)).Select(c => c.Description);
-            Assert.Equal(Enumerable.Range(1, 8).Select(i => "C" + i), lockedCoils);
+            Assert.Equal((1, 2, 3, "SD2GARTENO24"), (version.AppMajor, version.AppMinor, version.AppUpdate, version.ControllerImage));
+            Assert.Equal(version.ToString(false), Cfg.VersionInfo.ToString(false));
         }
     }
 }

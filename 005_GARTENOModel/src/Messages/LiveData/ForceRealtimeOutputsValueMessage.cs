@@ -7,7 +7,7 @@ namespace GARTENO.Model.Messages.LiveData
         /// <summary>
         /// Routing key for this message; subscribers match on this exact string.
         /// </summary>
-        public string SystemName => "GARTENO.Model.Messages.LiveData.RealtimeOutputs.ForceValue";
+        public string SystemName => "GARTENO.Model.Messages.LiveData.RealtimeBits.ForceOutputValues";
 
 
         /// <summary>

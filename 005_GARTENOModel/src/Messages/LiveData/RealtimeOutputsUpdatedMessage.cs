@@ -8,7 +8,7 @@ namespace GARTENO.Model.Messages.LiveData
         /// <summary>
         /// Routing key for this message; subscribers match on this exact string.
         /// </summary>
-        public string SystemName => "GARTENO.Model.Messages.LiveData.RealtimeOutputs.Updated";
+        public string SystemName => "GARTENO.Model.Messages.LiveData.RealtimeBits.OutputsUpdated";
 
         /// <summary>
         /// The dictionary is stored as passed, keyed by group letter, and is not copied.

@@ -1,8 +1,6 @@
-using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GARTENO.UI.Controls.Selectors.Events;
 
 namespace GARTENO.UI.Controls.Selectors
 {
@@ -25,18 +23,20 @@ namespace GARTENO.UI.Controls.Selectors
         public ICommand ToggleValueCmd { get; }
 
         /// <summary>
-        /// Raised when Value or one of the masks changes.
-        /// </summary>
-        public event EventHandler<ValueChangedEventArgs> ValueChanged;
-
-        /// <summary>
         /// Bits that a click may change: enabled, not forced inactive, and only while bit editing is on.
         /// ForcedActiveBitsMask (the state the device reports) is shown, not locked.
         /// </summary>
         private int EditableBitsMask => BitEditEnabled ? EnabledBitsMask & ~ForcedInactiveBitsMask : 0;
 
         /// <summary>
-        /// Bit 0 is the first of the eight; a bit that is not editable is left as it is.
+        /// The bits as shown: Value with the forced bits applied.
+        /// </summary>
+        private int ShownValue => (Value | ForcedActiveBitsMask) & ~ForcedInactiveBitsMask;
+
+        /// <summary>
+        /// Bit 0 is the first of the eight; a bit that is not editable is left as it is. The new
+        /// Value starts from the bits shown, so a bit the device reports on is switched off by one
+        /// click and the group's other bits keep the state shown.
         /// </summary>
         public void ToggleBit(int bitNr)
         {
@@ -44,25 +44,20 @@ namespace GARTENO.UI.Controls.Selectors
             if ((EditableBitsMask & bit) == 0)
                 return;
 
-            Value ^= bit;
+            Value = ShownValue ^ bit;
         }
 
         /// <summary>
-        /// Sets every editable bit, or clears them all when they are all set already.
+        /// Sets every editable bit, or clears them all when they are all shown set already.
         /// </summary>
         public void ToggleValue()
         {
             var editable = EditableBitsMask;
-            Value = (Value & editable) == editable ? Value & ~editable : Value | editable;
+            var shown = ShownValue;
+            Value = (shown & editable) == editable ? shown & ~editable : shown | editable;
         }
 
         #region Properties
-
-        public string GroupTitle
-        {
-            get => (string)GetValue(GroupTitleProperty);
-            set => SetValue(GroupTitleProperty, value);
-        }
 
         public char Group
         {
@@ -105,10 +100,6 @@ namespace GARTENO.UI.Controls.Selectors
         /// </summary>
         public BitStates[] Bits => (BitStates[])GetValue(BitsProperty);
 
-        public static readonly DependencyProperty GroupTitleProperty =
-            DependencyProperty.Register("GroupTitle", typeof(string), typeof(GroupBitSelector),
-                new PropertyMetadata(null));
-
         public static readonly DependencyProperty GroupProperty =
             DependencyProperty.Register("Group", typeof(char), typeof(GroupBitSelector),
                 new PropertyMetadata('A'));
@@ -119,19 +110,19 @@ namespace GARTENO.UI.Controls.Selectors
 
         public static readonly DependencyProperty ValueProperty =
             DependencyProperty.Register("Value", typeof(int), typeof(GroupBitSelector),
-                new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValuePropertyChanged));
+                new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnBitsPropertyChanged));
 
         public static readonly DependencyProperty EnabledBitsMaskProperty =
             DependencyProperty.Register("EnabledBitsMask", typeof(int), typeof(GroupBitSelector),
-                new PropertyMetadata(0xFF, OnValuePropertyChanged));
+                new PropertyMetadata(0xFF, OnBitsPropertyChanged));
 
         public static readonly DependencyProperty ForcedInactiveBitsMaskProperty =
             DependencyProperty.Register("ForcedInactiveBitsMask", typeof(int), typeof(GroupBitSelector),
-                new PropertyMetadata(0, OnValuePropertyChanged));
+                new PropertyMetadata(0, OnBitsPropertyChanged));
 
         public static readonly DependencyProperty ForcedActiveBitsMaskProperty =
             DependencyProperty.Register("ForcedActiveBitsMask", typeof(int), typeof(GroupBitSelector),
-                new PropertyMetadata(0, OnValuePropertyChanged));
+                new PropertyMetadata(0, OnBitsPropertyChanged));
 
         private static readonly DependencyPropertyKey BitsPropertyKey =
             DependencyProperty.RegisterReadOnly("Bits", typeof(BitStates[]), typeof(GroupBitSelector),
@@ -144,17 +135,9 @@ namespace GARTENO.UI.Controls.Selectors
         private static void OnBitsPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) =>
             (d as GroupBitSelector).UpdateBits();
 
-        private static void OnValuePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            var selector = d as GroupBitSelector;
-            selector.UpdateBits();
-            selector.ValueChanged?.Invoke(selector,
-                new ValueChangedEventArgs(selector.Group, e.Property.Name, (int)e.OldValue, (int)e.NewValue, selector));
-        }
-
         private void UpdateBits()
         {
-            var shown = (Value | ForcedActiveBitsMask) & ~ForcedInactiveBitsMask;
+            var shown = ShownValue;
             var editable = EditableBitsMask;
             var bits = new BitStates[8];
             for (int i = 0; i < bits.Length; i++)

@@ -252,7 +252,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel
         internal void SetBitOutputsValue(int collectionIndex)
         {
             var bitOutput = LiveDataBitOutputs[collectionIndex];
-            FactoryMessageService.Instance.Publish(new ForceRealtimeBitOutputValuesMessage(bitOutput.Group, bitOutput.Value));
+            FactoryMessageService.Instance.Publish(new ForceRealtimeOutputsValueMessage(bitOutput.Group, bitOutput.Value));
         }
 
         private void DisableBitOutputs()
@@ -375,13 +375,13 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel
 
         private void OnRealtimeBitOutputsUpdatedMsg(IMessageArgs msgArgs)
         {
-            if (!(msgArgs?.Message is RealtimeBitOutputsUpdatedMessage outputsMsg)) { return; }
-            if (outputsMsg.BitValues == null || outputsMsg.BitValues.Count == 0) { return; }
+            if (!(msgArgs?.Message is RealtimeOutputsUpdatedMessage outputsMsg)) { return; }
+            if (outputsMsg.OutputValues == null || outputsMsg.OutputValues.Count == 0) { return; }
             Application.Current.Dispatcher.Invoke(() =>
             {
-                foreach (var group in outputsMsg.BitValues.Keys)
+                foreach (var group in outputsMsg.OutputValues.Keys)
                 {
-                    var val = outputsMsg.BitValues[group];
+                    var val = outputsMsg.OutputValues[group];
                     var collectionIndex = Convert.ToInt32(group) - Convert.ToInt32('A');
                     LiveDataBitOutputs[collectionIndex].ForcedActiveBitsMask = val;
                     // Output bits become editable only once the device has reported their state.

@@ -7,8 +7,7 @@ namespace GARTENO.UI.Controls.Panels.FormulaEditorPanel.FormulaEditor
 {
     /// <summary>
     /// Editable copy of one custom formula, shown by a FormulaEditorView. The value sets are
-    /// replaced (not edited in place) when copying, so bindings on them are refreshed; a change in
-    /// either set counts as a change of the formula.
+    /// replaced (not edited in place) when copying, so bindings on them are refreshed.
     /// </summary>
     internal class FormulaEditorViewModel : BindableChangesTrackerBase, IFormulaSettingsUI
     {
@@ -27,15 +26,6 @@ namespace GARTENO.UI.Controls.Panels.FormulaEditorPanel.FormulaEditor
         public int Base { get => _base; set => SetProperty(ref _base, value); }
         public bool Active { get => _active; set => SetProperty(ref _active, value); }
         public bool IsNotUsed { get => _isNotUsed; set => SetProperty(ref _isNotUsed, value); }
-
-        public new bool HasChanges => base.HasChanges || _linearValues.HasChanges || _exponentialValues.HasChanges;
-
-        public override void ResetChangesFlag()
-        {
-            base.ResetChangesFlag();
-            _linearValues.ResetChangesFlag();
-            _exponentialValues.ResetChangesFlag();
-        }
 
         /// <summary>
         /// Copies every field; the value sets become new objects, so nothing is shared with the

@@ -15,7 +15,7 @@ namespace GARTENO.UI.Controls.Panels.InfoPanel.Commands
             : base(viewModel, dispatcher)
         {
             // Re-evaluates CanExecute whenever DeviceIsConnected changes on the view model.
-            AddLinkedPropertyNames(new[] { nameof(InfoPanelViewModel.DeviceIsConnected) });
+            AddLinkedPropertyNames(nameof(InfoPanelViewModel.DeviceIsConnected));
         }
 
         /// <summary>
