@@ -23,11 +23,12 @@ namespace DeviceStandIn
             _registers[Identification] = identification;
             // Address 1, baud code 2 (9600), no parity, one stop bit, eight data bits.
             _registers[ConnectionWord] = 0x0201;
-            // Firmware 1.0 build 0, then the serial number, two characters a register.
+            // Firmware 1.0 build 0, then the serial number, two characters a register, the first of
+            // each pair in the low byte (the project swaps each pair back when it reads them).
             _registers[2864] = 0x1000;
             var serial = "STANDIN00000000001";
             for (int i = 0; i < serial.Length / 2; i++)
-                _registers[2865 + i] = (ushort)(serial[2 * i] << 8 | serial[2 * i + 1]);
+                _registers[2865 + i] = (ushort)(serial[2 * i + 1] << 8 | serial[2 * i]);
             _address = (byte)_registers[ConnectionWord];
         }
 

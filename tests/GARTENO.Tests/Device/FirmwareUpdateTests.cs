@@ -38,10 +38,7 @@ namespace GARTENO.Tests.Device
                     var last = messages.OfType<IProgressMessage>().Last();
                     Assert.Equal((5, 5, 100), (last.CurrentPart, last.NumParts, last.Percentage));
 
-                    // The flash was erased, then written with the file's bytes (padded to a 256-byte page).
-                    var log = _standIn.LogLines().Skip(before).Where(l => !l.StartsWith("W ")).ToList();
-                    Assert.Equal("ERASE", log[0]);
-                    Assert.Equal("FLASH 08000000 " + Convert.ToHexString(firmware) + new string('F', 2 * (256 - firmware.Length)), log[1]);
+                    AssertFlashed(_standIn.LogLines().Skip(before), firmware);
 
                     // Connected again with the settings of before: the reconnect went through and the device answers.
                     var reconnect = feedback.WaitFor(KnownReferenceIds.Connect, FeedbackStates.Stop, occurrence: 2);
@@ -72,9 +69,19 @@ namespace GARTENO.Tests.Device
         }
 
         /// <summary>
+        /// The flash was erased, then written at 0x08000000 with the file's bytes (padded to a 256-byte page).
+        /// </summary>
+        internal static void AssertFlashed(IEnumerable<string> logLines, byte[] firmware)
+        {
+            var log = logLines.Where(l => !l.StartsWith("W ")).ToList();
+            Assert.Equal("ERASE", log[0]);
+            Assert.Equal("FLASH 08000000 " + Convert.ToHexString(firmware) + new string('F', 2 * (256 - firmware.Length)), log[1]);
+        }
+
+        /// <summary>
         /// An Intel HEX file: an extended linear address record, data records of 16 bytes, end of file.
         /// </summary>
-        private static string WriteHexFile(uint address, byte[] data)
+        internal static string WriteHexFile(uint address, byte[] data)
         {
             var lines = new List<string> { Record(0, 4, new[] { (byte)(address >> 24), (byte)(address >> 16) }) };
             for (int offset = 0; offset < data.Length; offset += 16)

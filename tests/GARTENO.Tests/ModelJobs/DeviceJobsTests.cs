@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using IXRITOR.Messages;
 using GARTENO.Model;
 using GARTENO.Model.GartenoDevice;
 using GARTENO.Model.Messages.Configuration;
 using GARTENO.Model.Messages.Device;
+using GARTENO.Model.Messages.Info;
 using GARTENO.Model.Messages.LiveData;
 using GARTENO.Model.Messages.Modbus;
 using GARTENO.Model.Messages.Password;
@@ -23,8 +25,9 @@ using Protocols = GARTENO.Model.SystemNames.Protocols;
 namespace GARTENO.Tests.ModelJobs
 {
     /// <summary>
-    /// Connect, disconnect, download and upload as the toolbar publishes them, answered through the
-    /// model's GartenoDevice by the device stand-in.
+    /// Connect, disconnect, discovery, download, upload and firmware update as the toolbar publishes
+    /// them, and the info panel's requests, answered through the model's GartenoDevice by the device
+    /// stand-in.
     /// </summary>
     [Collection("Bus")]
     public class DeviceJobsTests : IClassFixture<StandInFixture>, IDisposable
@@ -176,6 +179,66 @@ namespace GARTENO.Tests.ModelJobs
             BusProbe.Publish(request.Action);
             _probe.WaitFor<UploadConfigurationCompletedMessage>(timeoutMs: DeviceTimeoutMs);
             Assert.Equal("Guarded", Cfg.UserSettings.ConfigurationName);
+        }
+
+        [Fact]
+        public void DiscoveryAsTheToolbarAsksFindsTheDeviceOnTheAdapterPortAndConnects()
+        {
+            using var discovery = new BusProbe(Names.UserInterface.Device.DiscoveryCompleted);
+
+            BusProbe.Publish(new DeviceDiscoveryMessage(connectIfDiscoveryOk: true));
+
+            // The main window copies the found settings into the port settings that Connect uses.
+            var found = discovery.WaitFor<DeviceDiscoveryCompletedMessage>(timeoutMs: DeviceTimeoutMs);
+            Assert.False(found.DiscoveryFailed);
+            Assert.Equal((_standIn.DevicePort, 1, BaudRates._9600, DataLengths.EightBits, Parities.None, StopBits.One),
+                (found.Settings.ComPort, found.Settings.ModbusAddress, found.Settings.BaudRate, found.Settings.DataLength, found.Settings.Parity, found.Settings.StopBit));
+            _probe.WaitFor<DeviceConnectionChangedMessage>(m => m.ConnectionStatus == GartenoConnectionStatus.Connected, DeviceTimeoutMs);
+            _connected = true;
+        }
+
+        [Fact]
+        public void FirmwareUpdateAsTheToolbarAsksFlashesTheFileThroughTheAdapter()
+        {
+            byte[] firmware = Enumerable.Range(0, 20).Select(i => (byte)(7 * i + 2)).ToArray();
+            string hexFile = FirmwareUpdateTests.WriteHexFile(0x08000000, firmware);
+            using var update = new BusProbe(Names.UserInterface.Device.UpdateFirmwareCompleted);
+            int before = _standIn.LogLines().Length;
+            try
+            {
+                BusProbe.Publish(new DeviceUpdateFirmwareMessage(hexFile, null));
+                update.WaitFor<DeviceUpdateFirmwareCompletedMessage>(timeoutMs: 60000);
+            }
+            finally
+            {
+                File.Delete(hexFile);
+            }
+            FirmwareUpdateTests.AssertFlashed(_standIn.LogLines().Skip(before), firmware);
+        }
+
+        [Fact]
+        public void InfoPanelRequestsGetFirmwareAndDiagnosticsAndResetStatisticsClearsTheCounters()
+        {
+            Request(ConnectToStandIn(), GartenoConnectionStatus.Connected);
+            using var info = new BusProbe(Names.Model.Info.DeviceInfo);
+
+            // The panel first asks for everything; each register block read answers with its own
+            // message, lowest addresses first.
+            BusProbe.Publish(new GetDeviceInfoMessage(InfoFlags.All));
+            var diagnostics = info.WaitFor<DeviceInfoMessage>(m => m.ValidInfo.HasFlag(InfoFlags.Rs485Diagnostics), DeviceTimeoutMs);
+            var firmware = info.WaitFor<DeviceInfoMessage>(m => m.ValidInfo.HasFlag(InfoFlags.FirmwareVersion), DeviceTimeoutMs).FirmwareInfo;
+            Assert.Equal((1, 0, 0, "STANDIN00000000001"), (firmware.Major, firmware.Minor, firmware.Build, firmware.SerialNumber));
+            Assert.True(diagnostics.ValidInfo.HasFlag(InfoFlags.GartenoDiagnostics));
+            Assert.Equal(0, diagnostics.GartenoDiagnosticFlags);
+            Assert.True(diagnostics.Rs485DiagInfo.NumReceivedFrames > 1);
+
+            int before = _standIn.LogLines().Length;
+            BusProbe.Publish(new ResetStatisticsMessage());
+            BusProbe.Publish(new GetDeviceInfoMessage(InfoFlags.Rs485Diagnostics));
+            var reset = info.WaitFor<DeviceInfoMessage>(m => m.ValidInfo.HasFlag(InfoFlags.Rs485Diagnostics), DeviceTimeoutMs).Rs485DiagInfo;
+            Assert.Equal(new[] { "W 1525 1" }, _standIn.LogLines().Skip(before));
+            // Since the reset only the read itself was counted.
+            Assert.Equal((1, 0), (reset.NumReceivedFrames, reset.NumErrorFrames));
         }
     }
 }
