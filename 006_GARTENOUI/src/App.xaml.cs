@@ -25,15 +25,17 @@ namespace GARTENO.UI
 
             ConfigurationCreator.CreateConfiguration();
 
+            var mainWindow = new Windows.Main.MainWindow();
+            MainWindow = mainWindow;
+
             // The program's version (major.minor.update.target.image, the project file's InformationalVersion)
-            // and build date (YYMMDDBB, from the program file) for the info panel and saved files.
+            // and build date (YYMMDDBB, from the program file) for the info panel and saved files,
+            // once the main window has created the info panel that listens for the answer.
             var program = Assembly.GetExecutingAssembly();
             FactoryMessageService.Instance.Publish(new UpdateProgramVersionMessage(
                 program.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion,
                 File.GetLastWriteTime(program.Location).ToString("yyMMdd") + "01"));
 
-            var mainWindow = new Windows.Main.MainWindow();
-            MainWindow = mainWindow;
             mainWindow.Show();
         }
 

@@ -209,12 +209,14 @@ namespace GARTENO.Model.Configuration
             {
                 this.FromConfigurationMap(msg.CfgData);
                 NotifyWholeConfiguration();
+                FactoryMessageService.Instance.Publish(new ConfigurationChangedMessage());
             }
             FactoryMessageService.Instance.Publish(new UploadConfigurationCompletedMessage());
         }
 
         /// <summary>
         /// The settings panel and the wizard; the channel manager's count follows the settings.
+        /// Every request but GetCurrent changes the configuration.
         /// </summary>
         private void OnSettingsMsg(IMessageArgs msgArgs)
         {
@@ -240,13 +242,18 @@ namespace GARTENO.Model.Configuration
             }
 
             ChannelManager.NumActiveChannels = UserSettings.NumActiveChannels;
+            if (!(msgArgs.Message is GetCurrentSettingsMessage))
+                FactoryMessageService.Instance.Publish(new ConfigurationChangedMessage());
             FactoryMessageService.Instance.Publish(new CurrentSettingsMessage(UserSettings, PortSettings));
         }
 
         private void OnFormulasMsg(IMessageArgs msgArgs)
         {
             if (msgArgs?.Message is UpdateCurrentFormulasMessage msg)
+            {
                 CustomFormula = msg.CustomFormulas;
+                FactoryMessageService.Instance.Publish(new ConfigurationChangedMessage());
+            }
             else if (!(msgArgs?.Message is GetCurrentFormulasMessage))
                 return;
 
@@ -269,9 +276,11 @@ namespace GARTENO.Model.Configuration
                     break;
                 case UpdateCurrentXmlDriverSettingsMessage msg:
                     XmlDriverSettings.CopyFrom(msg.DriverSettings);
+                    FactoryMessageService.Instance.Publish(new ConfigurationChangedMessage());
                     break;
                 case RebuildXmlDriverSettingsMessage _:
                     XmlDriverSettings.ForceRebuild(ranges, ChannelManager.ChannelsGuid);
+                    FactoryMessageService.Instance.Publish(new ConfigurationChangedMessage());
                     break;
                 case ExportXmlDriverMessage msg:
                     new FentatiaDriverCreator(msg.DriverSettings, PortSettings) { IsInputCoilWriteable = this.IsInputCoilWriteable }.SaveToFile(msg.FilePath);

@@ -12,6 +12,7 @@ using GARTENO.Model.Messages.LiveData;
 using GARTENO.Model.Messages.Modbus;
 using GARTENO.Model.Messages.Password;
 using GARTENO.Model.Messages.Settings;
+using GARTENO.Model.Messages.UserFeedback;
 using GARTENO.Model.Modbus.ConfigurationMap;
 using GARTENO.Model.Rs485;
 using GARTENO.Model.Settings;
@@ -198,22 +199,41 @@ namespace GARTENO.Tests.ModelJobs
         }
 
         [Fact]
-        public void FirmwareUpdateAsTheToolbarAsksFlashesTheFileThroughTheAdapter()
+        public void FirmwareUpdateAsTheToolbarAsksFlashesTheFileAndReconnectsAlsoAfterABadFile()
         {
             byte[] firmware = Enumerable.Range(0, 20).Select(i => (byte)(7 * i + 2)).ToArray();
             string hexFile = FirmwareUpdateTests.WriteHexFile(0x08000000, firmware);
+            // The same file with a wrong checksum on its first data record.
+            string badFile = FirmwareUpdateTests.WriteHexFile(0x08000000, firmware);
+            var lines = File.ReadAllLines(badFile);
+            lines[1] = lines[1].Substring(0, lines[1].Length - 2) + (lines[1].EndsWith("00") ? "01" : "00");
+            File.WriteAllLines(badFile, lines);
             using var update = new BusProbe(Names.UserInterface.Device.UpdateFirmwareCompleted);
-            int before = _standIn.LogLines().Length;
+            using var notices = new BusProbe(Names.Model.UserFeedback.New);
+            Request(ConnectToStandIn(), GartenoConnectionStatus.Connected);
             try
             {
+                int before = _standIn.LogLines().Length;
                 BusProbe.Publish(new DeviceUpdateFirmwareMessage(hexFile, null));
                 update.WaitFor<DeviceUpdateFirmwareCompletedMessage>(timeoutMs: 60000);
+                FirmwareUpdateTests.AssertFlashed(_standIn.LogLines().Skip(before), firmware);
+                // Connected again with the settings of before.
+                _probe.WaitFor<DeviceConnectionChangedMessage>(m => m.ConnectionStatus == GartenoConnectionStatus.Connected, DeviceTimeoutMs);
+
+                // A bad file: the error reaches the user, the flash is untouched, the board leaves its
+                // bootloader and the program is connected again.
+                before = _standIn.LogLines().Length;
+                BusProbe.Publish(new DeviceUpdateFirmwareMessage(badFile, null));
+                update.WaitFor<DeviceUpdateFirmwareCompletedMessage>(timeoutMs: 60000);
+                notices.WaitFor<NewUserFeedbackMessage>(m => m.FeedbackType == NewUserFeedbackMessage.FeedbackTypes.Error);
+                Assert.DoesNotContain(_standIn.LogLines().Skip(before), l => !l.StartsWith("W "));
+                _probe.WaitFor<DeviceConnectionChangedMessage>(m => m.ConnectionStatus == GartenoConnectionStatus.Connected, DeviceTimeoutMs);
             }
             finally
             {
                 File.Delete(hexFile);
+                File.Delete(badFile);
             }
-            FirmwareUpdateTests.AssertFlashed(_standIn.LogLines().Skip(before), firmware);
         }
 
         [Fact]

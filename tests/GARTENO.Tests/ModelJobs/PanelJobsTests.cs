@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using GARTENO.Model;
 using GARTENO.Model.CustomFormula;
 using GARTENO.Model.Interfaces.CustomFormula;
+using GARTENO.Model.Messages.Configuration;
 using GARTENO.Model.Messages.CustomFormula;
 using GARTENO.Model.Messages.Dupline;
 using GARTENO.Model.Messages.Modbus;
@@ -13,6 +14,7 @@ using GARTENO.Model.Rs485;
 using GARTENO.Model.Settings;
 using GARTENO.Model.XmlDriver;
 using GARTENO.Tests.Model;
+using IXRITOR.Messages;
 using Xunit;
 using static GARTENO.Tests.ModelJobs.JobSteps;
 using Names = GARTENO.Model.SystemNames.Messages.Model;
@@ -35,8 +37,10 @@ namespace GARTENO.Tests.ModelJobs
         public void Dispose() => _probe.Dispose();
 
         [Fact]
-        public void SettingsUpdatedThenAskedForComeBackAsUpdated()
+        public void SettingsUpdatedThenAskedForComeBackAsUpdatedAndOnlyTheUpdateIsAChange()
         {
+            // Changed makes the main window warn before the edits are lost; the model publishes it before its answer.
+            using var answers = new BusProbe(Names.Settings.Current, SystemNames.Messages.UserInterface.Configuration.Changed);
             var settings = new UserSettings();
             settings.CopyFrom(Cfg.UserSettings);
             settings.ConfigurationName = "Line 2";
@@ -45,10 +49,11 @@ namespace GARTENO.Tests.ModelJobs
             port.CopyFrom(Cfg.PortSettings);
             port.ModbusAddress = 17;
             BusProbe.Publish(new UpdateCurrentSettingsMessage(settings, port));
-            _probe.WaitFor<CurrentSettingsMessage>();
+            Assert.IsType<ConfigurationChangedMessage>(answers.WaitFor<IMessageModel>());
+            answers.WaitFor<CurrentSettingsMessage>();
 
             BusProbe.Publish(new GetCurrentSettingsMessage());
-            var current = _probe.WaitFor<CurrentSettingsMessage>();
+            var current = Assert.IsType<CurrentSettingsMessage>(answers.WaitFor<IMessageModel>());
 
             Assert.Equal(("Line 2", 32, 17), (current.UserSettings.ConfigurationName, current.UserSettings.NumActiveChannels, current.Rs485Settings.ModbusAddress));
             Assert.Equal(32, Cfg.ChannelManager.NumActiveChannels);

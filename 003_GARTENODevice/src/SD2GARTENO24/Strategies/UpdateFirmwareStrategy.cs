@@ -55,17 +55,23 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
 
             // Puts the board in bootloader mode and returns the serial settings to talk to it.
             var updateDeviceParams = listedDevice.PrepareForStm32FwUpdate();
-            // If this throws, the exit and reconnect steps below are skipped and the board stays
-            // in bootloader mode.
-            UpdateFirmware(updateDeviceParams, container.Action.HexFilePath, container.Action.CheckMemoryAfterWrite);
-            listedDevice.ExitStm32FwUpdateMode();
-
-            if (resetParams != null)
+            try
             {
-                var connectToken = new ActionContainer<ConnectToken>(DeviceTokenFactory.GetConnectionToken(resetParams) as ConnectToken, -1, ActionFeedback.All);
+                UpdateFirmware(updateDeviceParams, container.Action.HexFilePath, container.Action.CheckMemoryAfterWrite);
+            }
+            finally
+            {
+                // Also when the update fails (its error still reaches the caller): the board leaves
+                // its bootloader and the connection of before is reopened.
+                listedDevice.ExitStm32FwUpdateMode();
 
-                var con = new ConnectStrategy(Device);
-                con.Execute(connectToken);
+                if (resetParams != null)
+                {
+                    var connectToken = new ActionContainer<ConnectToken>(DeviceTokenFactory.GetConnectionToken(resetParams) as ConnectToken, -1, ActionFeedback.All);
+
+                    var con = new ConnectStrategy(Device);
+                    con.Execute(connectToken);
+                }
             }
         }
 
