@@ -105,14 +105,18 @@ namespace GARTENO.Model.Configuration
             FactoryMessageService.Instance.Subscribe(OnDownloadMsg, "GARTENO.UI.Messages.Configuration.Download");
             FactoryMessageService.Instance.Subscribe(OnUploadMsg, "GARTENO.UI.Messages.Configuration.Upload");
             FactoryMessageService.Instance.Subscribe(OnModelUploadCompletedMsg, "GARTENO.Model.Messages.Configuration.UploadCompleted");
-            foreach (var name in new[] { "GetCurrent", "UpdateCurrent", "SetMantainClear" })
-                FactoryMessageService.Instance.Subscribe(OnSettingsMsg, "GARTENO.Model.Messages.UserSettings." + name);
+            FactoryMessageService.Instance.Subscribe(OnSettingsMsg, "GARTENO.Model.Messages.UserSettings.GetCurrent");
+            FactoryMessageService.Instance.Subscribe(OnSettingsMsg, "GARTENO.Model.Messages.UserSettings.UpdateCurrent");
+            FactoryMessageService.Instance.Subscribe(OnSettingsMsg, "GARTENO.Model.Messages.UserSettings.SetMantainClear");
             FactoryMessageService.Instance.Subscribe(OnSettingsMsg, "GARTENO.Model.Messages.Dupline.SetNumChannels");
             FactoryMessageService.Instance.Subscribe(OnSettingsMsg, "GARTENO.Model.Messages.Modbus.SetModbusAddress");
             FactoryMessageService.Instance.Subscribe(OnFormulasMsg, "GARTENO.Model.Messages.Formula.GetCurrent");
             FactoryMessageService.Instance.Subscribe(OnFormulasMsg, "GARTENO.Model.Messages.Formula.UpdateCurrent");
-            foreach (var name in new[] { "GetCurrent", "UpdateCurrent", "Revert", "Rebuild", "Export" })
-                FactoryMessageService.Instance.Subscribe(OnXmlDriverMsg, "GARTENO.Model.Messages.XmlDriver." + name);
+            FactoryMessageService.Instance.Subscribe(OnXmlDriverMsg, "GARTENO.Model.Messages.XmlDriver.GetCurrent");
+            FactoryMessageService.Instance.Subscribe(OnXmlDriverMsg, "GARTENO.Model.Messages.XmlDriver.UpdateCurrent");
+            FactoryMessageService.Instance.Subscribe(OnXmlDriverMsg, "GARTENO.Model.Messages.XmlDriver.Revert");
+            FactoryMessageService.Instance.Subscribe(OnXmlDriverMsg, "GARTENO.Model.Messages.XmlDriver.Rebuild");
+            FactoryMessageService.Instance.Subscribe(OnXmlDriverMsg, "GARTENO.Model.Messages.XmlDriver.Export");
             FactoryMessageService.Instance.Subscribe(OnCreateReportMsg, "GARTENO.Model.Messages.Reports.CreateReport");
             FactoryMessageService.Instance.Subscribe(OnUpdateProgramVersionMsg, "GARTENO.Model.Messages.Version.UpdateProgramVersion");
         }

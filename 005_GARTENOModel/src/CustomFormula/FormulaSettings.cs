@@ -17,12 +17,46 @@ namespace GARTENO.Model.CustomFormula
         private bool _active;
         private bool _isNotUsed;
 
-        public string CustomName { get => _customName; set => SetProperty(ref _customName, value); }
-        public FormulaVarType VarType { get => _varType; set => SetProperty(ref _varType, value); }
-        public IFormulaValues LinearValues { get => _linearValues; set => SetProperty(ref _linearValues, value); }
-        public IFormulaValues ExponentialValues { get => _exponentialValues; set => SetProperty(ref _exponentialValues, value); }
-        public int Base { get => _base; set => SetProperty(ref _base, value); }
-        public bool Active { get => _active; set => SetProperty(ref _active, value); }
-        public bool IsNotUsed { get => _isNotUsed; set => SetProperty(ref _isNotUsed, value); }
+        public string CustomName
+        {
+            get { return _customName; }
+            set { SetProperty(ref _customName, value); }
+        }
+
+        public FormulaVarType VarType
+        {
+            get { return _varType; }
+            set { SetProperty(ref _varType, value); }
+        }
+
+        public IFormulaValues LinearValues
+        {
+            get { return _linearValues; }
+            set { SetProperty(ref _linearValues, value); }
+        }
+
+        public IFormulaValues ExponentialValues
+        {
+            get { return _exponentialValues; }
+            set { SetProperty(ref _exponentialValues, value); }
+        }
+
+        public int Base
+        {
+            get { return _base; }
+            set { SetProperty(ref _base, value); }
+        }
+
+        public bool Active
+        {
+            get { return _active; }
+            set { SetProperty(ref _active, value); }
+        }
+
+        public bool IsNotUsed
+        {
+            get { return _isNotUsed; }
+            set { SetProperty(ref _isNotUsed, value); }
+        }
     }
 }

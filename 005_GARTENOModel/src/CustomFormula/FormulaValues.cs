@@ -22,11 +22,40 @@ namespace GARTENO.Model.CustomFormula
             _offset2 = offset;
         }
 
-        public int Offset1 { get => _offset1; set => SetProperty(ref _offset1, value); }
-        public int M1 { get => _m1; set => SetProperty(ref _m1, value); }
-        public int M2 { get => _m2; set => SetProperty(ref _m2, value); }
-        public int D1 { get => _d1; set => SetProperty(ref _d1, value); }
-        public int D2 { get => _d2; set => SetProperty(ref _d2, value); }
-        public int Offset2 { get => _offset2; set => SetProperty(ref _offset2, value); }
+        public int Offset1
+        {
+            get { return _offset1; }
+            set { SetProperty(ref _offset1, value); }
+        }
+
+        public int M1
+        {
+            get { return _m1; }
+            set { SetProperty(ref _m1, value); }
+        }
+
+        public int M2
+        {
+            get { return _m2; }
+            set { SetProperty(ref _m2, value); }
+        }
+
+        public int D1
+        {
+            get { return _d1; }
+            set { SetProperty(ref _d1, value); }
+        }
+
+        public int D2
+        {
+            get { return _d2; }
+            set { SetProperty(ref _d2, value); }
+        }
+
+        public int Offset2
+        {
+            get { return _offset2; }
+            set { SetProperty(ref _offset2, value); }
+        }
     }
 }

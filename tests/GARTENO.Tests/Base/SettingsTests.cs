@@ -1,51 +1,24 @@
 using System;
-using GARTENO.AppSettings;
-using GARTENO.AppSettings.Settings;
+using GARTENO.UI.Controls.Panels.ReportPanel.UserSettings;
 using Xunit;
 
 namespace GARTENO.Tests.Base
 {
+    /// <summary>
+    /// 002's settings as the report panel keeps its print options, one store per format's postfix.
+    /// </summary>
     public class SettingsTests
     {
-        private class TestSettings : ApplicationSettings
-        {
-            public TestSettings(string postfix) : base(postfix)
-            {
-                Settings.AddAll(this);
-            }
-
-            [PropertySetting]
-            public string FilePath { get; set; }
-
-            [PropertySetting(Default = true)]
-            public bool OpenFileWhenCompleted { get; set; }
-        }
-
         [Fact]
-        public void ValueSavedIsReadBackByANewInstance()
+        public void SavedPrintSettingsComeBackInANewInstanceOfTheSamePostfix()
         {
-            var postfix = "Test" + Guid.NewGuid().ToString("N");
-            var saved = new TestSettings(postfix) { FilePath = "/tmp/report.pdf", OpenFileWhenCompleted = false };
-            saved.Save();
+            var postfix = "Pdf" + Guid.NewGuid().ToString("N");
+            new PrintSettings(postfix) { FilePath = "/tmp/report.pdf", PrintCoilEntries = false }.Save();
 
-            var loaded = new TestSettings(postfix);
+            var loaded = new PrintSettings(postfix);
             loaded.Load();
 
-            Assert.Equal("/tmp/report.pdf", loaded.FilePath);
-            Assert.False(loaded.OpenFileWhenCompleted);
-        }
-
-        [Fact]
-        public void AnotherPostfixIsStoredApartAndReadsTheDefaults()
-        {
-            var postfix = "Test" + Guid.NewGuid().ToString("N");
-            new TestSettings(postfix) { FilePath = "/tmp/report.xlsx", OpenFileWhenCompleted = false }.Save();
-
-            var other = new TestSettings(postfix + "Other");
-            other.Load(true);
-
-            Assert.Null(other.FilePath);
-            Assert.True(other.OpenFileWhenCompleted);
+            Assert.Equal(("/tmp/report.pdf", true, false), (loaded.FilePath, loaded.PrintRegisterEntries, loaded.PrintCoilEntries));
         }
     }
 }

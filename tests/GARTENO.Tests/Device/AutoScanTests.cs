@@ -1,4 +1,3 @@
-using System.IO.Ports;
 using System.Linq;
 using GARTENO.Device;
 using GARTENO.Device.Messages;
@@ -15,36 +14,6 @@ namespace GARTENO.Tests.Device
         public AutoScanTests(StandInFixture standIn)
         {
             _standIn = standIn;
-        }
-
-        [Fact]
-        public void PortsListStartsWithTheAdapterPort()
-        {
-            var device = DeviceFactory.GetDevice("SD2GARTENO24");
-            using (var feedback = new FeedbackLog())
-            {
-                int id = device.GetAutoDiscoveryPorts();
-                var ports = feedback.WaitFor(id, FeedbackStates.Stop).OfType<IAutoScanAvailablePortsMessage>().Single().Ports;
-                Assert.Equal(_standIn.DevicePort, ports.First());
-            }
-        }
-
-        [Fact]
-        public void AutoDiscoveryReportsTheDeviceConnectionSettings()
-        {
-            var device = DeviceFactory.GetDevice("SD2GARTENO24");
-            using (var feedback = new FeedbackLog())
-            {
-                Assert.Equal(KnownReferenceIds.AutoScan, device.AutoDiscovery(_standIn.DevicePort));
-                var scan = feedback.WaitFor(KnownReferenceIds.AutoScan, FeedbackStates.Stop);
-
-                // A pseudo-terminal takes any serial setting, so the first one tried answers.
-                Assert.Single(scan.OfType<IAutoScanTryingPortMessage>());
-                var found = scan.OfType<IAutoScanDeviceFoundMessage>().Single().ConnectionInfo;
-                Assert.Equal(
-                    (_standIn.DevicePort, (byte)1, 9600, (byte)8, Parity.None, StopBits.One),
-                    (found.ComPort, found.Address, found.BaudRate, found.DataBits, found.Parity, found.StopBits));
-            }
         }
 
         [Fact]

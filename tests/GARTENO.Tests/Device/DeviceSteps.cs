@@ -11,10 +11,10 @@ namespace GARTENO.Tests.Device
     /// </summary>
     internal static class DeviceSteps
     {
-        public static void Connect(IDevice device, FeedbackLog feedback, string port, int occurrence = 1)
+        public static void Connect(IDevice device, FeedbackLog feedback, string port)
         {
             device.Connect(new ConnectionParams { ComPort = port });
-            var connect = feedback.WaitFor(KnownReferenceIds.Connect, FeedbackStates.Stop, occurrence);
+            var connect = feedback.WaitFor(KnownReferenceIds.Connect, FeedbackStates.Stop);
             Assert.DoesNotContain(connect, m => m.State == FeedbackStates.Error);
         }
 

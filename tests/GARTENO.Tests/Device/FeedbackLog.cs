@@ -42,19 +42,10 @@ namespace GARTENO.Tests.Device
         }
 
         /// <summary>
-        /// The messages of one action so far, in the order they were published.
+        /// Waits for the action's first message in the given state (Stop ends every action that could
+        /// start) and returns that action's messages up to it.
         /// </summary>
-        public IList<IFeedbackMessage> Of(int referenceId)
-        {
-            lock (_messages)
-                return _messages.Where(m => m.ReferenceId == referenceId).ToList();
-        }
-
-        /// <summary>
-        /// Waits for the action's n-th message in the given state (Stop ends every action that could
-        /// start) and returns that action's messages from after the one before it up to it.
-        /// </summary>
-        public IList<IFeedbackMessage> WaitFor(int referenceId, FeedbackStates state, int occurrence = 1, int timeoutMs = 10000)
+        public IList<IFeedbackMessage> WaitFor(int referenceId, FeedbackStates state, int timeoutMs = 10000)
         {
             var deadline = DateTime.UtcNow.AddMilliseconds(timeoutMs);
             lock (_messages)
@@ -62,12 +53,9 @@ namespace GARTENO.Tests.Device
                 while (true)
                 {
                     var ofAction = _messages.Where(m => m.ReferenceId == referenceId).ToList();
-                    var ends = ofAction.Select((m, i) => m.State == state ? i : -1).Where(i => i >= 0).ToList();
-                    if (ends.Count >= occurrence)
-                    {
-                        int from = occurrence > 1 ? ends[occurrence - 2] + 1 : 0;
-                        return ofAction.GetRange(from, ends[occurrence - 1] + 1 - from);
-                    }
+                    int end = ofAction.FindIndex(m => m.State == state);
+                    if (end >= 0)
+                        return ofAction.GetRange(0, end + 1);
 
                     var left = deadline - DateTime.UtcNow;
                     if (left <= TimeSpan.Zero)

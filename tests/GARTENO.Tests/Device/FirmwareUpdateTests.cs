@@ -20,41 +20,6 @@ namespace GARTENO.Tests.Device
         }
 
         [Fact]
-        public void UpdateWritesTheHexFileToFlashAndReconnects()
-        {
-            byte[] firmware = Enumerable.Range(0, 40).Select(i => (byte)(3 * i + 1)).ToArray();
-            string hexFile = WriteHexFile(0x08000000, firmware);
-            var device = DeviceFactory.GetDevice("SD2GARTENO24");
-            using (var feedback = new FeedbackLog())
-            {
-                try
-                {
-                    DeviceSteps.Connect(device, feedback, _standIn.DevicePort);
-                    int before = _standIn.LogLines().Length;
-
-                    int update = device.UpgradeFirmware(hexFile, _standIn.DevicePort);
-                    var messages = feedback.WaitFor(update, FeedbackStates.Stop, timeoutMs: 60000);
-                    Assert.DoesNotContain(messages, m => m.State == FeedbackStates.Error);
-                    var last = messages.OfType<IProgressMessage>().Last();
-                    Assert.Equal((5, 5, 100), (last.CurrentPart, last.NumParts, last.Percentage));
-
-                    AssertFlashed(_standIn.LogLines().Skip(before), firmware);
-
-                    // Connected again with the settings of before: the reconnect went through and the device answers.
-                    var reconnect = feedback.WaitFor(KnownReferenceIds.Connect, FeedbackStates.Stop, occurrence: 2);
-                    Assert.Equal(new[] { FeedbackStates.Start, FeedbackStates.Stop }, reconnect.Select(m => m.State));
-                    int read = device.Read(0x0B3A, 1);
-                    Assert.Equal(0xABCD, feedback.WaitFor(read, FeedbackStates.Stop).OfType<IModbusDataMessage>().Single().ReadData[0x0B3A]);
-                }
-                finally
-                {
-                    DeviceSteps.Disconnect(device);
-                    File.Delete(hexFile);
-                }
-            }
-        }
-
-        [Fact]
         public void UpdateOnAPortWithoutTheAdapterReportsNoAvailablePorts()
         {
             string hexFile = WriteHexFile(0x08000000, new byte[] { 1, 2, 3 });

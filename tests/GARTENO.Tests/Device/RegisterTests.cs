@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using GARTENO.Device;
 using GARTENO.Device.Messages;
@@ -67,32 +66,6 @@ namespace GARTENO.Tests.Device
 
                     int next = device.Read(0x0B3A, 1);
                     Assert.Equal(0xABCD, feedback.WaitFor(next, FeedbackStates.Stop).OfType<IModbusDataMessage>().Single().ReadData[0x0B3A]);
-                }
-                finally
-                {
-                    DeviceSteps.Disconnect(device);
-                }
-            }
-        }
-
-        [Fact]
-        public void DownloadConfigurationOpensThePassKeyAroundTheWrites()
-        {
-            var device = DeviceFactory.GetDevice("SD2GARTENO24");
-            using (var feedback = new FeedbackLog())
-            {
-                try
-                {
-                    DeviceSteps.Connect(device, feedback, _standIn.DevicePort);
-                    int before = _standIn.LogLines().Length;
-
-                    var configuration = new Dictionary<ushort, ushort> { { 2700, 42 }, { 2562, 8 }, { 2563, 0x1234 } };
-                    int download = device.DownloadConfiguration(configuration);
-                    Assert.DoesNotContain(feedback.WaitFor(download, FeedbackStates.Stop), m => m.State == FeedbackStates.Error);
-
-                    // Register writes as the device saw them: pass key 0x4347, the map, pass key 0.
-                    Assert.Equal(new[] { "W 2560 17223", "W 2562 8", "W 2563 4660", "W 2700 42", "W 2560 0" },
-                        _standIn.LogLines().Skip(before));
                 }
                 finally
                 {

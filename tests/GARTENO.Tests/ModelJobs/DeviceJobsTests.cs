@@ -120,13 +120,17 @@ namespace GARTENO.Tests.ModelJobs
             var map = Cfg.ToConfigurationMap().ToDictionary(e => e.Address, e => e.Data);
             var channels = Cfg.ChannelManager.GetChannelGuidString();
             Request(ConnectToStandIn(), GartenoConnectionStatus.Connected);
+            int before = _standIn.LogLines().Length;
 
             BusProbe.Publish(new DownloadConfigurationMessage());
             _probe.WaitFor<DownloadCompletedMessage>(timeoutMs: DeviceTimeoutMs);
 
-            // The stand-in logs each register write; the last write to an address is what it holds.
+            // The stand-in logs each register write: the pass key 0x4347 opens the writes and 0 closes them,
+            // and the last write to an address is what it holds.
+            var writes = _standIn.LogLines().Skip(before).ToList();
+            Assert.Equal(("W 2560 17223", "W 2560 0"), (writes.First(), writes.Last()));
             var registers = new Dictionary<ushort, ushort>();
-            foreach (var line in _standIn.LogLines().Where(l => l.StartsWith("W ")))
+            foreach (var line in writes)
             {
                 var parts = line.Split(' ');
                 registers[ushort.Parse(parts[1])] = ushort.Parse(parts[2]);

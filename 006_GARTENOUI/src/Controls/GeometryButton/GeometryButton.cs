@@ -4,8 +4,8 @@ using System.Windows.Controls;
 namespace GARTENO.UI.Controls.GeometryButton
 {
     /// <summary>
-    /// A button showing an icon drawn from path markup (e.g. "M19,3H5..."), beside its content.
-    /// The template (App.xaml) hides the icon while Geometry is null.
+    /// A button showing an icon drawn from path markup (e.g. "M3,3H21V21H3Z"), beside its content.
+    /// The template (Resources/ControlTemplates.xaml) hides the icon while Geometry is null.
     /// </summary>
     public class GeometryButton : Button
     {
