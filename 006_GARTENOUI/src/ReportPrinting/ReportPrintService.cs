@@ -1,14 +1,18 @@
 using GARTENO.UI.Controls.Panels.ReportPanel.Messages;
+using GARTENO.UI.Interfaces.ReportPrinting;
+using GARTENO.UI.ReportPrinting.Printers.Base;
+using GARTENO.UI.ReportPrinting.Printers.Excel;
 using GARTENO.UI.ReportPrinting.Printers.Pdf;
 using IXRITOR.Messages;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Keys = GARTENO.Localization.Keys;
 
 namespace GARTENO.UI.ReportPrinting
 {
     /// <summary>
-    /// Answers the report panel's print requests: writes the PDF report, then publishes
+    /// Answers the report panel's print requests: writes the PDF or Excel report, then publishes
     /// PrintCompleted. The report panel's view model owns the one instance.
     /// </summary>
     internal class ReportPrintService
@@ -37,21 +41,33 @@ namespace GARTENO.UI.ReportPrinting
 
             try
             {
-                // Only PDF has a printer; any other extension writes nothing.
-                if (!string.Equals(Path.GetExtension(printMsg.PrintSettings.FilePath), ".pdf", StringComparison.OrdinalIgnoreCase)) { return; }
-
-                var printer = new PdfReportPrinter()
+                // The printer is picked by the file's extension (pdf or xlsx), as the view model picks
+                // the settings; any other extension writes nothing.
+                BaseReportPrinter printer;
+                Func<string, PrintColumns[], IEnumerable<IReportPrintEntry>, BaseReportTable> newTable;
+                switch (Path.GetExtension(printMsg.PrintSettings.FilePath)?.ToLowerInvariant())
                 {
-                    DocInfo = printMsg.DocInfo,
-                    PrintSettings = printMsg.PrintSettings,
-                };
+                    case ".pdf":
+                        printer = new PdfReportPrinter();
+                        newTable = (title, columns, entries) => new PdfReportTable(title, columns, entries);
+                        break;
+                    case ".xlsx":
+                        printer = new ExcelReportPrinter();
+                        newTable = (title, columns, entries) => new ExcelReportTable(title, columns, entries);
+                        break;
+                    default:
+                        return;
+                }
+
+                printer.DocInfo = printMsg.DocInfo;
+                printer.PrintSettings = printMsg.PrintSettings;
                 if (printMsg.PrintSettings.PrintRegisterEntries)
                 {
-                    printer.ReportTables.Add(new PdfReportTable(Keys.Windows.ReportsPanel.TableTitle.Registers, RegisterColumns, printMsg.RegisterEntries));
+                    printer.ReportTables.Add(newTable(Keys.Windows.ReportsPanel.TableTitle.Registers, RegisterColumns, printMsg.RegisterEntries));
                 }
                 if (printMsg.PrintSettings.PrintCoilEntries)
                 {
-                    printer.ReportTables.Add(new PdfReportTable(Keys.Windows.ReportsPanel.TableTitle.Coils, CoilColumns, printMsg.CoilEntries));
+                    printer.ReportTables.Add(newTable(Keys.Windows.ReportsPanel.TableTitle.Coils, CoilColumns, printMsg.CoilEntries));
                 }
 
                 printer.SaveReport();
