@@ -303,7 +303,9 @@ namespace IXRITOR.Messages
             IMessageArgs retVal = null;
 
             // howto take the message args ?            
-            foreach (IFactoryMessageArgs factory in _msgArgsCustomFactories)
+            IFactoryMessageArgs[] factories;
+            lock (_msgArgsCustomFactories) factories = _msgArgsCustomFactories.ToArray();
+            foreach (IFactoryMessageArgs factory in factories)
             {
                 retVal = factory.GetMessageArgs(msgModel);
                 // Factories are tried in insertion order; the first non-null result wins.
@@ -322,15 +324,18 @@ namespace IXRITOR.Messages
         {
             if (msgArgsFactory == null) return false;
             bool retVal = false;
-            // A factory with the same SystemName is removed first and the new one is appended at
-            // the end, which changes its place in the lookup order; returns true only for a
-            // replacement.
-            if (_msgArgsCustomFactories.Any(maf => maf.SystemName == msgArgsFactory.SystemName)) 
-            { // factory with such a system name already exists - remove it
-                RemoveMessageArgsFactory(msgArgsFactory.SystemName);
-                retVal = true;
+            lock (_msgArgsCustomFactories)
+            {
+                // A factory with the same SystemName is removed first and the new one is appended at
+                // the end, which changes its place in the lookup order; returns true only for a
+                // replacement.
+                if (_msgArgsCustomFactories.Any(maf => maf.SystemName == msgArgsFactory.SystemName)) 
+                { // factory with such a system name already exists - remove it
+                    RemoveMessageArgsFactory(msgArgsFactory.SystemName);
+                    retVal = true;
+                }
+                _msgArgsCustomFactories.Add(msgArgsFactory);
             }
-            _msgArgsCustomFactories.Add(msgArgsFactory);
             return retVal;
         }
 
@@ -343,8 +348,11 @@ namespace IXRITOR.Messages
         {
             // SingleOrDefault throws if two factories share a name; AddMessageArgsFactory keeps
             // names unique.
-            IFactoryMessageArgs msgFactory = _msgArgsCustomFactories.SingleOrDefault(maf => maf.SystemName == msgFactorySystemName);
-            _msgArgsCustomFactories.Remove(msgFactory);
+            lock (_msgArgsCustomFactories)
+            {
+                IFactoryMessageArgs msgFactory = _msgArgsCustomFactories.SingleOrDefault(maf => maf.SystemName == msgFactorySystemName);
+                _msgArgsCustomFactories.Remove(msgFactory);
+            }
         }
 
         #endregion
