@@ -197,7 +197,7 @@ namespace GARTENO.Device.SD2GARTENO24
         /// <summary>
         /// Full flash sequence: load the hex file, boot, lift read and write protection, erase,
         /// write, and read back if asked. It stops and reports at the first failing step; the
-        /// connection is closed only when every step succeeds.
+        /// connection is closed whether the steps succeed or fail.
         /// </summary>
         internal static bool UpdateFirmware(ActionContainer<UpdateFirmwareToken> ac)
         {
@@ -207,12 +207,14 @@ namespace GARTENO.Device.SD2GARTENO24
             if (!prog.ConvertFromINTEL_hex(token.Path))
             {
                 SendFeedback(ac.ReferenceId, "Error loading firmware file");
+                prog.CloseConnection();
                 return false;
             }
             SendFeedback(ac.ReferenceId, FeedbackMessage.States.Feedback, 0, "Init");
             if (!prog.Boot())
             {
                 SendFeedback(ac.ReferenceId, "Error init");
+                prog.CloseConnection();
                 return false;
             }
 
@@ -225,6 +227,7 @@ namespace GARTENO.Device.SD2GARTENO24
             if (!(retCodeProtRead & retCodeProtWrite))
             {
                 SendFeedback(ac.ReferenceId, "Error disabling protection read/write");
+                prog.CloseConnection();
                 return false;
             }
 
@@ -232,6 +235,7 @@ namespace GARTENO.Device.SD2GARTENO24
             if (!prog.EraseMemory_Command(0xFF))
             {
                 SendFeedback(ac.ReferenceId, "Error erasing memory");
+                prog.CloseConnection();
                 return false;
             }
 
@@ -239,6 +243,7 @@ namespace GARTENO.Device.SD2GARTENO24
             if (!prog.WriteMemory_Procedure(prog.ByteMap, prog.StartAddress, ac.ReferenceId, token.CheckAfterWrite))
             {
                 SendFeedback(ac.ReferenceId, "Error writing firmware");
+                prog.CloseConnection();
                 return false;
             }
 
@@ -250,6 +255,7 @@ namespace GARTENO.Device.SD2GARTENO24
                 if (!prog.ReadEntireMemory_Procedure(prog.ByteMap, prog.StartAddress, ac.ReferenceId))
                 {
                     SendFeedback(ac.ReferenceId, "Error reading firmware");
+                    prog.CloseConnection();
                     return false;
                 }
 
