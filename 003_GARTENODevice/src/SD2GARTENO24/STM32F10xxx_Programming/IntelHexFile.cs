@@ -196,7 +196,7 @@ namespace GARTENO.Device.SD2GARTENO24.STM32F10xxx_Programming
             else
                 m_TargetMemory.PopulateArray(FillCustomChar);
 
-            SegmentAddress = 0;
+            SegmentAddress = -MinAddress;
             foreach (HexFileLine line in m_FileLines)
             {
                 if (line.ContainsSegmentAddressInfo)
@@ -242,20 +242,29 @@ namespace GARTENO.Device.SD2GARTENO24.STM32F10xxx_Programming
 
             var lines = new List<string>(m_TargetMemory.Length % bytesInLine);
 
+            int upperAddress = 0;
             for (int i = 0; i < m_TargetMemory.Length; i += bytesInLine)
             {
                 var max = Math.Min(i + bytesInLine, m_TargetMemory.Length);
+                int address = AddressOffset + i;
+                if ((address >> 16) != upperAddress)
+                {
+                    upperAddress = address >> 16;
+                    string extLine = String.Format(":02000004{0:X4}", upperAddress);
+                    extLine += HexFileLine.calculateCrc(extLine, 2).ToString("X2");
+                    lines.Add(extLine);
+                }
 
-                // The byte count field always shows bytesInLine, even for a shorter final line;
+                // The byte count field shows the number of bytes actually in this line;
                 // calculateCrc is given the same count.
-                string line = String.Format(":{0:X2}{1:X4}{2:X2}", bytesInLine, i, (byte)RecordType.Data);
+                string line = String.Format(":{0:X2}{1:X4}{2:X2}", max - i, address & 0xFFFF, (byte)RecordType.Data);
                 for (int j = i; j < max; j++)
                 {
                     line += m_TargetMemory[j].ToString("X2");
                 }
 
                 int crc = 0;
-                crc = HexFileLine.calculateCrc(line, bytesInLine);
+                crc = HexFileLine.calculateCrc(line, max - i);
                 line += crc.ToString("X2");
 
                 lines.Add(line);
