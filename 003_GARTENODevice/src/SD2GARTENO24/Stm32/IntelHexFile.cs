@@ -161,14 +161,24 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
             }
             // The capacity is only a starting size; the list grows as lines are added.
             List<String> outLines = new List<string>(this.m_TargetMemory.Length % bytesInLine);
-            for (int i = 0; i < this.m_TargetMemory.Length; i += bytesInLine)
+            int currentUpper = -1;
+            for (int i = 0; i < this.m_TargetMemory.Length; )
             {
-                // Exclusive end index; the final line may be shorter than bytesInLine.
-                int bytesToWrite = Math.Min(i + bytesInLine, this.m_TargetMemory.Length);
+                int address = this.AddressOffset + i;
+                int upper = (address >> 16) & 0xFFFF;
+                if (upper != currentUpper)
+                {
+                    String extLine = $":02000000{(byte)RecordType.ExtendedLinearAddress:X2}{upper:X4}".Remove(7, 2);
+                    extLine += HexFileLine.calculateCrc(extLine, 2).ToString("X2");
+                    outLines.Add(extLine);
+                    currentUpper = upper;
+                }
+                // Exclusive end index; the final line, or one reaching a 64 KB boundary, may be shorter than bytesInLine.
+                int bytesToWrite = Math.Min(Math.Min(i + bytesInLine, this.m_TargetMemory.Length), i + 0x10000 - (address & 0xFFFF));
                 int lineLength = bytesToWrite - i;
-                // Addresses are written as image offsets in 4 hex digits with no extended address
-                // records, so an image over 64 KB gives wrapped addresses.
-                String nextOutLine = $":{lineLength:X2}{i:X4}{(byte)RecordType.Data:X2}";
+                // Addresses are written as the low 16 bits of the absolute address, preceded by an
+                // extended linear address record whenever the upper 16 bits change.
+                String nextOutLine = $":{lineLength:X2}{address & 0xFFFF:X4}{(byte)RecordType.Data:X2}";
                 for (int j = i; j < bytesToWrite; j++)
                 {
                     nextOutLine += this.m_TargetMemory[j].ToString("X2");
@@ -178,6 +188,7 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
                 nextOutLine += crc.ToString("X2");
 
                 outLines.Add(nextOutLine);
+                i = bytesToWrite;
             }
             outLines.Add(HexFileLine.EndOfFileString);
 
