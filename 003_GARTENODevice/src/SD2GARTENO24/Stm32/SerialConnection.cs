@@ -231,7 +231,7 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
           
            // Once the expected count is reached the frame is copied out, the timer stopped and
            // state reset before Ready is raised, so a reader never sees half a frame.
-           if(_rxIndex >= _byteToRead)
+           if(!_ready && _rxIndex >= _byteToRead)
             {
                 
 
