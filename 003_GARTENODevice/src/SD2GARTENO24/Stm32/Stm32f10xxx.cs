@@ -271,9 +271,9 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
                     // the byte as given.
                     if (pageToErase > 0xFF) pageToErase = 0xFF;
 
-                    // The byte is sent as N with the checksum 0xFF^N, the same rule CheckSum
-                    // applies to any single data byte.
-                    byte[] bufferEraseEra = new byte[] { pageToErase };                   //Indirizzi di memoria da cancellare 
+                    // 0xFF (global erase) is sent as N with the checksum 0xFF^N; any other value is
+                    // sent as a one-page request: count byte 0x00, the page, and their XOR.
+                    byte[] bufferEraseEra = pageToErase == 0xFF ? new byte[] { pageToErase } : new byte[] { 0x00, pageToErase };                   //Indirizzi di memoria da cancellare 
 
                     bufferEraseEra = CheckSum(bufferEraseEra);                              //Checksum indirizzi pagine
 
