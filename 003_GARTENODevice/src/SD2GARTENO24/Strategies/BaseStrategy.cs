@@ -20,10 +20,11 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
         {
             FeedbackHelper = Messages.DeviceFeedback.From(container.ReferenceId);
 
-            // If CanExecute fails but the error flag is not set, execution goes on anyway.
-            if (!CanExecute && container.Feedback.HasFlag(ActionFeedback.Error))
+            // If CanExecute fails, execution stops; the error message is sent only when the error flag is set.
+            if (!CanExecute)
             {
-                FeedbackHelper.Send.ErrorMsg(); 
+                if (container.Feedback.HasFlag(ActionFeedback.Error))
+                    FeedbackHelper.Send.ErrorMsg(); 
                 return;
             }
 
