@@ -192,10 +192,10 @@ namespace GARTENO.Localization
                 case "Persian":
                     culture = new CultureInfo("fa-IR");
                     break;
-                case "TraditionalChinese":
+                case "Traditionalchinese":
                     culture = new CultureInfo("zh-TW");
                     break;
-                case "SimplifiedChinese":
+                case "Simplifiedchinese":
                     culture = new CultureInfo("zh-Hans");
                     break;
             }
@@ -295,7 +295,7 @@ namespace GARTENO.Localization
 
                     // Walks back two dots to keep the last two segments, e.g. "A.B.C.D" finds dots
                     // at 5 then 3 and yields "C.D"; a key with exactly one dot is returned whole.
-                    for (var i = 0; i < 2; i++)
+                    for (var i = 0; i < 2 && index > 0; i++)
                     {
                         index = k.LastIndexOf('.', index - 1);
                     }
