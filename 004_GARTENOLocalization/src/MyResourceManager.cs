@@ -79,7 +79,7 @@ namespace GARTENO.Localization
             // =========================================================
 
             // This variable contains the result of the localization.
-            string result = GetCultureString(key, culture);
+            string result = GetCultureString(key, culture ?? CultureInfo.CurrentUICulture);
 
             // Manage missing localization
             if (result == null)
