@@ -121,16 +121,17 @@ namespace GARTENO.Model.Channels
         {
             if (index < 0 || index >= this.Items.Count) { return; }
             var removedItem = this[index];
-            // The indexer throws if the key is missing. A key exists for every stored item,
-            // because every insert adds one.
-            var list = _groupedChannels?[removedItem.GroupName];
+            // The group is found by the list that holds the item, because the item's letter
+            // may have changed since it was inserted.
+            var group = _groupedChannels?.FirstOrDefault(g => g.Value.Contains(removedItem));
+            var list = group?.Value;
             if (list == null) { return; }
             list.Remove(removedItem);
             // Empty groups are dropped so that GroupedChannels only holds letters that have
             // channels.
             if (list.Count == 0)
             {
-                _groupedChannels.Remove(removedItem.GroupName);
+                _groupedChannels.Remove(group.Value.Key);
             }
         }
 
