@@ -460,7 +460,7 @@ namespace GARTENO.Model.Channels
         /// <summary>
         /// Replaces channel states with copies from the source; the source's states are not shared.
         /// Entries with identifiers absent from the source keep their current state. The guid cache
-        /// is cleared only if NumActiveChannels changes.
+        /// is always cleared.
         /// </summary>
         public void CopyFrom(IChannelManager manager)
         {
@@ -482,6 +482,7 @@ namespace GARTENO.Model.Channels
             {
                 Groups.Add(group.GetCopy());
             }
+            InvalidateChannelsGuidCache();
         }
 
         public IChannelManager GetCopy()

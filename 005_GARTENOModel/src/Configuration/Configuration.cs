@@ -149,8 +149,6 @@ namespace GARTENO.Model.Configuration
                 || !PasswordAllows(msg, opened.UserSettings, opened.UserSettings.PasswordFlags.ReadCfgFromFile))
                 return;
 
-            // Reset clears the channels guid, which CopyFrom keeps when the channel count is equal.
-            ChannelManager.Reset();
             ChannelManager.CopyFrom(opened.ChannelManager);
             UserSettings = opened.UserSettings;
             PortSettings = opened.PortSettings;

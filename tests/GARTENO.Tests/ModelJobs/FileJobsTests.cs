@@ -79,10 +79,13 @@ namespace GARTENO.Tests.ModelJobs
         {
             Toggle(_probe, SystemNames.Protocols.Analink.Standard, "B2", IoType.Input);
             UpdateSettings(s => { s.ConfigurationName = "Locked"; s.ConfigurationPassword = "secret"; s.PasswordFlags.ReadCfgFromFile = true; });
+            var lockedGuid = Cfg.ChannelManager.ChannelsGuid;
             var path = Save("locked.garteno");
             New();
             UpdateSettings(s => s.ConfigurationName = "Work in hand");
             var channels = Cfg.ChannelManager.GetChannelGuidString();
+            // The report of the work in hand reads the channels' fingerprint.
+            Assert.NotEqual(lockedGuid, Cfg.ChannelManager.ChannelsGuid);
 
             BusProbe.Publish(new OpenConfigurationMessage(path));
             // The user gives a wrong password; the open is published again, as the password dialog does.
@@ -96,7 +99,7 @@ namespace GARTENO.Tests.ModelJobs
             BusProbe.Publish(new NewPasswordMessage("secret"));
             BusProbe.Publish(request.Action);
             _probe.WaitFor<ConfigurationOpenedMessage>();
-            Assert.Equal(("Locked", path), (Cfg.UserSettings.ConfigurationName, Cfg.CurrentFilePath));
+            Assert.Equal(("Locked", path, lockedGuid), (Cfg.UserSettings.ConfigurationName, Cfg.CurrentFilePath, Cfg.ChannelManager.ChannelsGuid));
             Assert.Equal(SystemNames.Protocols.Analink.Standard, Cfg.ChannelManager.GetChannelState(new GARTENO.Model.Channels.ChannelIdentifier('B', 2, IoType.Input)).ActiveProtocol);
         }
     }
