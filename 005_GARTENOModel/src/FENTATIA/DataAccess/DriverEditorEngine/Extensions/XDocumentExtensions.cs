@@ -23,8 +23,8 @@ namespace FENTATIA.DataAccess.DriverEditorEngine.Extensions
             writer.Flush();
 
             string xml = sb.ToString();
-            // Throws when the document has no declaration, because Declaration is then null.
-            xml = doc.Declaration.ToString() + "\n" + xml;
+            // Prepends the declaration only when the document has one, because Declaration is otherwise null.
+            xml = doc.Declaration != null ? doc.Declaration.ToString() + "\n" + xml : xml;
             // Normalises line endings to LF and removes the space before self-closing tags.
             return xml.Replace("\r\n", "\n").Replace(" />", "/>");
         }
