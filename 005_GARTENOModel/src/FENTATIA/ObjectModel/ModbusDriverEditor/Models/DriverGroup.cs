@@ -202,6 +202,8 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
                 IsMonoPhase = IsMonoPhase,
                 Name = Name,
                 PhaseId = PhaseId,
+                WriteFrameRefreshTimer = WriteFrameRefreshTimer,
+                WriteFrameInitMode = WriteFrameInitMode,
             };
 
             if (DeviceLabels != null)
