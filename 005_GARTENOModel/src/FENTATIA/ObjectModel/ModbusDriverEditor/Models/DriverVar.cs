@@ -755,7 +755,6 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
                 FuncW = this.FuncW,
                 GroupType = this.GroupType,
                 Label = this.Label,
-                LengthInByte = this.LengthInByte,
                 Limits = this.Limits,
                 PhaseId = this.PhaseId,
                 Priority = this.Priority,
@@ -767,6 +766,9 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
                 Unit = this.Unit,
                 VarOpType = this.VarOpType,
                 VarType = this.VarType,
+                LengthInByte = this.LengthInByte,
+                InitialValue = this.InitialValue,
+                BitMode = this.BitMode?.GetCopy(),
                 Weight = this.Weight,
                 DigitalPosition = this.DigitalPosition,
                 DigitalBitfieldLabel = this.DigitalBitfieldLabel
