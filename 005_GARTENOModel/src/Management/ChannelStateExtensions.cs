@@ -13,8 +13,8 @@ namespace GARTENO.Model.Management
     {
         /// <summary>
         /// A lock on the option overrides membership in Assets. Only SplitIO and DoubleScan read a
-        /// value from the lock; any other locked option reads as off. The cast throws if lock
-        /// settings are not BooleanOptionSettings, and null settings yield null.
+        /// value from the lock; any other locked option reads as off. Lock settings that are
+        /// missing or not BooleanOptionSettings read as off.
         /// </summary>
         public static bool ExtractOptionStatus(this IChannelState state, string optionSystemName)
         {
@@ -29,7 +29,8 @@ namespace GARTENO.Model.Management
                 {
                     case "GARTENO.Model.Options.SplitIO":
                     case "GARTENO.Model.Options.DoubleScan":
-                        extractedStatus = (option.AssetSettings as BooleanOptionSettings).Value;
+                        var boolSettings = option.AssetSettings as BooleanOptionSettings;
+                        extractedStatus = boolSettings != null && boolSettings.Value;
                         break;
                     default:
                         extractedStatus = false;
