@@ -17,9 +17,8 @@ namespace GARTENO.Model.Messages.Dupline
         {
             if (newGroupStates != null)
             {
-                // Select is lazy, so GetCopy runs again on each enumeration and yields new copies
-                // every time.
-                NewGroupStates = newGroupStates.Select(x => x.GetCopy());
+                // The copies are taken once here, so every enumeration yields the same snapshot.
+                NewGroupStates = newGroupStates.Select(x => x.GetCopy()).ToList();
             }
             else
             {
