@@ -39,17 +39,22 @@ namespace GARTENO.Model.Serialization.Wrappers
         {
             // The archive is only written at Close, so a write that never reaches Close leaves the
             // file empty after Create truncated it.
-            if (base.FileMode == FileOpenMode.Write)
+            try
             {
-                CreateAndSaveZipFile();
+                if (base.FileMode == FileOpenMode.Write)
+                {
+                    CreateAndSaveZipFile();
+                }
             }
+            finally
+            {
+                // The disk stream is restored so that base.Close closes the file; the MemoryStream is
+                // simply dropped.
+                base.FileStream = ZippedStream;
+                ZippedStream = null;
 
-            // The disk stream is restored so that base.Close closes the file; the MemoryStream is
-            // simply dropped.
-            base.FileStream = ZippedStream;
-            ZippedStream = null;
-
-            base.Close();
+                base.Close();
+            }
         }
 
         private void OpenAndExtractZipFile()
@@ -98,7 +103,7 @@ namespace GARTENO.Model.Serialization.Wrappers
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
     }
 }
