@@ -61,9 +61,9 @@ namespace GARTENO.Model.Utils
             if (first.Count() != secondLength)
                 return false;
 
-            // Intersect removes duplicates, so lists with repeated items can fail to match even
-            // with the same elements, e.g. {a,a} against {a,a} gives 1, not 2.
-            return first.Intersect(second).Count() == secondLength;
+            // Each distinct item must occur as many times in both lists, so repeated items
+            // are counted, e.g. {a,a} against {a,a} matches.
+            return first.GroupBy(x => x).All(g => second.Count(y => EqualityComparer<TSource>.Default.Equals(y, g.Key)) == g.Count());
         }
 
         #endregion
