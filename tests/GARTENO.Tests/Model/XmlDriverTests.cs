@@ -59,12 +59,15 @@ namespace GARTENO.Tests.Model
         public void TheDriverFileHoldsTheEm24AndTheFormulaVariable()
         {
             Toggle(_probe, Protocols.Em24.Counter, "C1", IoType.Input);
+            Toggle(_probe, Protocols.Em24.Analog, "M1", IoType.Input);
             Toggle(_probe, Protocols.Analink.Standard, "A1", IoType.Input);
             Toggle(_probe, null, "A1", IoType.Input, FormulaType.LuxA);
             var settings = UpdatedDriverSettings();
             settings.DriverConfigName = "Pumps";
-            var em24 = Assert.Single(settings.Em24Vars);
+            var em24 = Assert.Single(settings.Em24Vars, v => v.VarType == VarTypes.Counter);
             (em24.MeasureType, em24.MeasureSubType, em24.Address) = (MeasureTypes.Kwh, MeasureSubTypes.TOT_plus, 3);
+            var analog = Assert.Single(settings.Em24Vars, v => v.VarType == VarTypes.Variable);
+            (analog.MeasureType, analog.MeasureSubType, analog.Address) = (MeasureTypes.Hz, MeasureSubTypes.None, 60);
             var formula = Assert.Single(settings.FormulaVars);
             Assert.Equal((VarModes.Raw, VarModes.Converted), (em24.PublishMode, formula.PublishMode));
 
@@ -74,6 +77,8 @@ namespace GARTENO.Tests.Model
             // The EM24 counter: kWh at mux 3 of the counter block, two words, 32-bit swapped.
             var kwh = Var(driver, "varname", "kWhac");
             Assert.Equal(("04F6", "4", "3", "1"), ((string)kwh.Element("varadd"), (string)kwh.Element("length"), (string)kwh.Element("funcProtocolR"), (string)kwh.Element("swap")));
+            // The EM24 analog on M-N at address 60: mux 12 of that pair's block.
+            Assert.Equal("03DC", (string)Var(driver, "varname", "Hz").Element("varadd"));
             // The formula variable: A1's converted word, read as a signed word.
             var lux = Var(driver, "label", "Analink Input A1");
             Assert.Equal(("genvar1", "01E0", "3", "0"), ((string)lux.Element("varname"), (string)lux.Element("varadd"), (string)lux.Element("funcProtocolR"), (string)lux.Element("funcProtocolW")));

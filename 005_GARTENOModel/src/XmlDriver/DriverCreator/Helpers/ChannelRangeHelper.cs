@@ -112,7 +112,7 @@ namespace GARTENO.Model.XmlDriver.DriverCreator.Helpers
             }
             if (Var4Range.EqualTo(channelRange))
             {
-                return 53;
+                return 63;
             }
             if (Var5Range.EqualTo(channelRange))
             {
