@@ -35,7 +35,7 @@ namespace GARTENO.UI.Base
         {
             // Re-raising the tracker's change as this command's change makes the UI re-query
             // CanExecute when a blocking command starts or ends.
-            BlockingCommandTracker.Instance.PropertyChanged += OnViewModelPropertyChanged;
+            PropertyChangedEventManager.AddHandler( BlockingCommandTracker.Instance, OnViewModelPropertyChanged, string.Empty );
             AddLinkedPropertyNames( new[] { nameof( BlockingCommandTracker.HasSomeCommandRunning ) } );
 
             // Conditions are combined with AND; a command marked both blocking and
@@ -47,7 +47,7 @@ namespace GARTENO.UI.Base
         {
             // The handler is added on every call and never removed here, so calling a mark method
             // twice subscribes twice.
-            DeviceHelper.Instance.PropertyChanged += OnViewModelPropertyChanged;
+            PropertyChangedEventManager.AddHandler( DeviceHelper.Instance, OnViewModelPropertyChanged, string.Empty );
             AddLinkedPropertyNames(new[] { nameof( DeviceHelper.ConnectionStatus ) } );
 
             CanExecuteConditions.Add(DeviceIsConnected);
@@ -59,7 +59,7 @@ namespace GARTENO.UI.Base
         /// </summary>
         protected void MarkAsDeviceDisconnectedCommand()
         {
-            DeviceHelper.Instance.PropertyChanged += OnViewModelPropertyChanged;
+            PropertyChangedEventManager.AddHandler( DeviceHelper.Instance, OnViewModelPropertyChanged, string.Empty );
             AddLinkedPropertyNames(new[] { nameof( DeviceHelper.ConnectionStatus ) } );
 
             CanExecuteConditions.Add(DeviceIsDisconnected);
