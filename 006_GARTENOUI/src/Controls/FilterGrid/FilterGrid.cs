@@ -197,7 +197,9 @@ namespace GARTENO.UI.Controls.FilterGrid
         #region ShowOptions
 
         public static readonly DependencyProperty ShowOptionsProperty = DependencyProperty.Register(
-            nameof(ShowOptions), typeof(bool), typeof(FilterGrid), new PropertyMetadata(true));
+            nameof(ShowOptions), typeof(bool), typeof(FilterGrid), new PropertyMetadata(true, OnShowOptionsChanged));
+
+        static void OnShowOptionsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) => (d as FilterGrid).UpdateFlags_CanShowXXX();
 
         public bool ShowOptions
         {
@@ -398,7 +400,7 @@ namespace GARTENO.UI.Controls.FilterGrid
 
             // A new ItemsSource needs the predicate applied again, because the filter belongs to
             // the view and not to this control.
-            @this.SetViewFilter(@this.CollectionViewFilter);
+            @this.SetViewFilter(@this.HighlightOnly ? null : @this.CollectionViewFilter);
         }
 
         /// <summary>
