@@ -112,7 +112,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelsTable
             this.titleGrid.Width = groupA.DesiredSize.Width;
 
             // Both collections stay null until the grid has loaded. Messages that arrive earlier
-            // would hit a null list in the handlers below.
+            // are skipped by the handlers below.
             _allChannels = this.FindVisualChildren<ChannelButtonView>().ToList();
             // Display names are the lookup key for groups and messages. Two buttons with the same
             // name would make ToDictionary throw.
@@ -404,7 +404,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelsTable
             // lose their outline.
             m_groupRectangles.ForEach(x => x.Visibility = Visibility.Hidden);
 
-            if (_groupsToShow is null || _groupsToShow.Count() == 0)
+            if (_groupsToShow is null || _allChannelsByNames is null || _groupsToShow.Count() == 0)
                 return;
 
             int i = 0;
@@ -473,7 +473,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelsTable
                 bool isSelected = selectionMsg.ChannelsType == ViewModel.TableType;
                 isSelected &= selectionMsg.SelectedChannels is not null && selectionMsg.SelectedChannels.Count() > 0;
 
-                _allChannels.ForEach(ch => 
+                _allChannels?.ForEach(ch => 
                     ch.ViewModel.ShouldBeSelected = isSelected && selectionMsg.SelectedChannels.Any(chName => chName == ch.ViewModel.DisplayName));
             });
         }
@@ -485,7 +485,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelsTable
 
             Application.Current.Dispatcher.Invoke(() =>
             {
-                _allChannels.ForEach(ch =>
+                _allChannels?.ForEach(ch =>
                 {
                     int index = ChannelIdentifier.ConvertToChannelIndex(ch.ViewModel.GroupName, ch.ViewModel.GroupIndex);
                     // Channels are active when their index is below the configured count. With a
@@ -507,7 +507,7 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.ChannelsTable
                 if (modifiedChannels is null)
                     return;
 
-                _allChannels.ForEach(ch =>
+                _allChannels?.ForEach(ch =>
                 {
                     var chStatus = modifiedChannels.Where(x => x.ChannelName == ch.ViewModel.DisplayName).FirstOrDefault();
                     if (chStatus is null) return;
