@@ -16,13 +16,13 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel.Commands
 
 
         /// <summary>
-        /// A null parameter throws at ToString(). Both enum names and numeric strings parse, and a
+        /// A null parameter returns false. Both enum names and numeric strings parse, and a
         /// number outside the enum still parses and then fails the map lookup.
         /// </summary>
         public override bool CanExecute(object parameter)
         {
             // Check if we have a valid parameter (int as name of enum, "int" converted to "string")
-            if (!Enum.TryParse(parameter.ToString(), out FormulaType formulaType)) return false;
+            if (!Enum.TryParse(parameter?.ToString(), out FormulaType formulaType)) return false;
 
             // FormulaCanBeAppliedMap is null => all available formulas (no custom formulas support) => Allow all
             if (ViewModel?.FormulaCanBeAppliedMap == null) return true;
