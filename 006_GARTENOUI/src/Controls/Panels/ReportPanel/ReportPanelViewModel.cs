@@ -157,7 +157,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel
                     var curAddr = entryAddr + i - 1;
                     // Entries are sorted by start address only, so a long earlier entry can be
                     // followed by one inside it; curAddr then is not above endAddr and the else
-                    // branch can move endAddr backwards.
+                    // branch keeps endAddr where it is.
                     if (curAddr - endAddr > 1)
                     {
                         startAddr = endAddr = curAddr;
@@ -165,7 +165,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel
                     }
                     else
                     {
-                        endAddr = curAddr;
+                        endAddr = Math.Max(endAddr, curAddr);
                         orderedRanges[startAddr] = endAddr;
                     }
                 }
