@@ -134,6 +134,8 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel.SetGroupOutput
                 return;
             if (!int.TryParse(label.Tag.ToString(), out int mask))
                 return;
+            if (Value == -1)
+                return;
 
             if ((Value & mask) != 0)
                 Value &= ~mask;
@@ -155,7 +157,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel.SetGroupOutput
                 case -1:
                     break;
                 case 0:
-                    Value = LastManuallySetValue == int.MaxValue ? 255 : LastManuallySetValue;
+                    Value = LastManuallySetValue == int.MaxValue || LastManuallySetValue == 0 ? 255 : LastManuallySetValue;
                     break;
                 case 255:
                     Value = 0;
