@@ -386,9 +386,9 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Formula
                 if (PublishConvertedAsUnsigned == value)
                     return;
 
-                // Same as the raw case: the field is written directly, and the width is taken from
-                // OriginalConvertedVarWas16Bit.
-                m_convertedMeasureRange = ToFormulaRange(value, OriginalConvertedVarWas16Bit);
+                // Same as the raw case: the field is written directly, but the width is taken from
+                // the current converted range.
+                m_convertedMeasureRange = ToFormulaRange(value, Is16BitRange(m_convertedMeasureRange));
                 OnPropertyChanged(nameof(PublishConvertedAsUnsigned));
             }
         }
