@@ -56,7 +56,7 @@ namespace GARTENO.UI.Controls.Selectors
         /// <summary>
         /// Builds the two-letter label from the group letter and the next character, e.g. 'C' gives
         /// "C-D". It runs only when Group changes, so with the default 'A' left unchanged
-        /// GroupChars stays null until Group is set to another value.
+        /// GroupChars keeps its registered default, built from the default group in the same way.
         /// </summary>
         public static void OnGroupPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -109,7 +109,7 @@ namespace GARTENO.UI.Controls.Selectors
 
         public static readonly DependencyProperty GroupCharsProperty =
             DependencyProperty.Register("GroupChars", typeof(string), typeof(GroupPairSelector),
-                new PropertyMetadata(null));
+                new PropertyMetadata(string.Format("{0}-{1}", DefaultValues.Group, (char)(((int)DefaultValues.Group) + 1))));
 
         public static readonly DependencyProperty GroupNameProperty =
             DependencyProperty.Register("GroupName", typeof(string), typeof(GroupPairSelector),
