@@ -68,6 +68,11 @@ namespace GARTENO.UI.Windows.Main
             if (Timeout <= 0)
                 return;
 
+            if (_timer != null)
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
             _timer = new Timer();
             _timer.Elapsed += (sender, e) => TimerElapsed(this);
             // Timeout is in seconds; 5 gives an interval of 5000 ms.
