@@ -233,8 +233,8 @@ namespace GARTENO.Model.Channels
     {
         /// <summary>
         /// A lock on the option decides its value. Only SplitIO and DoubleScan read the locked
-        /// boolean, and any other locked option reports false. Without a lock, the option is on
-        /// when it is in Assets.
+        /// boolean (missing or other settings read as off), and any other locked option reports
+        /// false. Without a lock, the option is on when it is in Assets.
         /// </summary>
         public static bool ExtractOptionStatus(this IChannelState state, string optionSystemName)
         {
@@ -248,7 +248,7 @@ namespace GARTENO.Model.Channels
                     // Boolean Settings
                     case "GARTENO.Model.Options.SplitIO":
                     case "GARTENO.Model.Options.DoubleScan":
-                        retVal = (foundLock.AssetSettings as BooleanOptionSettings).Value;
+                        retVal = (foundLock.AssetSettings as BooleanOptionSettings)?.Value ?? false;
                         break;
 
                     default:
