@@ -5,7 +5,7 @@ using Xunit;
 namespace GARTENO.Tests.Base
 {
     /// <summary>
-    /// 002's settings as the report panel keeps its print options, one store per format's postfix.
+    /// GARTENO.AppSettings' settings as the report panel keeps its print options, one store per format's postfix.
     /// </summary>
     public class SettingsTests
     {

@@ -9,7 +9,7 @@ namespace GARTENO.Tests.Report
 {
     /// <summary>
     /// Prints as the report panel does: the print service (as the panel's view model owns it) answers
-    /// the print message with the file and PrintCompleted. 006's printing files are compiled into this
+    /// the print message with the file and PrintCompleted. GARTENO.UI's printing files are compiled into this
     /// project, as the panel's entry view models need WPF; a plain row stands in for them.
     /// </summary>
     internal static class ReportRequest
