@@ -2,6 +2,7 @@ namespace GARTENO.Model.Interfaces
 {
     /// <summary>
     /// Lets callers ask whether an object was edited since its last reset.
+    /// Tracks unsaved edits; ResetChangesFlag clears the flag after a save or load.
     /// </summary>
     public interface IChangesTracker
     {
@@ -10,5 +11,7 @@ namespace GARTENO.Model.Interfaces
         bool HasChanges { get; }
 
         #endregion
+
+        void ResetChangesFlag();
     }
 }
