@@ -263,8 +263,7 @@ namespace GARTENO.Device.SD2GARTENO24.STM32F10xxx_Programming
                     line += m_TargetMemory[j].ToString("X2");
                 }
 
-                int crc = 0;
-                crc = HexFileLine.calculateCrc(line, max - i);
+                int crc = HexFileLine.calculateCrc(line, max - i);
                 line += crc.ToString("X2");
 
                 lines.Add(line);

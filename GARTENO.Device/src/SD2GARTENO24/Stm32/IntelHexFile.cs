@@ -168,7 +168,7 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
                 int upper = (address >> 16) & 0xFFFF;
                 if (upper != currentUpper)
                 {
-                    String extLine = $":02000000{(byte)RecordType.ExtendedLinearAddress:X2}{upper:X4}".Remove(7, 2);
+                    String extLine = $":020000{(byte)RecordType.ExtendedLinearAddress:X2}{upper:X4}";
                     extLine += HexFileLine.calculateCrc(extLine, 2).ToString("X2");
                     outLines.Add(extLine);
                     currentUpper = upper;

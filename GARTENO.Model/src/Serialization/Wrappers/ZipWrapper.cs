@@ -91,19 +91,15 @@ namespace GARTENO.Model.Serialization.Wrappers
             Stream source = base.FileStream;
             // A single entry is written, named after the file.
             string innerFilename = DefaultEntryName;
-            try
+            using (ZipArchive archive = new ZipArchive(ZippedStream, ZipArchiveMode.Create, leaveOpen: true))
             {
-                using (ZipArchive archive = new ZipArchive(ZippedStream, ZipArchiveMode.Create, leaveOpen: true))
+                using (Stream target = archive.CreateEntry(innerFilename).Open())
                 {
-                    using (Stream target = archive.CreateEntry(innerFilename).Open())
-                    {
-                        // make sure we start at the beginning of the memory... The caller wants to save the complete memory content.
-                        source.Seek(0, SeekOrigin.Begin);
-                        source.CopyTo(target);
-                    }
+                    // make sure we start at the beginning of the memory... The caller wants to save the complete memory content.
+                    source.Seek(0, SeekOrigin.Begin);
+                    source.CopyTo(target);
                 }
             }
-            catch (Exception) { throw; }
         }
     }
 }

@@ -396,8 +396,6 @@ namespace GARTENO.UI.Controls.FilterGrid
         {
             var @this = d as FilterGrid;
 
-            var newValue = e.NewValue;
-
             // A new ItemsSource needs the predicate applied again, because the filter belongs to
             // the view and not to this control.
             @this.SetViewFilter(@this.HighlightOnly ? null : @this.CollectionViewFilter);
