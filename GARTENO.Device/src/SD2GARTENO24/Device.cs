@@ -96,8 +96,8 @@ namespace GARTENO.Device.SD2GARTENO24
         {
             if (token == null)
             {
-                Messages.DeviceFeedback.From(0).Send.ErrorMsg();
-                return 0; //Action could not be Executed
+                Messages.DeviceFeedback.From(KnownReferenceIds.NotExecuted).Send.ErrorMsg();
+                return KnownReferenceIds.NotExecuted; //Action could not be Executed
             }
 
             int referenceId = ReferenceIdFactory.GetReferenceIdFor(token);

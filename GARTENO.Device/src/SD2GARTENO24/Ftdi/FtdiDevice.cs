@@ -213,12 +213,12 @@ namespace GARTENO.Device.SD2GARTENO24.Ftdi
             {
                 case System.IO.Ports.StopBits.One:
                     {
-                        stopBit = (byte)FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_1;
+                        stopBit = FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_1;
                         break;
                     }
                 case System.IO.Ports.StopBits.Two:
                     {
-                        stopBit = (byte)FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_2;
+                        stopBit = FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_2;
                         break;
                     }
                 default:
@@ -230,27 +230,27 @@ namespace GARTENO.Device.SD2GARTENO24.Ftdi
             {
                 case System.IO.Ports.Parity.Even:
                     {
-                        parity = (byte)FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_EVEN;
+                        parity = FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_EVEN;
                         break;  
                     }
                 case System.IO.Ports.Parity.Mark:
                     {
-                        parity = (byte)FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_MARK;
+                        parity = FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_MARK;
                         break;
                     }
                 case System.IO.Ports.Parity.None:
                     {
-                        parity = (byte)FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_NONE;
+                        parity = FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_NONE;
                         break;
                     }
                 case System.IO.Ports.Parity.Odd:
                     {
-                        parity = (byte)FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_ODD;
+                        parity = FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_ODD;
                         break;
                     }
                 case System.IO.Ports.Parity.Space:
                     {
-                        parity = (byte)FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_SPACE;
+                        parity = FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_SPACE;
                         break;
                     }
                 default:

@@ -12,16 +12,16 @@ namespace GARTENO.Device.SD2GARTENO24.ReferenceIds
         public static int GetReferenceIdFor(IActionToken token)
         {
             if (token == null)
-                return 0;
+                return KnownReferenceIds.NotExecuted;
 
             if (token is GARTENO.Device.SD2GARTENO24.Tokens.ConnectToken)
-                return -1;
+                return KnownReferenceIds.Connect;
 
             if (token is GARTENO.Device.SD2GARTENO24.Tokens.DisconnectToken)
-                return -2;
+                return KnownReferenceIds.Disconnect;
 
             if (token is GARTENO.Device.SD2GARTENO24.Tokens.AutoScanToken)
-                return -3;
+                return KnownReferenceIds.AutoScan;
 
             return _nextId++;
         }

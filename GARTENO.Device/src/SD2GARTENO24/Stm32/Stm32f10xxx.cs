@@ -800,12 +800,12 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
                     //Per 1 comando
                     case 1:
                         {
-                            if (buffer[0] == 0x79)              //Comando è stato accettato
+                            if (buffer[0] == (byte)CommunicationOutcome.ACK)              //Comando è stato accettato
                             {
                                 _esitoMicro = Stm32f10xxx.CommunicationOutcome.ACK;      //Invizializzazione STM32 OK
                                 esito = true;
                             }
-                            else if (buffer[0] == 0x1F)         //Comando è stato rifiutato
+                            else if (buffer[0] == (byte)CommunicationOutcome.NACK)         //Comando è stato rifiutato
                             {
                                 _esitoMicro = Stm32f10xxx.CommunicationOutcome.NACK;     //Invizializzazione STM32 NO
                                 esito = false;
@@ -820,12 +820,12 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
                     //Per 2 comandi
                     case 2:
                         {
-                            if (buffer[0] == 0x79 && buffer[buffer.Length - 1] == 0x79)         //Comando è stato accettato
+                            if (buffer[0] == (byte)CommunicationOutcome.ACK && buffer[buffer.Length - 1] == (byte)CommunicationOutcome.ACK)         //Comando è stato accettato
                             {
                                 _esitoMicro = Stm32f10xxx.CommunicationOutcome.ACK;             //Invizializzazione STM32 OK
                                 esito = true;
                             }
-                            else if (buffer[0] == 0x1F || buffer[buffer.Length - 1] == 0x1F)    //Comando è stato rifiutato
+                            else if (buffer[0] == (byte)CommunicationOutcome.NACK || buffer[buffer.Length - 1] == (byte)CommunicationOutcome.NACK)    //Comando è stato rifiutato
                             {
                                 _esitoMicro = Stm32f10xxx.CommunicationOutcome.NACK;             //Invizializzazione STM32 NO
                                 esito = false;

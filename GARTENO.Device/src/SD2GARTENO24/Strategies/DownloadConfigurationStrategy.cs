@@ -17,9 +17,9 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
         protected override void OnExecute(ActionContainer<WriteModbusToken> container)
         {
             // If a write throws, the pass key is not turned off again.
-            Modbus.Master.WriteSingleRegister(Modbus.SlaveAddress, (ushort)Addresses.PassKey, PassKeyOn);
+            Modbus.Master.WriteSingleRegister(Modbus.SlaveAddress, Addresses.PassKey, PassKeyOn);
             base.OnExecute(container);
-            Modbus.Master.WriteSingleRegister(Modbus.SlaveAddress, (ushort)Addresses.PassKey, PassKeyOff);
+            Modbus.Master.WriteSingleRegister(Modbus.SlaveAddress, Addresses.PassKey, PassKeyOff);
         }
     }
 }

@@ -5,6 +5,7 @@ using GARTENO.Device.Params;
 using GARTENO.Device.SD2GARTENO24.Actions;
 using GARTENO.Device.SD2GARTENO24.Ftdi;
 using GARTENO.Device.SD2GARTENO24.Modbus;
+using GARTENO.Device.SD2GARTENO24.ReferenceIds;
 using GARTENO.Device.SD2GARTENO24.Stm32;
 using GARTENO.Device.SD2GARTENO24.Tokens;
 using GARTENO.Device.Messages.Helpers;
@@ -32,7 +33,7 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
             {
                 // The port must be released first, because the firmware update opens the same
                 // serial adapter directly.
-                var disconnectToken = new ActionContainer<DisconnectToken>(DeviceTokenFactory.GetDisconnectionToken() as DisconnectToken, -2, ActionFeedback.All);
+                var disconnectToken = new ActionContainer<DisconnectToken>(DeviceTokenFactory.GetDisconnectionToken() as DisconnectToken, KnownReferenceIds.Disconnect, ActionFeedback.All);
 
                 var disc = new DisconnectStrategy(Device);
                 disc.Execute(disconnectToken);
@@ -67,7 +68,7 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
 
                 if (resetParams != null)
                 {
-                    var connectToken = new ActionContainer<ConnectToken>(DeviceTokenFactory.GetConnectionToken(resetParams) as ConnectToken, -1, ActionFeedback.All);
+                    var connectToken = new ActionContainer<ConnectToken>(DeviceTokenFactory.GetConnectionToken(resetParams) as ConnectToken, KnownReferenceIds.Connect, ActionFeedback.All);
 
                     var con = new ConnectStrategy(Device);
                     con.Execute(connectToken);
