@@ -36,7 +36,7 @@ namespace GARTENO.Device.SD2GARTENO24.Ftdi
                       select new FtdiDevice(x) as IFtdiDevice;
             return ret;
         }
-        public static IEnumerable<IFtdiDevice> GetAvailableSd2dugDevices()
+        public static IEnumerable<IFtdiDevice> GetAvailableSd2Garteno24Devices()
         {
             // Only bridges whose USB description exactly matches this string are treated as the
             // product.

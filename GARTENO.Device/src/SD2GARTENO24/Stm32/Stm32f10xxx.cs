@@ -273,11 +273,11 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
 
                     // 0xFF (global erase) is sent as N with the checksum 0xFF^N; any other value is
                     // sent as a one-page request: count byte 0x00, the page, and their XOR.
-                    byte[] bufferEraseEra = pageToErase == 0xFF ? new byte[] { pageToErase } : new byte[] { 0x00, pageToErase };                   //Indirizzi di memoria da cancellare 
+                    byte[] eraseRequest = pageToErase == 0xFF ? new byte[] { pageToErase } : new byte[] { 0x00, pageToErase };                   //Indirizzi di memoria da cancellare 
 
-                    bufferEraseEra = CheckSum(bufferEraseEra);                              //Checksum indirizzi pagine
+                    eraseRequest = CheckSum(eraseRequest);                              //Checksum indirizzi pagine
 
-                    _Myconnection.SendSerial(bufferEraseEra, 1);
+                    _Myconnection.SendSerial(eraseRequest, 1);
 
                     //Attendo la fine della comunicazione
                     while (_Myconnection.Ready == false) Thread.Sleep(1);
@@ -537,7 +537,7 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
             int bufferOffSet = 0;
 
             byte[] bufferToReceive = null;
-            byte[] bufferToSend = null;
+            byte[] expectedChunk = null;
 
             // A failed read is retried up to 3 times in a row at the same address. A data mismatch
             // is not retried and ends verification at once.
@@ -550,13 +550,13 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
                 _esitoMicro = CommunicationOutcome.NOTVALID;
 
                 byteReadMemory = Math.Min(dataBuffer.Length - bufferOffSet, _max_bytes_to_read);
-                bufferToSend = new byte[byteReadMemory];
+                expectedChunk = new byte[byteReadMemory];
 
-                Array.Copy(dataBuffer, bufferOffSet, bufferToSend, 0, byteReadMemory);
+                Array.Copy(dataBuffer, bufferOffSet, expectedChunk, 0, byteReadMemory);
 
                 if (ReadMemory_Command(startAddress, ref bufferToReceive, byteReadMemory) == true)
                 {
-                    if (BufferEquals(bufferToReceive, bufferToSend) == false)
+                    if (BufferEquals(bufferToReceive, expectedChunk) == false)
                     {
                         _esitoMicro = CommunicationOutcome.NOTVALID;
                         esito = false;
@@ -566,7 +566,7 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
                         bufferOffSet += byteReadMemory;
                         startAddress += byteReadMemory;
 
-                        Array.Clear(bufferToSend, 0, bufferToSend.Length);
+                        Array.Clear(expectedChunk, 0, expectedChunk.Length);
 
                         checkCounter = 0;
 
@@ -589,7 +589,7 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
 
                         // The comparison buffer is rebuilt at the top of the next pass, so nulling
                         // it here costs nothing.
-                        bufferToSend = null;
+                        expectedChunk = null;
 
                         esito = true;
                     }
@@ -886,7 +886,7 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
 
             int indexValueString = value.Length - 1;
             int offSetValueString = value.Length / 2;
-            int bufferFlux = 0;
+            int positionFromEnd = 0;
 
             //Ciclo di Byte dispare
             if (value.Length % 2 != 0)
@@ -899,12 +899,12 @@ namespace GARTENO.Device.SD2GARTENO24.Stm32
                 }
             }
 
-            bufferFlux = 1;
+            positionFromEnd = 1;
             for (int i = 1; i <= offSetValueString * 2; i += 2)
             {
                 //Ciclo di Byte pari
-                bufferRet[bufferRet.Length - (bufferFlux)] = Convert.ToByte(value.Substring(indexValueString - i, 2), 16);
-                bufferFlux++;
+                bufferRet[bufferRet.Length - (positionFromEnd)] = Convert.ToByte(value.Substring(indexValueString - i, 2), 16);
+                positionFromEnd++;
             }
             
             return bufferRet;

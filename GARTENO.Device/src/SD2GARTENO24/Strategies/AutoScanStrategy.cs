@@ -25,7 +25,7 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
 
             try
             {
-                foreach (Parity paires in parities)
+                foreach (Parity parity in parities)
                 {
                     foreach (int dataBits in dataBitsAll)
                     {
@@ -43,7 +43,7 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
                                         ComPort = container.Action.ComPort,
                                         BaudRate = baudRate,
                                         DataBits = (byte)dataBits,
-                                        Parity = paires,
+                                        Parity = parity,
                                         StopBits = stopBit,
 
                                     };

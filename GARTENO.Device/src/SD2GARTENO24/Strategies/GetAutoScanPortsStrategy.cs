@@ -20,7 +20,7 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
         {
             // FTDI ports come first in the list, then the other system ports in sorted order, with
             // no duplicates.
-            List<string> ftdiPorts = Ftdi.FtdiDevice.GetAvailableSd2dugDevices()
+            List<string> ftdiPorts = Ftdi.FtdiDevice.GetAvailableSd2Garteno24Devices()
                 .Select(dev => dev.GetComPort(true))
                 .Where(x => !string.IsNullOrEmpty(x))
                 .ToList();

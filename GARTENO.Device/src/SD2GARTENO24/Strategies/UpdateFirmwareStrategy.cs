@@ -40,7 +40,7 @@ namespace GARTENO.Device.SD2GARTENO24.Strategies
             }
 
             // deve trovare una porta su cui programmare
-            var devices = FtdiDevice.GetAvailableSd2dugDevices();
+            var devices = FtdiDevice.GetAvailableSd2Garteno24Devices();
             if (!String.IsNullOrEmpty(container.Action.SpecificComPort))
             {
                 // When a specific port is requested, only the adapter mapped to that port is a
