@@ -210,7 +210,7 @@ namespace GARTENO.Model.GartenoDevice
         private void OnResetStatisticsMsg(IMessageArgs msgArgs)
         {
             // Any message that is not a statistics reset is ignored.
-            if (!((msgArgs?.Message as ResetStatisticsMessage) is ResetStatisticsMessage))
+            if (!(msgArgs?.Message is ResetStatisticsMessage))
             {
                 return;
             }

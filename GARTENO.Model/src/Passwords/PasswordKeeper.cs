@@ -56,7 +56,7 @@ namespace GARTENO.Model.Passwords
         private void OnNewPasswordMsg(IMessageArgs msgArgs)
         {
             // Ignores null arguments and messages of any other type.
-            if ((msgArgs?.Message as NewPasswordMessage) is NewPasswordMessage msg)
+            if (msgArgs?.Message is NewPasswordMessage msg)
             {
                 _userPassword = msg.Password;
             }

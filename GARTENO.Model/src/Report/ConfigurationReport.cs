@@ -1425,13 +1425,13 @@ namespace GARTENO.Model.Report
     private static int GroupPairOffset(this IChannelIdentifier identifier)
     {
       // Sixteen channels per letter pair. For example, index 40 gives 2.
-      return (int)(((identifier?.Index) ?? 0x00) / 16);
+      return ((identifier?.Index) ?? 0x00) / 16;
     }
 
     private static int GroupOffset(this IChannelIdentifier identifier)
     {
       // Eight channels per letter. For example, index 40 gives 5.
-      return (int)(((identifier?.Index) ?? 0x00) / 8);
+      return ((identifier?.Index) ?? 0x00) / 8;
     }
     #endregion
     #endregion

@@ -132,7 +132,7 @@ namespace GARTENO.Model.XmlDriver.DriverCreator
         public static bool HasReachedMaxNumGenericVars(this DriverGroup group)
         {
             // At most 25 generic variables per group.
-            return (group.NumGenericVars() >= 25);
+            return (group.NumGenericVars() >= Consts.MaxGenericVariables);
         }
 
         public static int NumDigitalVars(this DriverGroup group)
@@ -158,7 +158,7 @@ namespace GARTENO.Model.XmlDriver.DriverCreator
         public static bool HasReachedMaxNumDigitalVars(this DriverGroup group)
         {
             // At most 64 digital variables per group.
-            return (group.NumDigitalVars() >= 64);
+            return (group.NumDigitalVars() >= Consts.MaxDigitalVariables);
         }
 
         /// <summary>

@@ -335,8 +335,8 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
     public class DriverOptions
     {
         public long IdDriver { get; set; }
-        public int InterframeTime { get; set; } = 10;
-        public int Timeout { get; set; } = 500;
+        public int InterframeTime { get; set; } = Consts.INTERFRAMETIME;
+        public int Timeout { get; set; } = Consts.TIMEOUT;
         public int MaxFrameLen
         {
             get { return _maxFrameLen; }
@@ -344,7 +344,7 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
             {
                 // Both Math.Min arguments are 125, so the cap is always 125. Values of 0 or below,
                 // and values of 125 or above, store 125; example: 200 gives 125, 60 gives 60.
-                int max = Math.Min(125, 125);
+                int max = Math.Min(Consts.MAXFRAMELEN, Consts.MAXFRAMELEN_SOFTWARE);
                 int drvMaxLen = value;
                 if (drvMaxLen > 0 && drvMaxLen < max)
                 {
@@ -354,7 +354,7 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
             }
         }
 
-        int _maxFrameLen = 125;
+        int _maxFrameLen = Consts.MAXFRAMELEN;
 
         /// <summary>
         /// Without a new parent the copy keeps this driver id.
