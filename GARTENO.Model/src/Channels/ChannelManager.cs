@@ -344,8 +344,8 @@ namespace GARTENO.Model.Channels
             {
                 for (int i = 0; i < 128; ++i)
                 {
-                    var identifier = new ChannelState(i, ioType);
-                    _mappedChannels.Add(identifier.Identifier.Identifier, identifier);
+                    var channelState = new ChannelState(i, ioType);
+                    _mappedChannels.Add(channelState.Identifier.Identifier, channelState);
                 }
             }
         }
@@ -471,8 +471,8 @@ namespace GARTENO.Model.Channels
 
             NumActiveChannels = manager.NumActiveChannels;
 
-            var channelsType = manager.GetChannelStates(ChannelRange.AllChannels()).Select(x => x.Value).ToList();
-            foreach (var channel in channelsType)
+            var channelStates = manager.GetChannelStates(ChannelRange.AllChannels()).Select(x => x.Value).ToList();
+            foreach (var channel in channelStates)
             {
                 _mappedChannels[channel.Identifier.Identifier] = channel.GetCopy();
             }

@@ -103,8 +103,8 @@ namespace GARTENO.Model.Channels.ApplyActions
 
                 // Must use the same count as on apply so that the counter returns to zero.
                 var mux = cs.RemoveLock(new ProtocolCounterMuxLock(mappedDynamicRangesCount));
-                bool sync = mux.LockCounter <= 0;
-                if (sync)
+                bool removeCounterMuxProtocol = mux.LockCounter <= 0;
+                if (removeCounterMuxProtocol)
                 {
                     var protocolEnumerable = ProtocolFactory.Instance.GetProtocol("GARTENO.Model.SystemProtocols.CounterMux").RevertOn(cs, channelManager);
 
@@ -115,7 +115,7 @@ namespace GARTENO.Model.Channels.ApplyActions
                 }
 
                 // A single channel that is still locked keeps the group for all channels.
-                removeCounterMuxGroup &= sync;
+                removeCounterMuxGroup &= removeCounterMuxProtocol;
             }
 
             if (removeCounterMuxGroup)

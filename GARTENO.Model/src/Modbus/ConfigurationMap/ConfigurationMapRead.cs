@@ -740,10 +740,10 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
 
         internal static int FromGartenoDiagnosticsEntry(this IDictionary<ushort, ushort> cfgData)
         {
-            var numReceivedFrames = cfgData.GetEntry(1524);
-            if (numReceivedFrames == InvalidEntry)
+            var diagnosticFlags = cfgData.GetEntry(1524);
+            if (diagnosticFlags == InvalidEntry)
                 return 0;
-            return numReceivedFrames;
+            return diagnosticFlags;
         }
 
         #endregion
@@ -840,13 +840,13 @@ namespace GARTENO.Model.Modbus.ConfigurationMap
                 var v1 = data.GetEntry(address, 8, 8);
                 var v2 = data.GetEntry(address, 0, 8);
 
-                var addr1 = Convert.ToChar(v1);
-                var addr2 = Convert.ToChar(v2);
+                var highChar = Convert.ToChar(v1);
+                var lowChar = Convert.ToChar(v2);
 
                 if (v1 != 0)
-                    result += addr1;
+                    result += highChar;
                 if (v2 != 0)
-                    result += addr2;
+                    result += lowChar;
 
                 if (v1 == 0 || v2 == 0)
                     break;

@@ -71,19 +71,19 @@ namespace GARTENO.Model.XmlDriver.DriverCreator
 
             // Variables whose XML fields or VarName are null or empty fall out here and never
             // reach any group.
-            var listByRadivariableName = inputList.GroupBy(x => x.ToXmlFields()?.VarName)
+            var varsByVarName = inputList.GroupBy(x => x.ToXmlFields()?.VarName)
                                               .Where(g => !string.IsNullOrEmpty(g.Key))
                                               .ToDictionary(g => g.Key, g => g.ToList());
 
             // DefaultIfEmpty makes Max return 0 on an empty dictionary, so no variables gives no
             // rows and an empty result instead of an exception.
-            var maxNumVars = listByRadivariableName.Select(x => x.Value.Count()).DefaultIfEmpty().Max();
+            var maxNumVars = varsByVarName.Select(x => x.Value.Count()).DefaultIfEmpty().Max();
             for (var i = 0; i < maxNumVars; i++)
             {
                 output[i] = new List<IEm24Variable>();
-                foreach (var key in listByRadivariableName.Keys.ToList())
+                foreach (var key in varsByVarName.Keys.ToList())
                 {
-                    var value = listByRadivariableName[key].Skip(i).FirstOrDefault();
+                    var value = varsByVarName[key].Skip(i).FirstOrDefault();
                     if (value != null)
                     {
                         output[i].Add(value);
@@ -93,7 +93,7 @@ namespace GARTENO.Model.XmlDriver.DriverCreator
                         // A name with no variable left at this row is dropped, so later rows skip
                         // it. Keys are copied with ToList first because removing from the
                         // dictionary while enumerating it directly would throw.
-                        listByRadivariableName.Remove(key);
+                        varsByVarName.Remove(key);
                     }
                 }
             }

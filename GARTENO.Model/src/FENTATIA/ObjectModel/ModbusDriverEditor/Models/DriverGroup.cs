@@ -47,7 +47,7 @@ namespace FENTATIA.ObjectModel.ModbusDriverEditor.Models
         /// <summary>
         /// True for the input type DIGITAL_IN (GroupType holds no analogue input).
         /// </summary>
-        public bool isOutputGroup
+        public bool IsDigitalInputGroup
         {
             get
             {
