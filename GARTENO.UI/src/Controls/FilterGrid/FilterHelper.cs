@@ -43,7 +43,7 @@ namespace GARTENO.UI.Controls.FilterGrid
                 return true;
 
             bool checkAllColumns = CheckAllColumns(filterSettings);
-            var caseSensitive = filterSettings.CaseInsensitive
+            var comparison = filterSettings.CaseInsensitive
                 ? System.StringComparison.CurrentCultureIgnoreCase
                 : System.StringComparison.CurrentCulture;
 
@@ -53,7 +53,7 @@ namespace GARTENO.UI.Controls.FilterGrid
                 // exact key is searched.
                 if (checkAllColumns || filterSettings.ColumnField == item.Key)
                 {
-                    if (!string.IsNullOrEmpty(item.Value) && item.Value.Contains(filterSettings.FilterString, caseSensitive))
+                    if (!string.IsNullOrEmpty(item.Value) && item.Value.Contains(filterSettings.FilterString, comparison))
                         return true;
                 }
             }

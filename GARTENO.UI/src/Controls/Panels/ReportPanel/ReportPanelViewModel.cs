@@ -415,7 +415,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel
             string reportFilePath = DialogFactory.SaveReportFileDialog(
                     // Set default file name
                     pathCfg != null ? Path.ChangeExtension(pathCfg, reportFileExtension) : null,
-                    // Allow Only Pdf if report file extension is pdf, xlxs if it's xlsx
+                    // Allow Only Pdf if report file extension is pdf, xlsx if it's xlsx
                     reportFileExtension
                 );
             // A null path means the dialog was cancelled.

@@ -1,7 +1,6 @@
 using GARTENO.UI.Base;
 using GARTENO.UI.Interfaces.ReportPrinting;
 using System;
-using System.Configuration;
 
 namespace GARTENO.UI.Controls.Panels.ReportPanel.UserSettings
 {
@@ -25,7 +24,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel.UserSettings
 
         public void Save()
         {
-            ((SettingsBase)Info).Save();
+            Info.Save();
         }
 
 

@@ -164,19 +164,19 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.WizardTabControl
 
         public object ButtonRestartCommandParameter
         {
-            get { return (object)GetValue(ButtonRestartCommandParameterProperty); }
+            get { return GetValue(ButtonRestartCommandParameterProperty); }
             set { SetValue(ButtonRestartCommandParameterProperty, value); }
         }
 
         public object ButtonAbortCommandParameter
         {
-            get { return (object)GetValue(ButtonAbortCommandParameterProperty); }
+            get { return GetValue(ButtonAbortCommandParameterProperty); }
             set { SetValue(ButtonAbortCommandParameterProperty, value); }
         }
 
         public object ButtonDoneCommandParameter
         {
-            get { return (object)GetValue(ButtonDoneCommandParameterProperty); }
+            get { return GetValue(ButtonDoneCommandParameterProperty); }
             set { SetValue(ButtonDoneCommandParameterProperty, value); }
         }
 

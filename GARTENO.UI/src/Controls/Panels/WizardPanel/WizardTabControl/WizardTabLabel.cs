@@ -38,7 +38,7 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.WizardTabControl
             "SettingDescription",
             typeof(string),
             typeof(WizardTabLabel),
-            new PropertyMetadata((string)string.Empty)
+            new PropertyMetadata(string.Empty)
             );
 
         public static readonly DependencyProperty SettingValueProperty =
@@ -46,7 +46,7 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.WizardTabControl
             "SettingValue",
             typeof(string),
             typeof(WizardTabLabel),
-            new PropertyMetadata((string)string.Empty)
+            new PropertyMetadata(string.Empty)
             );
 
         public WizardTabLabel() : base()

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Xml;
 using System.Xml.Linq;
 using IXRITOR.Messages;
 using GARTENO.Model.Configuration;
@@ -67,7 +66,6 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Commands
 
                     try
                     {
-                        var xDoc = new XmlDocument();
                         var xDocLinq = XDocument.Load(fileName);
                         // Any missing EOS_driver, general, driver_id or driver_version element
                         // throws a NullReferenceException, which the catch below reports as a

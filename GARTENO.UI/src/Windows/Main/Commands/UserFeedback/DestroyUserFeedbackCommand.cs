@@ -26,12 +26,12 @@ namespace GARTENO.UI.Windows.Main.Commands.UserFeedback
         {
             // The parameter is the Guid of the notice to close; null, empty or non-string values
             // do nothing.
-            var userFeedbackGuids = parameter as string;
-            if (string.IsNullOrEmpty(userFeedbackGuids))
+            var userFeedbackGuid = parameter as string;
+            if (string.IsNullOrEmpty(userFeedbackGuid))
                 return;
 
-            var isFeedbackChangedMesssage = new DestroyUserFeedbackMessage{Guid = userFeedbackGuids};
-            FactoryMessageService.Instance.Publish(isFeedbackChangedMesssage);
+            var destroyMessage = new DestroyUserFeedbackMessage{Guid = userFeedbackGuid};
+            FactoryMessageService.Instance.Publish(destroyMessage);
         }
 
         #endregion
