@@ -35,7 +35,7 @@ namespace GARTENO.UI.Dialogs
         public static string SaveXmlDriverFileDialog(string defaultPath) =>
             SaveFileDialog(defaultPath, Consts.XmlDriverFileExtension);
 
-        public static string OpenExistinDriverFileDialog() =>
+        public static string OpenExistingDriverFileDialog() =>
             OpenFileDialog(Consts.XmlDriverFileExtension);
 
         private static string OpenFileDialog(string ext)

@@ -35,18 +35,18 @@ namespace GARTENO.UI.Controls.FilterGrid
             // could not reach the grid then, so they are copied here.
             SyncGridColumnsWith(this.Columns);
 
-            var c = (GeometryButton.GeometryButton)Template?.FindName("PART_ClearFilterBtn", this);
-            if (c != null)
-                c.Click += ClearFilterBtn_Click;
+            var clearFilterButton = (GeometryButton.GeometryButton)Template?.FindName("PART_ClearFilterBtn", this);
+            if (clearFilterButton != null)
+                clearFilterButton.Click += ClearFilterBtn_Click;
 
-            var d = (GeometryButton.GeometryButton)Template?.FindName("PART_HighlightOnlyBtn", this);
-            if (d != null)
-                d.Click += HighlightOnlyBtn_Click;
+            var highlightOnlyButton = (GeometryButton.GeometryButton)Template?.FindName("PART_HighlightOnlyBtn", this);
+            if (highlightOnlyButton != null)
+                highlightOnlyButton.Click += HighlightOnlyBtn_Click;
 
-            var e = (GeometryButton.GeometryButton)Template?.FindName("PART_CaseInsensitiveBtn", this);
-            if (e != null)
+            var caseInsensitiveButton = (GeometryButton.GeometryButton)Template?.FindName("PART_CaseInsensitiveBtn", this);
+            if (caseInsensitiveButton != null)
             {
-                e.Click += CaseInsensitiveBtn_Click;
+                caseInsensitiveButton.Click += CaseInsensitiveBtn_Click;
             }
         }
 

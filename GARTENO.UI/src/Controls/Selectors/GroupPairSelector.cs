@@ -94,8 +94,8 @@ namespace GARTENO.UI.Controls.Selectors
 
         public int MaxNameLength
         {
-            get { return (int)GetValue(GroupNameMaxLenghtProperty); }
-            set { SetValue(GroupNameMaxLenghtProperty, value); }
+            get { return (int)GetValue(MaxNameLengthProperty); }
+            set { SetValue(MaxNameLengthProperty, value); }
         }
 
 
@@ -123,11 +123,7 @@ namespace GARTENO.UI.Controls.Selectors
             DependencyProperty.Register("GroupNameWatermark", typeof(string), typeof(GroupPairSelector),
                 new PropertyMetadata(null));
 
-        /// <summary>
-        /// The field name is spelled differently from the property, but the registered name
-        /// "MaxNameLength" is what bindings use.
-        /// </summary>
-        public static readonly DependencyProperty GroupNameMaxLenghtProperty =
+        public static readonly DependencyProperty MaxNameLengthProperty =
             DependencyProperty.Register("MaxNameLength", typeof(int), typeof(GroupPairSelector),
                 new PropertyMetadata(DefaultValues.MaxNameLength));
     }

@@ -406,10 +406,10 @@ namespace GARTENO.UI.Controls.Panels.ChannelsPanel
             // Update ones that actually send update
             if (formulas != null)
             {
-                foreach (var formulaTypeTmp in formulas)
+                foreach (var formula in formulas)
                 {
                     // Inactive custom formulas disable their apply buttons.
-                    FormulaCanBeAppliedMap[formulaTypeTmp.Key] = formulaTypeTmp.Value.Active;
+                    FormulaCanBeAppliedMap[formula.Key] = formula.Value.Active;
                 }
             }
             

@@ -323,7 +323,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel
                 .SelectMany(x => ReportRegisterEntryViewModel.FromReportRegisterEntry(x)).ToList();
 
             var newCoilEntries = reportMsg.ReportCoilEntries
-                .Select(x => ReportCoilEntryViewModel.FromCoilRegisterEntry(x)).ToList();
+                .Select(x => ReportCoilEntryViewModel.FromReportCoilEntry(x)).ToList();
 
             // Both lists are built off the UI thread and only swapped in on the dispatcher,
             // because the observable collections are bound to the UI.

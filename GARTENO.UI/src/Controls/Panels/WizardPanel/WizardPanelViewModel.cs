@@ -155,7 +155,7 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel
         private void ResetWizardMsg(IMessageArgs msgArgs)
         {
             // Ignores messages that are not ResetWizardMessage even if the name matched.
-            if (msgArgs?.Message is not ResetWizardMessage resetMsg) return;
+            if (msgArgs?.Message is not ResetWizardMessage) return;
             
             // A reset only returns to the start tab; it does not clear any wizard data here.
             ActivateTab(TabIndex.StartTab);

@@ -90,7 +90,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel
             }
             if (insertStr == "epsilon")
             {
-                em24VarsGrid.FilterString += MeasureSubTypeHelper.Epsilon;
+                em24VarsGrid.FilterString += MeasureSubTypeHelper.SumSign;
                 return;
             }
         }

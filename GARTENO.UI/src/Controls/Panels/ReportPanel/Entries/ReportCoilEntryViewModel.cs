@@ -213,7 +213,7 @@ namespace GARTENO.UI.Controls.Panels.ReportPanel.Entries
             }
         }
 
-        public static ReportCoilEntryViewModel FromCoilRegisterEntry(IReportCoilEntry entry)
+        public static ReportCoilEntryViewModel FromReportCoilEntry(IReportCoilEntry entry)
         {
             return new ReportCoilEntryViewModel(entry);
         }

@@ -59,7 +59,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Commands
                 case Dialogs.DriverFileNewUpdatePopup.DriverFileNewUpdatePopupDialog.ActionResult.UpdateExistingDriver:
                 {
                     // Open the file
-                    var fileName = Dialogs.DialogFactory.OpenExistinDriverFileDialog();
+                    var fileName = Dialogs.DialogFactory.OpenExistingDriverFileDialog();
                     // An empty or cancelled selection ends the command without any feedback
                     // message.
                     if (string.IsNullOrEmpty(fileName)) return;

@@ -12,13 +12,13 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
     static class MeasureSubTypeHelper 
     {
         static Dictionary<MeasureTypes, MeasureSubTypes[]> m_allSubtypes;
-        public static readonly string Epsilon;
+        public static readonly string SumSign;
 
         static MeasureSubTypeHelper()
         {
-            // Epsilon must be assigned before UpdateAllDisplayNames runs, because three of the
+            // SumSign must be assigned before UpdateAllDisplayNames runs, because three of the
             // sub-kind labels are built from it.
-            Epsilon = ((char)0x2211).ToString();
+            SumSign = ((char)0x2211).ToString();
             UpdateAllMeasureSubTypes();
             UpdateAllDisplayNames();
         }
@@ -192,11 +192,11 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
                 m_displayNames = new Dictionary<MeasureSubTypes, string>();
             }
 
-            m_displayNames[MeasureSubTypes.Sys] = Epsilon;
-            m_displayNames[MeasureSubTypes.SysDmd] = Epsilon + " dmd";
-            // The trailing space is what keeps this label different from the plain Epsilon label.
+            m_displayNames[MeasureSubTypes.Sys] = SumSign;
+            m_displayNames[MeasureSubTypes.SysDmd] = SumSign + " dmd";
+            // The trailing space is what keeps this label different from the plain SumSign label.
             // Without it, ToMeasureSubType could not tell the two apart.
-            m_displayNames[MeasureSubTypes.SysN] = Epsilon + " ";
+            m_displayNames[MeasureSubTypes.SysN] = SumSign + " ";
             m_displayNames[MeasureSubTypes.L1] = "L1";
             m_displayNames[MeasureSubTypes.L2] = "L2";
             m_displayNames[MeasureSubTypes.L3] = "L3";

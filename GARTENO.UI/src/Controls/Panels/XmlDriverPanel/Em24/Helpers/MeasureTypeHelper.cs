@@ -145,7 +145,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
         {
             // The order here is the order shown in the pick list. It also makes V_star the fallback for
             // variables, while Kwh is the fallback for counters.
-            var pMs = new MeasureTypes[]
+            var possibleVariables = new MeasureTypes[]
             {
                     MeasureTypes.V_star,
                     MeasureTypes.V_triangle,
@@ -172,7 +172,7 @@ namespace GARTENO.UI.Controls.Panels.XmlDriverPanel.Em24.Helpers
             switch (varType)
             {
                 case VarTypes.Variable:
-                    types = pMs;
+                    types = possibleVariables;
                     break;
                 case VarTypes.Counter:
                     types = possibleCounters;
