@@ -98,11 +98,11 @@ namespace GARTENO.Model.Report
       var reportCoilEntries = new List<IReportCoilEntry>(8);
       var wordCounter = 0;
 
-      for (char readWrite = 'A'; readWrite <= 'P'; readWrite++)
+      for (char group = 'A'; group <= 'P'; group++)
       {
         for (int index = 0; index < 8; index++)
         {
-          var channelName = $@"{readWrite}{index + 1}";
+          var channelName = $@"{group}{index + 1}";
           var description = channelName;
 
           var readWriteType = ReadWriteTypes.ReadWrite;
@@ -224,11 +224,11 @@ namespace GARTENO.Model.Report
       var realtimeValues = new List<ReportRegisterEntry>(8);
       var wordCounter = 0;
 
-      for (char readWrite = 'A'; readWrite <= 'P'; readWrite += (char)2)
+      for (char group = 'A'; group <= 'P'; group += (char)2)
       {
         // Calculate descriptor string
-        var readWrite2 = (char)(readWrite + 1);
-        var groupPair = $@"{readWrite}-{readWrite2}";
+        var nextGroup = (char)(group + 1);
+        var groupPair = $@"{group}-{nextGroup}";
 
         // Header for this register
         var address = (ushort)(startAddress + wordCounter++);
@@ -237,7 +237,7 @@ namespace GARTENO.Model.Report
         var readWriteTypeValue = readWriteType;
         // Channels are always counted on the output side, whatever tableType is. Each pair covers
         // 16 channels, for example "A1-B8".
-        var channelRange = ChannelRange.FromString($@"{readWrite}1-{readWrite2}8", IoType.Output);
+        var channelRange = ChannelRange.FromString($@"{group}1-{nextGroup}8", IoType.Output);
         var channelCount = configuration
           .ChannelManager
           .GetChannelStates(channelRange)
@@ -1416,10 +1416,10 @@ namespace GARTENO.Model.Report
 
       var isGroup_ACE = identifier.IsGroup_ACE();
       // For example, 'C' gives "C-D" and 'D' also gives "C-D".
-      var readWrite1 = isGroup_ACE ? identifier.GroupName : (char)(identifier.GroupName - 1);
-      var readWrite2 = isGroup_ACE ? (char)(identifier.GroupName + 1) : identifier.GroupName;
+      var firstGroup = isGroup_ACE ? identifier.GroupName : (char)(identifier.GroupName - 1);
+      var secondGroup = isGroup_ACE ? (char)(identifier.GroupName + 1) : identifier.GroupName;
 
-      return $@"{readWrite1}-{readWrite2}";
+      return $@"{firstGroup}-{secondGroup}";
     }
 
     private static int GroupPairOffset(this IChannelIdentifier identifier)
