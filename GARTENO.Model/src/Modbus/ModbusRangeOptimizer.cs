@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -39,9 +40,9 @@ namespace GARTENO.Model.Modbus
                 }
                 else
                 {
-                    // Overwrites the block end with this range's end; a range that ends before the
-                    // current end shrinks the block.
-                    newDataBlocks[lastFrom] = addrTo; ;
+                    // Keeps the higher end, so a range that ends before the current end leaves the
+                    // block as it is.
+                    newDataBlocks[lastFrom] = Math.Max(newDataBlocks[lastFrom], addrTo);
                 }
             }
 

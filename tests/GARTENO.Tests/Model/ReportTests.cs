@@ -4,6 +4,7 @@ using GARTENO.Model;
 using GARTENO.Model.Interfaces.MuxCycleEntry;
 using GARTENO.Model.Interfaces.Report;
 using GARTENO.Model.Messages.Reports;
+using GARTENO.Model.Modbus;
 using GARTENO.Model.MuxCycleEntry;
 using GARTENO.Model.Report;
 using Xunit;
@@ -96,6 +97,13 @@ namespace GARTENO.Tests.Model
             Cfg.UserSettings.Em24MuxCycleValues = Spots(7);
             report = CreateReport();
             Assert.Equal(new[] { 0x4FE }, Counters());
+        }
+
+        [Fact]
+        public void LiveDataBlocksKeepTheEndOfALongRangeThatHoldsAShorterOne()
+        {
+            var blocks = ModbusRangeOptimizer.RangesToDataBlocks(new Dictionary<int, int> { [0] = 100, [10] = 20 });
+            Assert.Equal(new Dictionary<int, int> { [0] = 100 }, blocks);
         }
     }
 }
