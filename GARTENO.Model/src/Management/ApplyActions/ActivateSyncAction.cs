@@ -45,14 +45,14 @@ namespace GARTENO.Model.Management.ApplyActions
             int refCount = channels.ToDynamicRanges(channelManager).Count();
             HashSet<IChannelIdentifier> modifiedChannels = new HashSet<IChannelIdentifier> { channel.Identifier };
 
-            // The sync protocol is reverted whatever the remaining lock count, unlike mux, which
-            // reverts only on its last lock.
-            channel.RemoveLock(new ProtocolSyncLock(refCount));
-
-            IEnumerable<IChannelIdentifier> modifications = ProtocolFactory.Instance.GetProtocol("GARTENO.Model.SystemProtocols.Sync").RevertOn(channel, channelManager);
-            if (modifications != null)
+            // The sync protocol is reverted only on its last lock, like mux.
+            if (channel.RemoveLock(new ProtocolSyncLock(refCount)).LockCounter <= 0)
             {
-                modifiedChannels.UnionWith(modifications);
+                IEnumerable<IChannelIdentifier> modifications = ProtocolFactory.Instance.GetProtocol("GARTENO.Model.SystemProtocols.Sync").RevertOn(channel, channelManager);
+                if (modifications != null)
+                {
+                    modifiedChannels.UnionWith(modifications);
+                }
             }
 
             return modifiedChannels;
