@@ -13,6 +13,7 @@ namespace GARTENO.UI.Controls.FilterGrid
             // The grid must not be null: it is read directly here.
             FilterString = grid.FilterString;
             CaseInsensitive = grid.CaseInsensitive;
+            HighlightOnly = grid.HighlightOnly;
             RequestType = requestType;
         }
 
