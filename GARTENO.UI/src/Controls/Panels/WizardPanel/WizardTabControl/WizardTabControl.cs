@@ -41,14 +41,14 @@ namespace GARTENO.UI.Controls.Panels.WizardPanel.WizardTabControl
             );
 
         /// <summary>
-        /// Default metadata null is stored as an empty Thickness for this value type.
+        /// Defaults to an empty Thickness, as a value type can't default to null.
         /// </summary>
         public static readonly DependencyProperty WizardTitleMarginProperty =
             DependencyProperty.Register(
             "WizardTitleMargin",
             typeof(Thickness),
             typeof(WizardTabControl),
-            new PropertyMetadata(null)
+            new PropertyMetadata(new Thickness())
             );
 
         public WizardTabControl() : base()
